@@ -1,0 +1,437 @@
+namespace NordeLor
+{
+using System;
+using System.IO;
+using CalbeTroDatasource;
+using CalbeTroPlatformInterfaces;
+using CalbeTroPlatformUIInterfaces;
+using System.Resources;
+using System.Threading;
+using System.Collections;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using System.Runtime.InteropServices.ComTypes;
+
+    [Guid("3D23568D-4596-46D5-9B98-7B8345BD3BEC")]
+    public enum BorderStyle
+    {
+        /// <summary>
+        /// The values count from 0 in declaration order (dashed 0 to outset 7) and cross COM as
+        /// integers, so reordering changes their meaning.
+        /// </summary>
+        _sbd_bs_dashed,
+        _sbd_bs_solid,
+        _sbd_bs_dotted,
+        _sbd_bs_double,
+        _sbd_bs_groove,
+        _sbd_bs_ridge,
+        _sbd_bs_inset,
+        _sbd_bs_outset,
+    }
+    [Guid("E9AE37EE-9930-40DC-A080-E576021F4D15")]
+    public enum BorderType
+    {
+        /// <summary>
+        /// The values count from 0 in declaration order (none 0 to Bevel 9). Keep this order.
+        /// </summary>
+        _sbd_bt_none,
+        _sbd_bt_3dOut,
+        _sbd_bt_3dIn,
+        _sbd_bt_Shadow,
+        _sbd_bt_Plain,
+        _sbd_bt_EtchedIn,
+        _sbd_bt_EtchedOut,
+        _sbd_bt_FrameIn,
+        _sbd_bt_Out,
+        _sbd_bt_Bevel,
+    }
+
+    [TypeLibType(TypeLibTypeFlags.FHidden), ClassInterface(ClassInterfaceType.None)]
+    public sealed class _ILinkPanelEvents_SinkHelper : _ILinkPanelEvents
+    {
+        // Fields
+        public int m_dwCookie;
+
+        // Constructors
+        internal _ILinkPanelEvents_SinkHelper()
+        {
+            this.m_dwCookie = 0;
+        }
+    }
+
+    internal sealed partial class _ILinkPanelEvents_EventProvider : _ILinkPanelEvents_Event, IDisposable
+    {
+        public _ILinkPanelEvents_EventProvider(object A_1)
+        {
+            this.m_ConnectionPointContainer = (IConnectionPointContainer)A_1;
+        }
+
+        // Methods
+        public void Dispose()
+        {
+            // The finalizer body runs once here, and SuppressFinalize stops the GC from running it
+            // a second time.
+            this.Finalize();
+            GC.SuppressFinalize(this);
+        }
+
+        private void Init()
+        {
+            IConnectionPoint ppCP = null;
+            Guid guid = new Guid(new byte[] { 225, 50, 192, 16, 79, 198, 56, 72, 175, 144, 63, 192, 245, 29, 87, 142 });
+            this.m_ConnectionPointContainer.FindConnectionPoint(ref guid, out ppCP);
+            this.m_ConnectionPoint = (IConnectionPoint)ppCP;
+            this.m_aEventSinkHelpers = new ArrayList();
+        }
+
+        // Fields
+        private ArrayList m_aEventSinkHelpers;
+        private IConnectionPoint m_ConnectionPoint;
+        private IConnectionPointContainer m_ConnectionPointContainer;
+    }
+
+    [TypeLibType(TypeLibTypeFlags.FHidden), ClassInterface(ClassInterfaceType.None)]
+    public sealed class _IHyperlinkEvents_SinkHelper : _IHyperlinkEvents
+    {
+        // Fields
+        public int m_dwCookie;
+
+        // Constructors
+        internal _IHyperlinkEvents_SinkHelper()
+        {
+            this.m_dwCookie = 0;
+        }
+    }
+
+    internal sealed partial class _IHyperlinkEvents_EventProvider : _IHyperlinkEvents_Event, IDisposable
+    {
+        public _IHyperlinkEvents_EventProvider(object A_1)
+        {
+            this.m_ConnectionPointContainer = (IConnectionPointContainer)A_1;
+        }
+
+        // Methods
+        public void Dispose()
+        {
+            this.Finalize();
+            GC.SuppressFinalize(this);
+        }
+
+        private void Init()
+        {
+            IConnectionPoint ppCP = null;
+            Guid guid = new Guid(new byte[] { 157, 12, 226, 124, 152, 32, 100, 79, 154, 101, 105, 199, 4, 8, 119, 129 });
+            this.m_ConnectionPointContainer.FindConnectionPoint(ref guid, out ppCP);
+            this.m_ConnectionPoint = (IConnectionPoint)ppCP;
+            this.m_aEventSinkHelpers = new ArrayList();
+        }
+
+        // Fields
+        private ArrayList m_aEventSinkHelpers;
+        private IConnectionPoint m_ConnectionPoint;
+        private IConnectionPointContainer m_ConnectionPointContainer;
+    }
+
+    [ClassInterface(ClassInterfaceType.None), TypeLibType(TypeLibTypeFlags.FHidden)]
+    public sealed class _IDashboardEvents_SinkHelper : _IDashboardEvents
+    {
+        // Fields
+        public int m_dwCookie;
+
+        // Constructors
+        internal _IDashboardEvents_SinkHelper()
+        {
+            this.m_dwCookie = 0;
+        }
+    }
+
+    internal sealed partial class _IDashboardEvents_EventProvider : _IDashboardEvents_Event, IDisposable
+    {
+        public _IDashboardEvents_EventProvider(object A_1)
+        {
+            this.m_ConnectionPointContainer = (IConnectionPointContainer)A_1;
+        }
+
+        // Methods
+        public void Dispose()
+        {
+            this.Finalize();
+            GC.SuppressFinalize(this);
+        }
+
+        private void Init()
+        {
+            IConnectionPoint ppCP = null;
+            Guid guid = new Guid(new byte[] { 110, 143, 123, 21, 34, 239, 48, 73, 158, 226, 2, 86, 142, 225, 54, 15 });
+            this.m_ConnectionPointContainer.FindConnectionPoint(ref guid, out ppCP);
+            this.m_ConnectionPoint = (IConnectionPoint)ppCP;
+            this.m_aEventSinkHelpers = new ArrayList();
+        }
+
+        // Fields
+        private ArrayList m_aEventSinkHelpers;
+        private IConnectionPoint m_ConnectionPoint;
+        private IConnectionPointContainer m_ConnectionPointContainer;
+    }
+
+    /// <summary>
+    /// The COM object implements these members. The extern declarations only describe how calls are
+    /// marshalled to it.
+    /// </summary>
+    [ComImport, ClassInterface((short)0), TypeLibType((short)2), Guid("BE287D31-E897-4E1C-BFF4-62D0AE5C77DD")]
+    public class CConnectorClass : CConnector, IConnector2, IConnector
+    {
+        // Properties
+        extern ConnectorLocation IConnector.FromLocation { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] [param: In] set; }
+
+        extern CItem IConnector.Target { [MethodImpl(MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.Interface)] get; [MethodImpl(MethodImplOptions.InternalCall)] [param: In, MarshalAs(UnmanagedType.Interface)] set; }
+
+        extern ConnectorPath IConnector.Path { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] [param: In] set; }
+
+        extern ConnectorLocation IConnector.ToLocation { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] [param: In] set; }
+
+        // Methods
+        [DispId(1), MethodImpl(MethodImplOptions.InternalCall), SpecialName]
+        public virtual extern void let_Target([In, MarshalAs(UnmanagedType.Interface)] CItem pVal);
+        /// <summary>
+        /// This is the explicit IConnector form of let_Target. It is bound to the same native
+        /// member as the public one above.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.InternalCall), SpecialName]
+        extern void IConnector.let_Target([In, MarshalAs(UnmanagedType.Interface)] CItem pVal);
+    }
+
+    [ComImport, ClassInterface((short)0), Guid("78172E52-2F4F-4335-BACE-EE7D678CE8AE"), TypeLibType((short)2)]
+    public class CConnectorsClass : CConnectors, IConnectors
+    {
+        // Methods
+        [MethodImpl(MethodImplOptions.InternalCall), DispId(3)]
+        public virtual extern void Add([In, MarshalAs(UnmanagedType.Interface)] IConnector Connector);
+        /// <summary>
+        /// get_Item, let_Item and set_Item share DispId 1 because they are the accessors of one
+        /// indexed property.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.InternalCall), DispId(1), SpecialName]
+        [return: MarshalAs(UnmanagedType.Interface)]
+        public virtual extern IConnector get_Item([In] int Index);
+        [MethodImpl(MethodImplOptions.InternalCall), SpecialName, DispId(1)]
+        public virtual extern void let_Item([In] int Index, [In, MarshalAs(UnmanagedType.Interface)] IConnector pVal);
+        [DispId(1), MethodImpl(MethodImplOptions.InternalCall), SpecialName]
+        public virtual extern void set_Item([In] int Index, [In, MarshalAs(UnmanagedType.Interface)] IConnector pVal);
+    }
+
+    [ClassInterface(ClassInterfaceType.None), TypeLibType(TypeLibTypeFlags.FHidden)]
+    public sealed class _IRelatedLinksEvents_SinkHelper : _IRelatedLinksEvents
+    {
+        // Fields
+        public int m_dwCookie;
+
+        // Constructors
+        internal _IRelatedLinksEvents_SinkHelper()
+        {
+            this.m_dwCookie = 0;
+        }
+    }
+
+    internal sealed partial class _IRelatedLinksEvents_EventProvider : _IRelatedLinksEvents_Event, IDisposable
+    {
+        public _IRelatedLinksEvents_EventProvider(object A_1)
+        {
+            this.m_ConnectionPointContainer = (IConnectionPointContainer)A_1;
+        }
+
+        // Methods
+        public void Dispose()
+        {
+            this.Finalize();
+            GC.SuppressFinalize(this);
+        }
+
+        private void Init()
+        {
+            IConnectionPoint ppCP = null;
+            Guid guid = new Guid(new byte[] { 52, 183, 102, 76, 137, 50, 79, 66, 172, 159, 5, 50, 97, 30, 109, 186 });
+            this.m_ConnectionPointContainer.FindConnectionPoint(ref guid, out ppCP);
+            this.m_ConnectionPoint = (IConnectionPoint)ppCP;
+            this.m_aEventSinkHelpers = new ArrayList();
+        }
+
+        // Fields
+        private ArrayList m_aEventSinkHelpers;
+        private IConnectionPoint m_ConnectionPoint;
+        private IConnectionPointContainer m_ConnectionPointContainer;
+    }
+
+    /// <summary>
+    /// Calls bind by DispId, not by declaration order, so each DispId must match the native
+    /// interface.
+    /// </summary>
+    [ComImport, Guid("DE1911DF-FEC7-47DF-AC95-BFA8C1CC0C22"), ClassInterface((short)0), TypeLibType((short)2)]
+    public class CDashboardCallbackClass : CDashboardCallback, IDashboardCallback
+    {
+        // Methods
+        [MethodImpl(MethodImplOptions.InternalCall), DispId(9)]
+        public virtual extern void Cursor();
+        /// <summary>
+        /// ControlArea is marshalled as a VARIANT.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.InternalCall), DispId(2)]
+        public virtual extern void DrillDown([In] int PageItem, [In] int DataIndex, [In, MarshalAs(UnmanagedType.Struct)] object ControlArea);
+        [MethodImpl(MethodImplOptions.InternalCall), DispId(8)]
+        public virtual extern void FinishedPrint();
+        [MethodImpl(MethodImplOptions.InternalCall), DispId(5)]
+        public virtual extern void Print();
+        [MethodImpl(MethodImplOptions.InternalCall), DispId(1)]
+        public virtual extern void Refresh();
+        [MethodImpl(MethodImplOptions.InternalCall), DispId(3)]
+        public virtual extern void RelatedLink1([In] int PageItem);
+        [MethodImpl(MethodImplOptions.InternalCall), DispId(4)]
+        public virtual extern void RelatedLink2([In] int PageItem);
+        [MethodImpl(MethodImplOptions.InternalCall), DispId(7)]
+        public virtual extern void StartingPrint();
+    }
+
+    [TypeLibType(TypeLibTypeFlags.FHidden), ClassInterface(ClassInterfaceType.None)]
+    public sealed class _IWorkflowEvents_SinkHelper : _IWorkflowEvents
+    {
+        // Fields
+        public _IWorkflowEvents_InfoImageClickEventHandler m_InfoImageClickDelegate;
+        public int m_dwCookie;
+
+        // Constructors
+        internal _IWorkflowEvents_SinkHelper()
+        {
+            // The cookie stays 0 until Advise assigns one.
+            this.m_dwCookie = 0;
+            this.m_InfoImageClickDelegate = null;
+        }
+
+        // Methods
+        public void InfoImageClick(CItem A_1)
+        {
+            // The delegate is assigned after Advise. An event raised in between sees null here and
+            // is dropped instead of throwing.
+            if (this.m_InfoImageClickDelegate != null)
+            {
+                this.m_InfoImageClickDelegate(A_1);
+            }
+        }
+    }
+
+    internal sealed partial class _IWorkflowEvents_EventProvider : _IWorkflowEvents_Event, IDisposable
+    {
+        public _IWorkflowEvents_EventProvider(object A_1)
+        {
+            // The cast happens at construction and throws InvalidCastException if the object is
+            // not a connection point container. No connection is made until a handler is added.
+            this.m_ConnectionPointContainer = (IConnectionPointContainer)A_1;
+        }
+
+        // Methods
+        public void add_InfoImageClick(_IWorkflowEvents_InfoImageClickEventHandler A_1)
+        {
+            // Add and remove both lock this instance, so the list and the connection point change
+            // together.
+            Monitor.Enter(this);
+            try
+            {
+                // The connection point is looked up lazily on the first subscription, or again
+                // after the last removal released it.
+                if (this.m_ConnectionPoint == null)
+                {
+                    this.Init();
+                }
+                _IWorkflowEvents_SinkHelper helper1 = new _IWorkflowEvents_SinkHelper();
+                int cookie = 0;
+                // Each handler gets its own sink and cookie. The cookie is stored so that remove
+                // can pass it to Unadvise.
+                this.m_ConnectionPoint.Advise(helper1, out cookie);
+                helper1.m_dwCookie = cookie;
+                // Combining with the null field yields the handler itself, so the field equals the
+                // handler that Equals is checked against at removal.
+                helper1.m_InfoImageClickDelegate = (_IWorkflowEvents_InfoImageClickEventHandler)Delegate.Combine(helper1.m_InfoImageClickDelegate, A_1);
+                // The helper is listed only after Advise succeeds. If Advise throws, nothing is
+                // added.
+                this.m_aEventSinkHelpers.Add(helper1);
+            }
+            finally
+            {
+                Monitor.Exit(this);
+            }
+        }
+
+        public void Dispose()
+        {
+            this.Finalize();
+            GC.SuppressFinalize(this);
+        }
+
+        private void Init()
+        {
+            IConnectionPoint ppCP = null;
+            // This is the interface id of the event source. FindConnectionPoint fails if the
+            // container does not expose it.
+            Guid guid = new Guid(new byte[] { 167, 217, 222, 235, 243, 54, 16, 64, 172, 145, 126, 57, 96, 120, 203, 219 });
+            this.m_ConnectionPointContainer.FindConnectionPoint(ref guid, out ppCP);
+            this.m_ConnectionPoint = (IConnectionPoint)ppCP;
+            // Init runs only while the connection point is null, and the list is nulled together
+            // with it, so replacing the list here drops no live sink.
+            this.m_aEventSinkHelpers = new ArrayList();
+        }
+
+        public void remove_InfoImageClick(_IWorkflowEvents_InfoImageClickEventHandler A_1)
+        {
+            Monitor.Enter(this);
+            try
+            {
+                // The list is null before the first subscription and after the last one is
+                // removed, so removing in either state does nothing.
+                if (this.m_aEventSinkHelpers != null)
+                {
+                    // The count is taken before RemoveAt, so a value of 1 or less below means the
+                    // helper just removed was the last one.
+                    int count = this.m_aEventSinkHelpers.Count;
+                    int index = 0;
+                    if (0 < count)
+                    {
+                        do
+                        {
+                            _IWorkflowEvents_SinkHelper helper1 = (_IWorkflowEvents_SinkHelper)this.m_aEventSinkHelpers[index];
+                            // Equals matches delegates with the same target and method. Only the
+                            // first matching helper is removed, so a handler added twice must be
+                            // removed twice.
+                            if (helper1.m_InfoImageClickDelegate != null && helper1.m_InfoImageClickDelegate.Equals(A_1))
+                            {
+                                // The helper leaves the list before Unadvise, so if Unadvise
+                                // throws, the list no longer holds it.
+                                this.m_aEventSinkHelpers.RemoveAt(index);
+                                this.m_ConnectionPoint.Unadvise(helper1.m_dwCookie);
+                                // When the last sink goes, the connection point is released and
+                                // both fields are nulled, so the next add calls Init again and
+                                // gets a fresh connection point.
+                                if (count <= 1)
+                                {
+                                    Marshal.ReleaseComObject(this.m_ConnectionPoint);
+                                    this.m_ConnectionPoint = null;
+                                    this.m_aEventSinkHelpers = null;
+                                }
+                                break;
+                            }
+                            index += 1;
+                        }
+                        while (index < count);
+                    }
+                }
+            }
+            finally
+            {
+                Monitor.Exit(this);
+            }
+        }
+
+        // Fields
+        private ArrayList m_aEventSinkHelpers;
+        private IConnectionPoint m_ConnectionPoint;
+        private IConnectionPointContainer m_ConnectionPointContainer;
+    }
+}

@@ -1,0 +1,34 @@
+namespace CalbeTro.Platform.Installation.SoftwareUpdates.UI
+{
+  /// <summary>
+  /// Bit flags for a hosted HTML document's UI, combined with bitwise OR.
+  /// </summary>
+  public enum DOCHOSTUIFLAG
+  {
+    DOCHOSTUIFLAG_DIALOG                    = 1,
+    DOCHOSTUIFLAG_DISABLE_HELP_MENU         = 2,
+    DOCHOSTUIFLAG_NO3DBORDER                = 4,
+    DOCHOSTUIFLAG_SCROLL_NO                 = 8,
+    DOCHOSTUIFLAG_DISABLE_SCRIPT_INACTIVE   = 16,
+    DOCHOSTUIFLAG_OPENNEWWIN                = 32,
+    DOCHOSTUIFLAG_DISABLE_OFFSCREEN         = 64,
+    DOCHOSTUIFLAG_FLAT_SCROLLBAR            = 128,
+    DOCHOSTUIFLAG_DIV_BLOCKDEFAULT          = 256,
+    DOCHOSTUIFLAG_ACTIVATE_CLIENTHIT_ONLY   = 512,
+    DOCHOSTUIFLAG_OVERRIDEBEHAVIORFACTORY   = 0x400,
+    DOCHOSTUIFLAG_CODEPAGELINKEDFONTS       = 0x800,
+    DOCHOSTUIFLAG_URL_ENCODING_DISABLE_UTF8 = 0x1000,
+    DOCHOSTUIFLAG_URL_ENCODING_ENABLE_UTF8  = 0x2000,
+    DOCHOSTUIFLAG_ENABLE_FORMS_AUTOCOMPLETE = 0x4000,
+    /// <summary>
+    /// 0x8000 is not defined here, so the values jump from 0x4000 to 0x10000.
+    /// </summary>
+    DOCHOSTUIFLAG_ENABLE_INPLACE_NAVIGATION = 0x10000,
+    DOCHOSTUIFLAG_IME_ENABLE_RECONVERSION   = 0x20000,
+    DOCHOSTUIFLAG_THEME                     = 0x40000,
+    DOCHOSTUIFLAG_NOTHEME                   = 0x80000,
+    DOCHOSTUIFLAG_NOPICS                    = 0x100000,
+    DOCHOSTUIFLAG_NO3DOUTERBORDER           = 0x200000,
+    DOCHOSTUIFLAG_DELEGATESIDOFDISPATCH     = 0x400000
+  };
+}

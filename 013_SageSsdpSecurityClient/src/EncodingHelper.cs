@@ -1,0 +1,64 @@
+using System;
+using System.Text;
+
+namespace Sage.Ssdp.Security.Client
+{
+    class EncodingHelper
+    {
+        public static byte[] StrToByteArray(string str)
+        {
+            ASCIIEncoding encoding = new ASCIIEncoding();
+            return encoding.GetBytes(str);
+        }
+
+        public static string ConvertToString(byte[] bytes_in)
+        {
+            if (bytes_in == null)
+                return "";
+        
+            string bytes64;
+            ASCIIEncoding enc = new ASCIIEncoding();
+            bytes64 = enc.GetString(bytes_in);
+            bytes64 = base64Encode(bytes64);
+            
+            return bytes64;
+        }
+        
+        public static string Encode(byte[] encbuff)
+        {
+            return Convert.ToBase64String(encbuff);
+        }
+
+        public static string Encode(string str)
+        {
+           byte[] decbuff = System.Text.Encoding.ASCII.GetBytes(str);
+           return Convert.ToBase64String(decbuff);
+        }
+
+        public static byte[] Decode(string str){
+            return Convert.FromBase64String(str);
+        }
+
+        public static string base64Encode(string data)
+        {
+            byte[] encDataByte = new byte[data.Length];
+            encDataByte = System.Text.Encoding.UTF8.GetBytes(data);
+            string encodedData = Convert.ToBase64String(encDataByte);
+
+            return encodedData;
+        }
+               
+        public static bool ArraysEqual(byte[] ba1, byte[] ba2) 
+        { 
+            if (ba1 == null) { throw new ArgumentNullException("ba1"); }
+            if (ba2 == null) { throw new ArgumentNullException("ba2"); }
+           if (ba1.Length != ba2.Length) return false; 
+           for (int i = 0; i < ba1.Length; i++) { 
+               if (ba1[i] != ba2[i]) { 
+                   return false; 
+               } 
+           } 
+           return true; 
+        }
+    }
+}
