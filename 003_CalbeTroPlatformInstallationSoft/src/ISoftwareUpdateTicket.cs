@@ -78,6 +78,7 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.Common
         Invalid,
         Installing,
         Installed,
-        Failed
+        Failed,
+        TransferFailed
     }
 }

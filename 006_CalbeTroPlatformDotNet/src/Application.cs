@@ -71,7 +71,7 @@ namespace CalbeTro.Platform.DotNet
                     _strMessage = "CalbeTro.Platform.DotNet.Application: ArgumentOutOfRangeException from LoadSplashScreen, Exception: " + exc.Message;
                     ExceptionLogger.LogError(_strMessage);
 
-                    SBDLogger.Log(LogLevel.sbdllError, _strMessage);
+                    DALRONOLogger.Log(LogLevel.sbdllError, _strMessage);
                 }
             }
         }
@@ -143,7 +143,7 @@ namespace CalbeTro.Platform.DotNet
                 _strMessage = "CalbeTro.Platform.DotNet.Application.GetService: _oSite.GetService, Exception: " + exc.Message;
                 ExceptionLogger.LogError( _strMessage );
                 
-                SBDLogger.Log(LogLevel.sbdllError, _strMessage);
+                DALRONOLogger.Log(LogLevel.sbdllError, _strMessage);
             }
             // if no service found then throw an exception at the host
             if (pService == null)

@@ -175,6 +175,7 @@ namespace Sage.Ssdp.Security.Client {
             Logger.Info("getFile signature block ok");
 
             // Check Signer's Certificate 
+            bool signerChecked = false;
             try {
 	            IX509Store certs = sigBlock.GetCertificates("Collection");
 	            X509CertStoreSelector targetConstraints = new X509CertStoreSelector();
@@ -239,7 +240,12 @@ namespace Sage.Ssdp.Security.Client {
                                 throw new SecurityException("Not a trusted CA certificate " + signerCert.IssuerDN);
                             }
                         }
+                        signerChecked = true;
                     }
+                }
+                if (!signerChecked)
+                {
+                    throw new SecurityException("No signer certificate was verified");
                 }
             } catch (SecurityException ex) {
             	ungzipped.Close();

@@ -7,7 +7,7 @@ namespace CalbeTro.Platform.DotNet
     /// <summary>
     /// A simple class to allow calling of the unmanaged code of the logger
     /// </summary>
-    public static class SBDLogger
+    public static class DALRONOLogger
     {
 		/// <summary>
 		/// Gets an instance of the logger

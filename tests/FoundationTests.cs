@@ -1,0 +1,120 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Text;
+using CalbeTro.Platform.Common;
+using CalbeTro.Platform.Installation.Install;
+using CalbeTro.Platform.Installation.SoftwareUpdates.Common;
+using CalbeTroPlatformUI;
+using Xunit;
+
+namespace CalbeTro.Tests
+{
+    [Collection("platform")]
+    public class FoundationTests
+    {
+        [Fact]
+        public void SharedDataIsStoredEncryptedAndReadBackByANewHelper()
+        {
+            using (var env = new TestEnvironment())
+            {
+                var oHelper = new SharedDataHelper();
+                oHelper.SetValue("PLAINVALUEKEY", "the-secret-value");
+                oHelper.Serialise();
+
+                Assert.Equal("the-secret-value", new SharedDataHelper().GetValue("PLAINVALUEKEY"));
+                string strFile = Encoding.UTF8.GetString(File.ReadAllBytes(oHelper.GetPath()));
+                Assert.Contains("PLAINVALUEKEY", strFile);
+                Assert.DoesNotContain("the-secret-value", strFile);
+            }
+        }
+
+        [Fact]
+        public void ProxyComesFromTheAdvancedProxyKeysOnlyWhenTheyAreSet()
+        {
+            using (var env = new TestEnvironment())
+            {
+                Assert.Null(new ProxySettingsHelper().GetWebProxy());
+
+                var oHelper = new SharedDataHelper();
+                oHelper.SetValue(SharedDataHelper.USE_PROXY_KEY, true);
+                oHelper.SetValue(SharedDataHelper.PROXY_ADDRESS_KEY, "http://127.0.0.1:3128");
+                oHelper.SetValue(SharedDataHelper.USE_PROXY_CREDENTIALS_KEY, true);
+                oHelper.SetValue(SharedDataHelper.PROXY_USERNAME_KEY, "user");
+                oHelper.SetValue(SharedDataHelper.PROXY_PASSWORD_KEY, "pass");
+                oHelper.Serialise();
+
+                var oProxy = (WebProxy)new ProxySettingsHelper().GetWebProxy();
+                Assert.Equal(new Uri("http://127.0.0.1:3128"), oProxy.Address);
+                var oCredential = (NetworkCredential)oProxy.Credentials;
+                Assert.Equal("user", oCredential.UserName);
+                Assert.Equal("pass", oCredential.Password);
+            }
+        }
+
+        internal static string WriteInstaller(string strFolder, string strName, int iExitCode, string strMarker = null)
+        {
+            string strPath = Path.Combine(strFolder, strName);
+            File.WriteAllText(strPath, "#!/bin/sh\n" + (strMarker == null ? "" : "echo " + strName + " >> '" + strMarker + "'\n") + "exit " + iExitCode + "\n");
+            Process.Start("chmod", "+x '" + strPath + "'").WaitForExit();
+            return strPath;
+        }
+
+        [Fact]
+        public void InstallRunsTheInstallerAndMovesOnlyASuccessfulOne()
+        {
+            using (var env = new TestEnvironment())
+            {
+                var oController = new InstallController { InstallationRepository = env.Make("install"), InstalledRepository = env.Make("installed") };
+                WriteInstaller(oController.InstallationRepository, "good.sh", 0);
+                WriteInstaller(oController.InstallationRepository, "bad.sh", 3);
+                WriteInstaller(env.Root, "outside.sh", 0);
+
+                Assert.True(oController.Install(new Ticket("good.sh")));
+                Assert.False(oController.Install(new Ticket("bad.sh")));
+                Assert.False(oController.Install(new Ticket("../outside.sh")));
+
+                Assert.True(File.Exists(Path.Combine(oController.InstalledRepository, "good.sh")));
+                Assert.True(File.Exists(Path.Combine(oController.InstallationRepository, "bad.sh")));
+                Assert.True(File.Exists(Path.Combine(env.Root, "outside.sh")));
+                string strLog = File.ReadAllText(Path.Combine(oController.InstalledRepository, "installedsoftwareupdates.log"));
+                Assert.Contains("Install completed for", strLog);
+                Assert.Contains("ExitCode = 3", strLog);
+                Assert.Contains("outside the installation repository", strLog);
+            }
+        }
+
+        [Fact]
+        public void HelpFilePathComesFromTheApplicationAttributes()
+        {
+            var oAttributes = new SimpleAttributes();
+            string strDirectory = Path.GetDirectoryName(typeof(HelpFileHelper).Assembly.Location);
+            Assert.Equal(Path.Combine(strDirectory, "Sage_help.chm"), HelpFileHelper.GetHelpFilePath(oAttributes));
+
+            object oName = "Accounts.chm";
+            oAttributes.Add(HelpFileHelper.ATTRIB_HELP_FILE_NAME, ref oName);
+            Assert.Equal(Path.Combine(strDirectory, "Accounts.chm"), HelpFileHelper.GetHelpFilePath(oAttributes));
+        }
+
+        internal class Ticket : ISoftwareUpdateTicket
+        {
+            public Ticket(string strFilename) { Filename = strFilename; }
+            public Guid ID { get; } = Guid.NewGuid();
+            public Guid TransferID { get; set; }
+            public string UpdateID { get; set; }
+            public string FriendlyName { get; set; }
+            public string Description { get; set; }
+            public string ProductID { get; set; }
+            public string VersionNumber { get; set; }
+            public string URI { get; set; }
+            public string Filename { get; set; }
+            public long Filesize { get; set; }
+            public string SoftwareUpdateSignature { get; set; }
+            public string SoftwareUpdateSignatureType { get; set; }
+            public System.Collections.Generic.List<CalbeTro.Platform.Common.Attribute> Attributes { get; set; }
+            public bool ForegroundDownload { get; set; }
+            public SoftwareUpdateTicketState State { get; set; }
+        }
+    }
+}
