@@ -1107,7 +1107,7 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.UI
             // validate each ticket until we get an error
             foreach (ISoftwareUpdateTicket oTicket in oTickets)
             {
-                if (oTicket.State == SoftwareUpdateTicketState.TransferCompleted)
+                if (oTicket.State == SoftwareUpdateTicketState.Downloaded)
                 {
                     if (!Facade.ValidateSoftwareUpdate(oTicket))
                     {
@@ -1137,7 +1137,7 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.UI
                     // were there any validation errors?
                     foreach(ISoftwareUpdateTicket oTicket in oTickets)
                     {
-                        if(oTicket.State == SoftwareUpdateTicketState.ValidationFailed)
+                        if(oTicket.State == SoftwareUpdateTicketState.Invalid)
                         {
                             oTicketError = oTicket;
                             break;

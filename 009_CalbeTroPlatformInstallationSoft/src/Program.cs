@@ -7,6 +7,7 @@ using CalbeTro.Platform.Common;
 using CalbeTro.Platform.DotNet;
 using CalbeTro.Platform.Installation.SoftwareUpdates.Model;
 using CalbeTroCommon;
+using Application = System.Windows.Forms.Application;
 
 namespace CalbeTro.Platform.Installation.SoftwareUpdates.UI
 {

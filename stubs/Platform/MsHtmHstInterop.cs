@@ -1,0 +1,41 @@
+// Stand-in for Internet Explorer's host interfaces (MsHtmHstInterop): declarations only, so that
+// the update forms can attach their document host UI handler. Mono's WebBrowser has no such DOM.
+using System;
+
+namespace MsHtmHstInterop
+{
+    public struct tagPOINT { public int x; public int y; }
+    public struct tagRECT { public int left; public int top; public int right; public int bottom; }
+    public struct tagMSG { public IntPtr hwnd; public uint message; public uint wParam; public int lParam; public uint time; public tagPOINT pt; }
+    public struct _DOCHOSTUIINFO { public uint cbSize; public uint dwFlags; public uint dwDoubleClick; public IntPtr pchHostCss; public IntPtr pchHostNS; }
+
+    public interface IOleInPlaceActiveObject { }
+    public interface IOleCommandTarget { }
+    public interface IOleInPlaceFrame { }
+    public interface IOleInPlaceUIWindow { }
+    public interface IDataObject { }
+    public interface IDropTarget { }
+
+    public interface IDocHostUIHandler
+    {
+        void ShowContextMenu(uint dwID, ref tagPOINT ppt, object pcmdtReserved, object pdispReserved);
+        void GetHostInfo(ref _DOCHOSTUIINFO pInfo);
+        void ShowUI(uint dwID, IOleInPlaceActiveObject pActiveObject, IOleCommandTarget pCommandTarget, IOleInPlaceFrame pFrame, IOleInPlaceUIWindow pDoc);
+        void HideUI();
+        void UpdateUI();
+        void EnableModeless(int fEnable);
+        void OnDocWindowActivate(int fActivate);
+        void OnFrameWindowActivate(int fActivate);
+        void ResizeBorder(ref tagRECT prcBorder, IOleInPlaceUIWindow pUIWindow, int fRameWindow);
+        void TranslateAccelerator(ref tagMSG lpMsg, ref Guid pguidCmdGroup, uint nCmdID);
+        void GetOptionKeyPath(out string pchKey, uint dw);
+        void GetDropTarget(IDropTarget pDropTarget, out IDropTarget ppDropTarget);
+        void TranslateUrl(uint dwTranslate, ref ushort pchURLIn, IntPtr ppchURLOut);
+        void FilterDataObject(IDataObject pDO, out IDataObject ppDORet);
+    }
+
+    public interface ICustomDoc
+    {
+        void SetUIHandler(IDocHostUIHandler pUIHandler);
+    }
+}
