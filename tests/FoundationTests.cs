@@ -5,7 +5,7 @@ using System.Net;
 using System.Text;
 using CalbeTro.Platform.Common;
 using CalbeTro.Platform.Installation.Install;
-using CalbeTro.Platform.Installation.SoftwareUpdates.Common;
+using CalbeTro.Platform.Installation.SoftwareUpdates.Model;
 using CalbeTroPlatformUI;
 using Xunit;
 
@@ -71,9 +71,9 @@ namespace CalbeTro.Tests
                 WriteInstaller(oController.InstallationRepository, "bad.sh", 3);
                 WriteInstaller(env.Root, "outside.sh", 0);
 
-                Assert.True(oController.Install(new Ticket("good.sh")));
-                Assert.False(oController.Install(new Ticket("bad.sh")));
-                Assert.False(oController.Install(new Ticket("../outside.sh")));
+                Assert.True(oController.Install(new SoftwareUpdateTicket { Filename = "good.sh" }));
+                Assert.False(oController.Install(new SoftwareUpdateTicket { Filename = "bad.sh" }));
+                Assert.False(oController.Install(new SoftwareUpdateTicket { Filename = "../outside.sh" }));
 
                 Assert.True(File.Exists(Path.Combine(oController.InstalledRepository, "good.sh")));
                 Assert.True(File.Exists(Path.Combine(oController.InstallationRepository, "bad.sh")));
@@ -95,26 +95,6 @@ namespace CalbeTro.Tests
             object oName = "Accounts.chm";
             oAttributes.Add(HelpFileHelper.ATTRIB_HELP_FILE_NAME, ref oName);
             Assert.Equal(Path.Combine(strDirectory, "Accounts.chm"), HelpFileHelper.GetHelpFilePath(oAttributes));
-        }
-
-        internal class Ticket : ISoftwareUpdateTicket
-        {
-            public Ticket(string strFilename) { Filename = strFilename; }
-            public Guid ID { get; } = Guid.NewGuid();
-            public Guid TransferID { get; set; }
-            public string UpdateID { get; set; }
-            public string FriendlyName { get; set; }
-            public string Description { get; set; }
-            public string ProductID { get; set; }
-            public string VersionNumber { get; set; }
-            public string URI { get; set; }
-            public string Filename { get; set; }
-            public long Filesize { get; set; }
-            public string SoftwareUpdateSignature { get; set; }
-            public string SoftwareUpdateSignatureType { get; set; }
-            public System.Collections.Generic.List<CalbeTro.Platform.Common.Attribute> Attributes { get; set; }
-            public bool ForegroundDownload { get; set; }
-            public SoftwareUpdateTicketState State { get; set; }
         }
     }
 }
