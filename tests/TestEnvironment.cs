@@ -3,6 +3,8 @@ using System.IO;
 using Microsoft.Win32;
 using CalbeTro.Platform.Persistence;
 
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace CalbeTro.Tests
 {
     /// <summary>

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Text;
-using System.Web;
+using System.Net;
 using System.Windows.Forms;
 using CalbeTro.Platform.Installation.SoftwareUpdates.Common;
 using CalbeTro.Platform.Installation.SoftwareUpdates.Model;
@@ -51,7 +51,7 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.UI
 
         private static string Encode(string strText)
         {
-            return HttpUtility.HtmlEncode(strText ?? string.Empty);
+            return WebUtility.HtmlEncode(strText ?? string.Empty);
         }
 
         private static string Page(string strTitle, string strHeading, string strBody)

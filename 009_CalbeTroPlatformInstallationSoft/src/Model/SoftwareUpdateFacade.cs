@@ -37,6 +37,7 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.Model
         public event SoftwareUpdateTransferErrorHandler SoftwareUpdatesTransferError;
 
         private readonly TransferManager _oTransferManager = new TransferManager();
+        private readonly string _strServer = ConfigurationManager.AppSettings[SERVER_SETTING];
 
         public SoftwareUpdateFacade()
         {
@@ -110,8 +111,6 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.Model
         public List<ISoftwareUpdateTicket> CheckForSoftwareUpdates(bool bForegroundDownload)
         {
             List<ISoftwareUpdateTicket> oFound = new List<ISoftwareUpdateTicket>();
-            string strServer = ConfigurationManager.AppSettings[SERVER_SETTING];
-
             foreach (KeyValuePair<string, Attributes> oApplication in Settings.RegisteredApplications)
             {
                 if (!IsCheckDue(oApplication.Key, oApplication.Value))
@@ -125,7 +124,7 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.Model
                 try
                 {
                     WebClient oClient = new WebClient { Proxy = GetWebProxy() };
-                    oAnswer.LoadXml(oClient.DownloadString(new Uri(new Uri(strServer), strQuery)));
+                    oAnswer.LoadXml(oClient.DownloadString(new Uri(new Uri(_strServer), strQuery)));
                 }
                 catch (Exception oException)
                 {
