@@ -16,6 +16,8 @@ using CalbeTroPlatformInterfaces;
 using CalbeTroPlatformUIInterfaces;
 using Attribute = CalbeTro.Platform.Common.Attribute;
 using Timer = System.Windows.Forms.Timer;
+using Application = System.Windows.Forms.Application;
+using Attributes = CalbeTro.Platform.Common.Attributes;
 
 namespace CalbeTro.Platform.Installation.SoftwareUpdates
 {
@@ -685,7 +687,7 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates
                                         Facade = Facade,
                                         Site = Site,
                                         StartPosition = FormStartPosition.CenterParent,
-                                        Command = MainForm.COMMAND_DOWNLOAD, UseThemes = false
+                                        Command = MainForm.COMMAND_SHOWDOWNLOAD, UseThemes = false
                                     }
                 )
             {
@@ -1158,9 +1160,9 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates
             {
                 foreach (var oTicket in oArgs.SoftwareUpdateTickets)
                 {
-                    // Only tickets already in the SafeToInstall state are passed to validation;
+                    // Only tickets already in the Validated state are passed to validation;
                     // other states are skipped.
-                    if (oTicket.State == SoftwareUpdateTicketState.SafeToInstall)
+                    if (oTicket.State == SoftwareUpdateTicketState.Validated)
                     {
                         Facade.ValidateSoftwareUpdate(oTicket);
                     }
