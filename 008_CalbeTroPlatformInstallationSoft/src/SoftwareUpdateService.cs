@@ -160,8 +160,9 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates
         /// </summary>
         public bool IsVersionValid(string strDataPath, string strCurrentVersion)
         {
-            // Null and empty inputs are only logged here; the Path.Combine and Version calls below
-            // then throw and land in the catch, which returns false.
+            // Null and empty inputs are logged here; the Path.Combine and Version calls below then
+            // throw and land in the catch, which returns false. An empty data path would not throw
+            // (it names a watermark in the working folder), so it returns false at once.
             if (strDataPath == null)
             { 
                _strMessage = "strDataPath NULL in " + 
@@ -175,6 +176,7 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates
                    "CalbeTro.Platform.Installation.SoftwareUpdates.SoftwareUpdateService.IsVersionValid(" +
                    "string strDataPath, string strCurrentVersion)";
                 DALRONOLogger.Log(LogLevel.DALRONO_DL_WARNING, _strMessage);
+                return false;
             }
             if (strCurrentVersion == null)
             {
