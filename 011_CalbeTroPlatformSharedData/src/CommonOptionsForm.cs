@@ -16,7 +16,6 @@ using Sage.SData.Service.Config;
 
 using CalbeTroPlatformInterfaces;
 
-using CalbeTro.Platform.SharedData.SDataConfig;
 
 using Button = Sage.Common.Controls.Button;
 using TabControl = Sage.Common.Controls.TabControl;

@@ -4,6 +4,7 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
 using CalbeTroPlatformInterfaces;
+using Sage.SData.Service.Config;
 
 namespace CalbeTro.Platform.SharedData
 {

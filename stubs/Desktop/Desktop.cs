@@ -56,6 +56,7 @@ namespace Desktop
             UI.Invoked += OnInvoked;
             UI.ActiveApplication = Product;
             Services.Add(new SoftwareUpdateService());
+            Services.Add(new CalbeTro.Platform.SharedData.SharedDataService());
         }
 
         /// <summary>
