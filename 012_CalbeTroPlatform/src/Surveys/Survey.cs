@@ -122,7 +122,7 @@ namespace CalbeTro.Platform.Surveys
         {
             ///Retrive the DALRONO Attributes (needs to be done on the front end because we need to pass the object to
             ///the survey server.
-            Type t = Type.GetTypeFromProgID("CalbeTro.Platform.UI.Attributes");
+            System.Type t = System.Type.GetTypeFromProgID("CalbeTro.Platform.UI.Attributes");
             // Requires the ProgID to be registered on the machine; Type.GetTypeFromProgID returns
             // null when it is not.
             ISBDAttributes2 attributes = (ISBDAttributes2)Activator.CreateInstance(t);

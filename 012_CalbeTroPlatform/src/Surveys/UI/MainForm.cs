@@ -79,6 +79,17 @@ namespace CalbeTro.Platform.Surveys.UI
 
 
 
+        public MainForm(Survey survey, System.Globalization.CultureInfo cultureInfo)
+        {
+            InitializeComponent();
+            this.survey = survey;
+            this.oCultureInfo = cultureInfo;
+            this.FormClosing += new FormClosingEventHandler(MainForm_FormClosing);
+            this.wbSurvey.DocumentCompleted += new WebBrowserDocumentCompletedEventHandler(wbSurvey_DocumentCompleted);
+            this.wbSurvey.PreviewKeyDown += new PreviewKeyDownEventHandler(wbSurvey_PreviewKeyDown);
+            this.wi = new CalbeTro.Platform.Surveys.WindowInterceptor.WindowInterceptor(ProcessWindow);
+        }
+
         /// <summary>
         /// Synchronized on the instance so concurrent add and remove cannot lose a handler from the
         /// delegate chain.

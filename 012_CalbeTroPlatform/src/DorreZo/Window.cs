@@ -1,0 +1,15 @@
+namespace DorreZo
+{
+    /// <summary>
+    /// One window found by EnumWindows: its depth, parent entry, class, captions and path.
+    /// </summary>
+    public class Window
+    {
+        public int level;
+        public int parent_id;
+        public string class_name;
+        public string text;
+        public string internal_text;
+        public string path;
+    }
+}
