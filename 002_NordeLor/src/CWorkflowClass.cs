@@ -28,6 +28,8 @@ namespace NordeLor
         [MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern void let_Application([In][MarshalAs(UnmanagedType.Interface)] ISBDApplication pVal);
 
+        public virtual extern event _IWorkflowEvents_InfoImageClickEventHandler InfoImageClick;
+
         /// <summary>
         /// AddCommand places a named command at the X, Y position and returns the CItem that was
         /// created.
