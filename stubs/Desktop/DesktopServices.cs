@@ -190,8 +190,19 @@ namespace Desktop
 
         public void Notify(DALRONOOperationType oType, object oSource, ISBDAttributes oArguments)
         {
+            // Each sink sits behind a COM boundary: its failure comes back to the host as an error
+            // code, which the host reports, and the other sinks are still told.
             foreach (ISBDOperationNotify oSink in _oSinks.ToArray())
-                oSink.OnOperationInvoked(oType, oSource, oArguments);
+            {
+                try
+                {
+                    oSink.OnOperationInvoked(oType, oSource, oArguments);
+                }
+                catch (Exception oException)
+                {
+                    Console.Error.WriteLine(oSink.GetType().Name + " failed on " + oType + ": " + oException);
+                }
+            }
         }
 
         public object Invoke(ISBDCommand oCommand, object oAttributes)
