@@ -5,7 +5,9 @@
 namespace NordeLor
 {
     using System;
+    using System.Collections;
     using System.Runtime.InteropServices;
+    using System.Runtime.InteropServices.ComTypes;
     using System.Threading;
 
     internal sealed partial class _IWorkflowEvents_EventProvider
@@ -17,22 +19,26 @@ namespace NordeLor
         }
     }
 
-    internal sealed partial class _ILinkPanelEvents_EventProvider
+    internal static class EventProviderRelease
     {
-        public void Finalize()
+        /// <summary>
+        /// Unadvises each sink by its cookie and releases the connection point, under the
+        /// provider's lock; both fields are then cleared.
+        /// </summary>
+        public static void Release(object provider, ref IConnectionPoint point, ref ArrayList helpers, Func<object, int> cookie)
         {
-            Monitor.Enter(this);
+            Monitor.Enter(provider);
             try
             {
-                if (this.m_ConnectionPoint != null)
+                if (point != null)
                 {
-                    foreach (_ILinkPanelEvents_SinkHelper helper in this.m_aEventSinkHelpers)
+                    foreach (object helper in helpers)
                     {
-                        this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
+                        point.Unadvise(cookie(helper));
                     }
-                    Marshal.ReleaseComObject(this.m_ConnectionPoint);
-                    this.m_ConnectionPoint = null;
-                    this.m_aEventSinkHelpers = null;
+                    Marshal.ReleaseComObject(point);
+                    point = null;
+                    helpers = null;
                 }
             }
             catch (Exception)
@@ -42,8 +48,16 @@ namespace NordeLor
             }
             finally
             {
-                Monitor.Exit(this);
+                Monitor.Exit(provider);
             }
+        }
+    }
+
+    internal sealed partial class _ILinkPanelEvents_EventProvider
+    {
+        public void Finalize()
+        {
+            EventProviderRelease.Release(this, ref this.m_ConnectionPoint, ref this.m_aEventSinkHelpers, helper => ((_ILinkPanelEvents_SinkHelper)helper).m_dwCookie);
         }
     }
 
@@ -51,29 +65,7 @@ namespace NordeLor
     {
         public void Finalize()
         {
-            Monitor.Enter(this);
-            try
-            {
-                if (this.m_ConnectionPoint != null)
-                {
-                    foreach (_IHyperlinkEvents_SinkHelper helper in this.m_aEventSinkHelpers)
-                    {
-                        this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
-                    }
-                    Marshal.ReleaseComObject(this.m_ConnectionPoint);
-                    this.m_ConnectionPoint = null;
-                    this.m_aEventSinkHelpers = null;
-                }
-            }
-            catch (Exception)
-            {
-                // A finalizer must not throw; a connection point that is not a COM object
-                // cannot be released.
-            }
-            finally
-            {
-                Monitor.Exit(this);
-            }
+            EventProviderRelease.Release(this, ref this.m_ConnectionPoint, ref this.m_aEventSinkHelpers, helper => ((_IHyperlinkEvents_SinkHelper)helper).m_dwCookie);
         }
     }
 
@@ -81,29 +73,7 @@ namespace NordeLor
     {
         public void Finalize()
         {
-            Monitor.Enter(this);
-            try
-            {
-                if (this.m_ConnectionPoint != null)
-                {
-                    foreach (_IDashboardEvents_SinkHelper helper in this.m_aEventSinkHelpers)
-                    {
-                        this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
-                    }
-                    Marshal.ReleaseComObject(this.m_ConnectionPoint);
-                    this.m_ConnectionPoint = null;
-                    this.m_aEventSinkHelpers = null;
-                }
-            }
-            catch (Exception)
-            {
-                // A finalizer must not throw; a connection point that is not a COM object
-                // cannot be released.
-            }
-            finally
-            {
-                Monitor.Exit(this);
-            }
+            EventProviderRelease.Release(this, ref this.m_ConnectionPoint, ref this.m_aEventSinkHelpers, helper => ((_IDashboardEvents_SinkHelper)helper).m_dwCookie);
         }
     }
 
@@ -111,29 +81,7 @@ namespace NordeLor
     {
         public void Finalize()
         {
-            Monitor.Enter(this);
-            try
-            {
-                if (this.m_ConnectionPoint != null)
-                {
-                    foreach (_IRelatedLinksEvents_SinkHelper helper in this.m_aEventSinkHelpers)
-                    {
-                        this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
-                    }
-                    Marshal.ReleaseComObject(this.m_ConnectionPoint);
-                    this.m_ConnectionPoint = null;
-                    this.m_aEventSinkHelpers = null;
-                }
-            }
-            catch (Exception)
-            {
-                // A finalizer must not throw; a connection point that is not a COM object
-                // cannot be released.
-            }
-            finally
-            {
-                Monitor.Exit(this);
-            }
+            EventProviderRelease.Release(this, ref this.m_ConnectionPoint, ref this.m_aEventSinkHelpers, helper => ((_IRelatedLinksEvents_SinkHelper)helper).m_dwCookie);
         }
     }
 
@@ -141,29 +89,7 @@ namespace NordeLor
     {
         public void Finalize()
         {
-            Monitor.Enter(this);
-            try
-            {
-                if (this.m_ConnectionPoint != null)
-                {
-                    foreach (_IWorkflowEvents_SinkHelper helper in this.m_aEventSinkHelpers)
-                    {
-                        this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
-                    }
-                    Marshal.ReleaseComObject(this.m_ConnectionPoint);
-                    this.m_ConnectionPoint = null;
-                    this.m_aEventSinkHelpers = null;
-                }
-            }
-            catch (Exception)
-            {
-                // A finalizer must not throw; a connection point that is not a COM object
-                // cannot be released.
-            }
-            finally
-            {
-                Monitor.Exit(this);
-            }
+            EventProviderRelease.Release(this, ref this.m_ConnectionPoint, ref this.m_aEventSinkHelpers, helper => ((_IWorkflowEvents_SinkHelper)helper).m_dwCookie);
         }
     }
 }
