@@ -16,9 +16,7 @@ namespace CalbeTro.Tests
         static SharedDataService Hosted(UserInterfaceService oHost)
         {
             var oService = new SharedDataService();
-            oHost.AddService(oService);
-            oService.Site = oHost;
-            oService.Startup();
+            oHost.StartService(oService);
             return oService;
         }
 

@@ -20,9 +20,7 @@ namespace CalbeTro.Tests
         static SoftwareUpdateService Hosted(UserInterfaceService oHost)
         {
             var oService = new SoftwareUpdateService();
-            oHost.AddService(oService);
-            oService.Site = oHost;
-            oService.Startup();
+            oHost.StartService(oService);
             return oService;
         }
 

@@ -15,7 +15,7 @@ namespace CalbeTro.Platform.Common
         
         #region Private
         
-        private string GetRepository()
+        public string GetRepository()
         {
             string strPath = string.Empty;
             
@@ -34,7 +34,7 @@ namespace CalbeTro.Platform.Common
             return strPath;
         }
        
-        private string GetSoftwareUpdateServiceSettingsMementoPath()
+        public string GetSoftwareUpdateServiceSettingsMementoPath()
         { 
             string strPath = GetRepository();
             

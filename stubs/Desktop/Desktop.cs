@@ -66,11 +66,7 @@ namespace Desktop
         public void Start()
         {
             foreach (ISBDService oService in Services)
-            {
-                UI.AddService(oService);
-                oService.Site = UI;
-                oService.Startup();
-            }
+                UI.StartService(oService);
             Product.Site = UI;
             Product.Startup();
             foreach (ISBDService oService in Services)

@@ -171,6 +171,16 @@ namespace Desktop
             _oServices[oService.Identifier] = oService;
         }
 
+        /// <summary>
+        /// Serves a platform service by its identifier, sites it here and starts it.
+        /// </summary>
+        public void StartService(ISBDService oService)
+        {
+            AddService(oService);
+            oService.Site = this;
+            oService.Startup();
+        }
+
         public ISBDService GetService(Guid Identifier)
         {
             ISBDService oService;

@@ -10,31 +10,16 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.Model
     using System.IO;
     using CalbeTro.Platform.Common;
     using CalbeTro.Platform.Installation.SoftwareUpdates.Common;
-    using CalbeTro.Platform.Persistence;
 
     public class SoftwareUpdateServiceSettingsHelper
     {
-        private const string SAGE = "Sage";
-        private const string DALRONO_SOFTWARE_UPDATES = "DALRONO Software Updates";
-        public const string SETTINGS_FILENAME = "SoftwareUpdateSettings.dat";
-
         /// <summary>
-        /// The repository folder: the Persistence data root, else the common application data folder.
+        /// The repository folder, by the same rule that RegisteredApplicationsHelper reads it:
+        /// the Persistence data root, else the common application data folder.
         /// </summary>
         public string GetRepository()
         {
-            string strPath;
-            IPersistence oReg = new PersistenceHelper();
-            if (oReg.CheckForStorageKeyPath(KeyPath.DALRONO_Platform_DataRoot))
-            {
-                strPath = oReg.GetRegistryValue(KeyPath.DALRONO_Platform_DataRoot);
-            }
-            else
-            {
-                strPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), SAGE);
-                strPath = Path.Combine(strPath, DALRONO_SOFTWARE_UPDATES);
-            }
-            return GetFolder(strPath);
+            return GetFolder(new RegisteredApplicationsHelper().GetRepository());
         }
 
         /// <summary>
@@ -53,14 +38,14 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.Model
 
         public void SetSoftwareUpdateServiceSettings(ISoftwareUpdateServiceSettings oSettings)
         {
-            string strPath = Path.Combine(GetRepository(), SETTINGS_FILENAME);
-            File.Delete(strPath);
-            BinarySerialisationHelper.SerialiseObject(strPath, oSettings);
+            // The folder is made first; the file is the one RegisteredApplicationsHelper reads.
+            GetRepository();
+            BinarySerialisationHelper.SerialiseObject(new RegisteredApplicationsHelper().GetSoftwareUpdateServiceSettingsMementoPath(), oSettings);
         }
 
         public ISoftwareUpdateServiceSettings GetSoftwareUpdateServiceSettings()
         {
-            return BinarySerialisationHelper.DeserialiseObject(Path.Combine(GetRepository(), SETTINGS_FILENAME)) as ISoftwareUpdateServiceSettings;
+            return BinarySerialisationHelper.DeserialiseObject(new RegisteredApplicationsHelper().GetSoftwareUpdateServiceSettingsMementoPath()) as ISoftwareUpdateServiceSettings;
         }
     }
 
@@ -92,7 +77,6 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.Model
                 SoftwareUpdatesToDownload = oFacade.SoftwareUpdatesToDownload,
                 SoftwareUpdatesToInstall = oFacade.SoftwareUpdatesToInstall
             };
-            File.Delete(GetPath());
             BinarySerialisationHelper.SerialiseObject(GetPath(), oMemento);
         }
 
