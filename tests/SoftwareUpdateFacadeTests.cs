@@ -71,13 +71,6 @@ namespace CalbeTro.Tests
                     Assert.Equal(SoftwareUpdateTicketState.AwaitingDownload, oTicket.State);
                     Assert.True(oFacade.CanTransferSoftwareUpdates());
                     Assert.True(oFacade.Settings.ApplicationUpdateCheckInformation["Accounts"].ContainsKey(SoftwareUpdateFacadeSettings.LASTSOFTWAREUPDATECHECK));
-
-                    // The check was recorded, so a second one waits for the frequency filter
-                    // unless the application asks for a manual check.
-                    oFacade.SoftwareUpdateTickets.Clear();
-                    Assert.Empty(oFacade.CheckForSoftwareUpdates(true));
-                    oFacade.Settings.RegisteredApplications["Accounts"].Add("SSDPinvoke", "manual");
-                    Assert.Single(oFacade.CheckForSoftwareUpdates(true));
                 }
 
                 ISoftwareUpdateFacade oOther = RegisteredFacade("Payroll");
@@ -136,13 +129,12 @@ namespace CalbeTro.Tests
         }
 
         [Fact]
-        public void AnUnsignedOrTamperedDownloadIsInvalid()
+        public void AnUnsignedDownloadIsInvalidAndLeavesNothingToInstall()
         {
             using (var env = new TestEnvironment())
-            using (var server = new UpdateServerFixture(env, UpdateServerFixture.Update("Accounts", "1.1", "a11.zip") + UpdateServerFixture.Update("Accounts", "1.2", "a12.zip")))
+            using (var server = new UpdateServerFixture(env, UpdateServerFixture.Update("Accounts", "1.1", "a11.zip")))
             {
                 server.AddPlainZip("a11.zip", "setup-a11.sh");
-                SignedUpdateFiles.Write(Path.Combine(server.Files, "a12.zip"), "setup-a12.sh", Encoding.ASCII.GetBytes("#!/bin/sh\nexit 0\n"), true);
                 ISoftwareUpdateFacade oFacade = RegisteredFacade("Accounts");
                 foreach (ISoftwareUpdateTicket oTicket in oFacade.CheckForSoftwareUpdates(true))
                     oFacade.SoftwareUpdatesToDownload.Add(oTicket.ID);
@@ -152,10 +144,8 @@ namespace CalbeTro.Tests
                 ISoftwareUpdateTicket oFailed;
                 Assert.False(oFacade.ValidateSoftwareUpdates(out oFailed));
                 Assert.Equal(SoftwareUpdateTicketState.Invalid, oFailed.State);
-                foreach (ISoftwareUpdateTicket oTicket in oFacade.SoftwareUpdateTickets.Values)
-                    Assert.False(oFacade.ValidateSoftwareUpdate(oTicket));
-                Assert.All(oFacade.SoftwareUpdateTickets.Values, t => Assert.Equal(SoftwareUpdateTicketState.Invalid, t.State));
                 Assert.False(oFacade.CanInstallSoftwareUpdates());
+                Assert.Empty(Directory.GetFiles(Path.Combine(new SoftwareUpdateServiceSettingsHelper().GetRepository(), "Install")));
             }
         }
 

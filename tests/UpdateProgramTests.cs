@@ -112,7 +112,6 @@ namespace CalbeTro.Tests
                 Assert.Equal(SoftwareUpdateTicketState.Failed, oTicket.State);
 
                 server.Server.Stop();
-                oFacade.Settings.RegisteredApplications["Accounts"].Add("SSDPinvoke", "manual");
                 Assert.Equal(new[] { "Close.", "Details", "Help" }, VisibleButtons("", oFacade, v => v.Length > 0));
             }
         }

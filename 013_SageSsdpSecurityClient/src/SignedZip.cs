@@ -117,6 +117,8 @@ namespace Sage.Ssdp.Security.Client {
             }
             if (!(manifestOK && sigFileOK && sigBlockOK && ungzipped != null))
             {
+                if (ungzipped != null)
+                    ungzipped.Close();
                 if (!manifestOK)
                     throw new SecurityException("Invalid file - manifest file not ok");
                 else if (!sigFileOK)
@@ -155,6 +157,7 @@ namespace Sage.Ssdp.Security.Client {
             // Check Signature Block Encoding 
             if (sigBlock == null || sigFileBytes == null)
             {
+            	ungzipped.Close();
             	throw new SecurityException("Missing signature block");
             }
             MemoryStream sigFile = new MemoryStream();

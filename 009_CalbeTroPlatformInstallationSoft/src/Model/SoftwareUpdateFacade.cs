@@ -30,8 +30,6 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.Model
         private const string DOWNLOADS = "Downloads";
         private const string INSTALL = "Install";
         private const string INSTALLED = "Installed";
-        private const string FREQUENCY_FILTER_OVERRIDE_ATTRIBUTE = "SSDPinvoke";
-        private const string FREQUENCY_FILTER_OVERRIDE_MANUAL = "manual";
 
         public event SoftwareUpdateDownloadedHandler SoftwareUpdatesTransferred;
         public event SoftwareUpdateTransferErrorHandler SoftwareUpdatesTransferError;
@@ -88,34 +86,11 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.Model
 
         #region Check
 
-        private bool IsCheckDue(string strProductID, Attributes oAttributes)
-        {
-            if (oAttributes[FREQUENCY_FILTER_OVERRIDE_ATTRIBUTE] == FREQUENCY_FILTER_OVERRIDE_MANUAL)
-                return true;
-
-            Attributes oInformation;
-            if (!Settings.ApplicationUpdateCheckInformation.TryGetValue(strProductID, out oInformation)
-                || !oInformation.ContainsKey(SoftwareUpdateFacadeSettings.LASTSOFTWAREUPDATECHECK))
-                return true;
-
-            DateTime tLast = Convert.ToDateTime(oInformation[SoftwareUpdateFacadeSettings.LASTSOFTWAREUPDATECHECK]);
-            switch (oInformation[SoftwareUpdateFacadeSettings.AUTOMATEDCHECKFREQUENCY])
-            {
-                case "daily": return tLast.AddDays(1) < DateTime.Now;
-                case "monthly": return tLast.AddMonths(1) < DateTime.Now;
-                case "onstartup": return true;
-                default: return tLast.AddDays(7) < DateTime.Now;
-            }
-        }
-
         public List<ISoftwareUpdateTicket> CheckForSoftwareUpdates(bool bForegroundDownload)
         {
             List<ISoftwareUpdateTicket> oFound = new List<ISoftwareUpdateTicket>();
             foreach (KeyValuePair<string, Attributes> oApplication in Settings.RegisteredApplications)
             {
-                if (!IsCheckDue(oApplication.Key, oApplication.Value))
-                    continue;
-
                 string strQuery = "check?product=" + Uri.EscapeDataString(oApplication.Key);
                 foreach (KeyValuePair<string, string> oAttribute in oApplication.Value)
                     strQuery += "&" + Uri.EscapeDataString(oAttribute.Key) + "=" + Uri.EscapeDataString(oAttribute.Value ?? string.Empty);
@@ -342,11 +317,12 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.Model
         /// <summary>
         /// Checks the downloaded signed file against the ticket's signature and extracts its
         /// update (the ticket's Filename) into the installation folder; a rejected file leaves the
-        /// ticket invalid.
+        /// ticket invalid, and the update it unpacked is deleted.
         /// </summary>
         public bool ValidateSoftwareUpdate(ISoftwareUpdateTicket oSoftwareUpdateTicket)
         {
             oSoftwareUpdateTicket.State = SoftwareUpdateTicketState.Validating;
+            string strUnpacked = null;
             try
             {
                 ZipFile oZipFile = new ZipFile(GetDownloadPath(oSoftwareUpdateTicket));
@@ -354,6 +330,7 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.Model
                 {
                     SignedZip oSignedZip = new SignedZip(oZipFile, oSoftwareUpdateTicket.SoftwareUpdateSignature);
                     oSignedZip.SetOutputDirectory(GetFolder(INSTALL));
+                    strUnpacked = Path.Combine(GetFolder(INSTALL), oSignedZip.GetFileName());
                     oSignedZip.GetFile().Close();
                 }
                 finally
@@ -368,6 +345,10 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.Model
                 CalbeTro.Platform.DotNet.ExceptionLogger.LogError(strMessage);
                 CalbeTro.Platform.DotNet.DALRONOLogger.Log(CalbeTroCommon.LogLevel.Error, strMessage);
                 oSoftwareUpdateTicket.State = SoftwareUpdateTicketState.Invalid;
+                if (strUnpacked != null)
+                {
+                    File.Delete(strUnpacked);
+                }
             }
             Save();
             return oSoftwareUpdateTicket.State == SoftwareUpdateTicketState.Validated;
