@@ -15,9 +15,10 @@ namespace CalbeTro.Tests
         public void SurveysFallDueByRunsDaysAndDeferral()
         {
             var oSurvey = new Survey("Accounts", Guid.NewGuid().ToString(), "1.0", SurveyType.Application) { AppInitDate = DateTime.Now, RunsBeforePrompt = 2 };
-            Settings.Current.Surveys.Add(oSurvey);
+            using (new SavedFile(Settings.FilePath))
             try
             {
+                Settings.Current.Surveys.Add(oSurvey);
                 oSurvey.AddAppRun();
                 Assert.False(oSurvey.IsDue);
                 oSurvey.AddAppRun();
@@ -45,8 +46,7 @@ namespace CalbeTro.Tests
             }
             finally
             {
-                Settings.Current.Surveys.RemoveAll(s => s.IsEqualTo(oSurvey));
-                Settings.Current.Save();
+                Settings.Reload();
             }
         }
 
@@ -59,19 +59,21 @@ namespace CalbeTro.Tests
         public void TheWebServiceAddressComesFromItsConfigurationFile()
         {
             string strFile = Path.Combine(Environment.CurrentDirectory, "SurveyServiceWSConfiguration.xml");
-            File.WriteAllText(strFile, "<WSURLConfig><Url>http://127.0.0.1:8732/SurveyService.asmx</Url></WSURLConfig>");
-            // The web service proxy starts Mono's web configuration, which then answers for the
-            // application settings, so it is made in a domain of its own.
-            AppDomain oDomain = AppDomain.CreateDomain("webservice", null, AppDomain.CurrentDomain.SetupInformation);
-            try
+            using (new SavedFile(strFile))
             {
-                oDomain.DoCallBack(ReadWebServiceUrl);
-                Assert.Equal("http://127.0.0.1:8732/SurveyService.asmx", oDomain.GetData("url"));
-            }
-            finally
-            {
-                AppDomain.Unload(oDomain);
-                File.Delete(strFile);
+                File.WriteAllText(strFile, "<WSURLConfig><Url>http://127.0.0.1:8732/SurveyService.asmx</Url></WSURLConfig>");
+                // The web service proxy starts Mono's web configuration, which then answers for the
+                // application settings, so it is made in a domain of its own.
+                AppDomain oDomain = AppDomain.CreateDomain("webservice", null, AppDomain.CurrentDomain.SetupInformation);
+                try
+                {
+                    oDomain.DoCallBack(ReadWebServiceUrl);
+                    Assert.Equal("http://127.0.0.1:8732/SurveyService.asmx", oDomain.GetData("url"));
+                }
+                finally
+                {
+                    AppDomain.Unload(oDomain);
+                }
             }
         }
 

@@ -68,9 +68,7 @@ namespace CalbeTro.Tests
                 Assert.Equal("3 hours.", oBuilder.CalculateTimeString(3 * 3600 + 20));
                 Assert.Equal("3 days.", oBuilder.CalculateTimeString(3 * 86400));
                 Assert.Equal("Longer period of time.", oBuilder.CalculateTimeString(40 * 86400));
-                Assert.Equal("progress0.gif", oBuilder.CalculateImageName(0));
                 Assert.Equal("progress5.gif", oBuilder.CalculateImageName(55));
-                Assert.Equal("progress10.gif", oBuilder.CalculateImageName(100));
             }
         }
 

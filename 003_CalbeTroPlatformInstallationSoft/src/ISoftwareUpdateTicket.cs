@@ -66,7 +66,8 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.Common
 
     /// <summary>
     /// Lifecycle in declared order: awaiting download, downloading, downloaded, validating, then
-    /// validated or invalid, then installing, installed or failed.
+    /// validated or invalid, then installing, installed or failed. A download that fails ends
+    /// in transfer failed, declared last.
     /// </summary>
     public enum SoftwareUpdateTicketState
     {

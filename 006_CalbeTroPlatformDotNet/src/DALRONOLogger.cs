@@ -71,7 +71,7 @@ namespace CalbeTro.Platform.DotNet
         /// <summary>
         /// Ends a nested log
         /// </summary>
-        /// <param name="_strMessage">This value identifies the nested log name, it must match the name passed to SBDLogger::BeginNestedLog</param>
+        /// <param name="_strMessage">This value identifies the nested log name, it must match the name passed to DALRONOLogger::BeginNestedLog</param>
         public static void EndNestedLog(string _strMessage)
         {
             //check to make sure the expected interface exists
@@ -134,7 +134,7 @@ namespace CalbeTro.Platform.DotNet
 		/// <summary>
 		/// Ends a nested developer log
 		/// </summary>
-		/// <param name="_strMessage">This value identifies the nested developer log name, it must match the name passed to SBDLogger::BeginNestedLogForDeveloper</param>
+		/// <param name="_strMessage">This value identifies the nested developer log name, it must match the name passed to DALRONOLogger::BeginNestedLogForDeveloper</param>
 		public static void EndNestedLogForDeveloper(string _strMessage)
 		{
             //check to make sure the expected interface exists

@@ -1176,9 +1176,9 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates
 
 		/// <summary>
 		/// OnApplicationShutdown method is invoked during normal shutdown sequence.  It performs as follows:
-		///   1) If the Software Update ticket state is ValidationPending, download has completed and files are in download
+		///   1) If the Software Update ticket state is Downloaded, download has completed and files are in download
 		///   folder:    perform validation.
-		///   2) If the Software Update ticket state is SafeToInstall and Validation has succeeded, perform installation.   Note:   
+		///   2) If the Software Update ticket state is Validated and Validation has succeeded, perform installation.   Note:   
 		///   user should have entered Install Now and .   
         /// 3) If the Action was install, we're coming out of Installation, so no need to check for updates/install
 		/// </summary>

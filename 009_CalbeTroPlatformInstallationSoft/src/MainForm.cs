@@ -1099,7 +1099,7 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.UI
         // Validation Worker
         private void ValidationWorker_DoWork(object sender, DoWorkEventArgs e)
         {
-            // Only tickets in TransferCompleted are validated, in list order. The loop stops at
+            // Only tickets in Downloaded are validated, in list order. The loop stops at
             // the first failure, so the tickets after it stay unvalidated. The same list is
             // returned for the completed handler to inspect. If the argument is not a list, the
             // foreach throws and the completed handler receives it as e.Error.
@@ -1120,7 +1120,7 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.UI
 
         /// <summary>
         /// As with transfers, an exception shows the generic error page and only the first
-        /// ValidationFailed ticket is reported.
+        /// Invalid ticket is reported.
         /// </summary>
         private void ValidationWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {

@@ -28,7 +28,9 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.UI
             WriteImage("error32", Resources.error32);
             WriteImage("Shield32", Resources.Shield32);
             for (int i = 0; i <= 10; i++)
+            {
                 WriteImage("progress" + i, (System.Drawing.Bitmap)Resources.ResourceManager.GetObject("progress" + i, Resources.Culture));
+            }
         }
 
         public WebBrowser WebBrowser
@@ -41,7 +43,9 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.UI
         {
             string strPath = Path.Combine(_strResourcesPath, strName + ".gif");
             if (!File.Exists(strPath))
+            {
                 oBitmap.Save(strPath, ImageFormat.Gif);
+            }
         }
 
         private string Image(string strName, string strId = null)
@@ -92,7 +96,9 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.UI
             foreach (ISoftwareUpdateTicket oTicket in oFacade.SoftwareUpdateTickets.Values)
             {
                 if (Array.IndexOf(oStates, oTicket.State) < 0)
+                {
                     continue;
+                }
                 oBuilder.Append("<tr><td><input type=\"checkbox\" checked=\"checked\" id=\"" + oTicket.ID + "\"/></td><td>"
                     + Encode(oTicket.ToString()) + "</td><td>" + Encode(SizeText(oTicket.Filesize)) + "</td><td><a href=\"sut:"
                     + oTicket.ID + "\">" + Encode(Resources.Details) + "</a></td></tr>");
@@ -154,9 +160,13 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.UI
         {
             string strText = Resources.ErrorOccurred;
             if (oTicket != null && oTicket.State == SoftwareUpdateTicketState.TransferFailed)
+            {
                 strText = Resources.DownloadFailed;
+            }
             else if (oTicket != null && oTicket.State == SoftwareUpdateTicketState.Invalid)
+            {
                 strText = Resources.Signature;
+            }
             ISoftwareUpdateTransferDetails oDetails = oTicket == null ? null : oFacade.GetSoftwareUpdateTransferDetails(oTicket.TransferID);
             return Page(Resources.SoftwareUpdates, Resources.ErrorOccurred, Image("error32.gif")
                 + Paragraph(oTicket == null ? strText : strText + " " + oTicket) + Paragraph(Resources.ContactCustomerServices)
@@ -218,14 +228,20 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.UI
             foreach (ISoftwareUpdateTicket oTicket in oFacade.SoftwareUpdateTickets.Values)
             {
                 if (oTicket.State == SoftwareUpdateTicketState.Installed)
+                {
                     oInstalled.Append("<li>" + Encode(oTicket.ToString()) + "</li>");
+                }
                 else if (oTicket.State == SoftwareUpdateTicketState.Failed)
+                {
                     iFailed++;
+                }
             }
             string strBody = oInstalled.Length == 0 ? Paragraph(Resources.NoUpdatesInstalled)
                 : Paragraph(Resources.FollowingUpdatesInstalled) + "<ul>" + oInstalled + "</ul>";
             if (iFailed > 0)
+            {
                 strBody += Paragraph(iFailed == 1 ? Resources.OneUpdateNotInstalled : Resources.ErrorOccurred);
+            }
             return Page(Resources.SoftwareUpdates, Resources.UpdatesInstalled, strBody + SettingsSection(oFacade));
         }
 
@@ -253,19 +269,33 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.UI
             long lSeconds = (long)Math.Round(Math.Max(0, dSeconds));
             long lMinutes = lSeconds / 60, lHours = lSeconds / 3600, lDays = lSeconds / 86400;
             if (lSeconds < 60)
+            {
                 return string.Format(Resources.TimeSeconds, lSeconds);
+            }
             if (lSeconds < 120)
+            {
                 return lSeconds == 60 ? Resources.TimeOneMinute : string.Format(Resources.TimeOneMinuteAndSeconds, lSeconds % 60);
+            }
             if (lSeconds < 3600)
+            {
                 return lSeconds % 60 == 0 ? string.Format(Resources.TimeMinutes, lMinutes) : string.Format(Resources.TimeMinutesAndSeconds, lMinutes, lSeconds % 60);
+            }
             if (lSeconds < 7200)
+            {
                 return lMinutes == 60 ? Resources.TimeOneHour : string.Format(Resources.TimeOneHourAndMinutes, 1, lMinutes - 60);
+            }
             if (lSeconds < 86400)
+            {
                 return string.Format(Resources.TimeHours, lHours);
+            }
             if (lSeconds < 2 * 86400)
+            {
                 return Resources.TimeOneDay;
+            }
             if (lDays < 30)
+            {
                 return string.Format(Resources.TimeDays, lDays);
+            }
             return Resources.TimeLonger;
         }
 

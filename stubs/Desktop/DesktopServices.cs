@@ -41,14 +41,6 @@ namespace Desktop
             _oItems.Insert(iIndex < 0 ? _oItems.Count : iIndex, (Option)Option);
         }
 
-        public void Remove(ref object Index)
-        {
-            ISBDOptions oParent;
-            ISBDOption oOption = Find(ref Index, out oParent);
-            if (oOption != null)
-                ((Options)oParent)._oItems.Remove((Option)oOption);
-        }
-
         public void Clear() { _oItems.Clear(); }
 
         /// <summary>

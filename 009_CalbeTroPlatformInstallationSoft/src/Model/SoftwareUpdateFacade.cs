@@ -74,7 +74,9 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.Model
             foreach (ISoftwareUpdateTicket oTicket in SoftwareUpdateTickets.Values)
             {
                 if (Array.IndexOf(oStates, oTicket.State) >= 0)
+                {
                     return true;
+                }
             }
             return false;
         }
@@ -93,7 +95,9 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.Model
             {
                 string strQuery = "check?product=" + Uri.EscapeDataString(oApplication.Key);
                 foreach (KeyValuePair<string, string> oAttribute in oApplication.Value)
+                {
                     strQuery += "&" + Uri.EscapeDataString(oAttribute.Key) + "=" + Uri.EscapeDataString(oAttribute.Value ?? string.Empty);
+                }
 
                 XmlDocument oAnswer = new XmlDocument();
                 try
@@ -109,7 +113,9 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.Model
                 foreach (XmlElement oUpdate in oAnswer.SelectNodes("/updates/update"))
                 {
                     if (FindTicket(oUpdate.GetAttribute("id")) != null)
+                    {
                         continue;
+                    }
 
                     SoftwareUpdateTicket oTicket = new SoftwareUpdateTicket
                     {
@@ -127,7 +133,9 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.Model
                         State = SoftwareUpdateTicketState.AwaitingDownload
                     };
                     foreach (KeyValuePair<string, string> oAttribute in oApplication.Value)
+                    {
                         oTicket.Attributes.Add(new CalbeTro.Platform.Common.Attribute(oAttribute.Key, oAttribute.Value));
+                    }
                     SoftwareUpdateTickets.Add(oTicket.ID, oTicket);
                     oFound.Add(oTicket);
                 }
@@ -140,7 +148,9 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.Model
                 }
                 ((Dictionary<string, string>)oInformation)[SoftwareUpdateFacadeSettings.LASTSOFTWAREUPDATECHECK] = DateTime.Now.ToString("s");
                 if (oApplication.Value.ContainsKey(SoftwareUpdateFacadeSettings.AUTOMATEDCHECKFREQUENCY))
+                {
                     ((Dictionary<string, string>)oInformation)[SoftwareUpdateFacadeSettings.AUTOMATEDCHECKFREQUENCY] = oApplication.Value[SoftwareUpdateFacadeSettings.AUTOMATEDCHECKFREQUENCY];
+                }
             }
 
             new SoftwareUpdateServiceSettingsHelper().SetSoftwareUpdateServiceSettings(Settings);
@@ -153,7 +163,9 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.Model
             foreach (ISoftwareUpdateTicket oTicket in SoftwareUpdateTickets.Values)
             {
                 if (oTicket.UpdateID == strUpdateID)
+                {
                     return oTicket;
+                }
             }
             return null;
         }
@@ -180,7 +192,9 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.Model
                     oArgs.ErrorCode = oStatistics.ErrorCode;
                     oArgs.ErrorDescription = oStatistics.ErrorDescription;
                     if (SoftwareUpdatesTransferError != null)
+                    {
                         SoftwareUpdatesTransferError(this, oArgs);
+                    }
                 }
                 else if (SoftwareUpdatesTransferred != null)
                 {
@@ -206,9 +220,13 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.Model
             TransferProgressHandler oProgress = delegate(object oSender, TransferProgressEventArgs oArgs)
             {
                 if (oWorker == null)
+                {
                     return;
+                }
                 if (oWorker.CancellationPending)
+                {
                     _oTransferManager.CancelAll();
+                }
                 oWorker.ReportProgress(iIndex, GetSoftwareUpdateTransferDetails(oArgs.Statistics.TransferID));
             };
             _oTransferManager.TransferProgress += oProgress;
@@ -218,7 +236,9 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.Model
                 {
                     ISoftwareUpdateTicket oTicket;
                     if (!SoftwareUpdateTickets.TryGetValue(oID, out oTicket))
+                    {
                         continue;
+                    }
                     if (oWorker != null && oWorker.CancellationPending)
                     {
                         e.Cancel = true;
@@ -240,7 +260,9 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.Model
                     {
                         oTicket.State = SoftwareUpdateTicketState.AwaitingDownload;
                         if (e != null)
+                        {
                             e.Cancel = true;
+                        }
                         break;
                     }
                     else
@@ -266,7 +288,9 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.Model
         {
             ITransferStatistics oStatistics = _oTransferManager.GetStatistics(oTransferID);
             if (oStatistics == null)
+            {
                 return null;
+            }
 
             SoftwareUpdateTransferDetails oDetails = new SoftwareUpdateTransferDetails
             {
@@ -369,11 +393,15 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.Model
             {
                 ISoftwareUpdateTicket oTicket;
                 if (!SoftwareUpdateTickets.TryGetValue(oID, out oTicket) || oTicket.State != SoftwareUpdateTicketState.Validated)
+                {
                     continue;
+                }
 
                 iIndex++;
                 if (oWorker != null)
+                {
                     oWorker.ReportProgress(iIndex, oTicket);
+                }
                 oTicket.State = SoftwareUpdateTicketState.Installing;
                 if (oController.Install(oTicket))
                 {
@@ -401,11 +429,17 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.Model
             foreach (ISoftwareUpdateTicket oTicket in SoftwareUpdateTickets.Values)
             {
                 if (oTicket.State == SoftwareUpdateTicketState.Downloading)
+                {
                     oTicket.State = SoftwareUpdateTicketState.AwaitingDownload;
+                }
                 else if (oTicket.State == SoftwareUpdateTicketState.Validating)
+                {
                     oTicket.State = SoftwareUpdateTicketState.Downloaded;
+                }
                 else if (oTicket.State == SoftwareUpdateTicketState.Installing)
+                {
                     oTicket.State = SoftwareUpdateTicketState.Validated;
+                }
             }
             Save();
         }

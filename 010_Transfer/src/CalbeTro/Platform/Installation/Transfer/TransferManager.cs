@@ -98,7 +98,9 @@ namespace CalbeTro.Platform.Installation.Transfer
                         oStatistics.BytesTransferred += iRead;
                         Update(oStatistics);
                         if (TransferProgress != null)
+                        {
                             TransferProgress(this, new TransferProgressEventArgs(oStatistics));
+                        }
                     }
                 }
 
@@ -112,7 +114,9 @@ namespace CalbeTro.Platform.Installation.Transfer
                 oStatistics.TransferState = TransferState.Transferred;
                 Update(oStatistics);
                 if (TransferCompleted != null)
+                {
                     TransferCompleted(this, new TransferCompletedEventArgs(oStatistics));
+                }
             }
             catch (Exception oException)
             {
@@ -120,7 +124,9 @@ namespace CalbeTro.Platform.Installation.Transfer
                 oStatistics.ErrorCode = GetErrorCode(oException);
                 oStatistics.ErrorDescription = oException.Message;
                 if (TransferError != null)
+                {
                     TransferError(this, new TransferErrorEventArgs(oStatistics));
+                }
             }
             return oStatistics;
         }
