@@ -1,7 +1,8 @@
 // Stand-in for the desktop host program. It does the host's part for the hosted services and no
 // more: hosts one product application, creates the platform services, gives them a site, starts
 // them, attaches and activates the product, raises the desktop-loaded command, shows the menu
-// options the services register and invokes their commands, and shuts everything down on close.
+// options the services and the product register and invokes their commands, shows the product's
+// window, and shuts everything down on close.
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
@@ -14,11 +15,13 @@ using CalbeTroPlatformUIInterfaces;
 namespace Desktop
 {
     /// <summary>
-    /// The one product the stand-in desktop hosts.
+    /// The one product the stand-in desktop hosts. It uses the base class's surface once: a
+    /// command with its handler, image and menu option, a splash bitmap and a window.
     /// </summary>
     public class ProductApplication : CalbeTro.Platform.DotNet.Application
     {
         public const string PRODUCT = "Accounts";
+        public const string HELLO = "AccountsHello";
 
         public ProductApplication()
         {
@@ -30,6 +33,25 @@ namespace Desktop
 
         public override Guid Identifier { get { return new Guid("{3F2C6C1E-4B8A-4F0D-9D1B-5C7E2A9F8B61}"); } }
         public override string Name { get { return PRODUCT; } }
+        protected override string SplashScreen { get { return "Desktop.Splash.bmp"; } }
+
+        public override void Startup()
+        {
+            RegisterCommands(new[] { new CommandDescriptor(HELLO, "&Accounts") { Method = "OnHello" } });
+            RegisterResourceImages("Desktop.Commands.bmp", new[] { HELLO }, SBDImageState.sbdisNormal);
+            AddOptions(((ISBDMenuService)UIService.GetService(ServiceIdentifiers.MenuService)).Options, new[] { new OptionDescriptor(HELLO) });
+            Form oWindow = new Form { Text = PRODUCT, Width = 240, Height = 120 };
+            oWindow.Controls.Add(new Label { Text = PRODUCT + " is open.", Dock = DockStyle.Fill });
+            ShowWindow(oWindow, false);
+        }
+
+        /// <summary>
+        /// The handler of the HELLO command: says so in the desktop's status text.
+        /// </summary>
+        public void OnHello(ISBDCommand oCommand, ISBDAttributes oAttributes)
+        {
+            ((DesktopForm)Control.FromHandle(UIService.hWnd)).Status = "Hello from " + PRODUCT + ".";
+        }
     }
 
     public class DesktopForm : Form
@@ -43,6 +65,8 @@ namespace Desktop
         readonly MenuStrip _oMenu = new MenuStrip();
         readonly Label _oStatus = new Label { Dock = DockStyle.Fill, TextAlign = System.Drawing.ContentAlignment.MiddleCenter };
         bool _bClosed;
+
+        public string Status { get { return _oStatus.Text; } set { _oStatus.Text = value; } }
 
         public DesktopForm()
         {

@@ -1,6 +1,7 @@
 // Stand-in for the desktop host's user interface services: the command collection, the menu's
-// option tree and the image service. They record what the hosted services register; a command is
-// invoked through the host, which passes it to every operation notify sink and its application.
+// option tree, the image service and the window manager. They record what the hosted services
+// register and show the windows they are handed; a command is invoked through the host, which
+// passes it to every operation notify sink and its application.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -127,6 +128,32 @@ namespace Desktop
     }
 
     /// <summary>
+    /// Shows each window it is handed, owned by the desktop.
+    /// </summary>
+    public class WindowManagerService : ISBDWindowManagerService, ISBDWindows
+    {
+        readonly Control _oDesktop;
+
+        public WindowManagerService(Control oDesktop) { _oDesktop = oDesktop; }
+        public ISBDWindows Windows { get { return this; } }
+        public Guid Identifier { get { return ServiceIdentifiers.WindowManagerService; } }
+        public string Name { get { return "Window Manager Service"; } }
+        public ISBDServiceSite Site { get; set; }
+        public void Startup() { }
+        public void Shutdown() { }
+
+        public void Add(object Window, SBDWindowType Type, ref object Options)
+        {
+            ((Form)Control.FromHandle(((IWin32Window)Window).Handle)).Show(_oDesktop);
+        }
+
+        public void Add(object Window, DALRONOWindowType Type, ref object Options)
+        {
+            Add(Window, SBDWindowType.sbdwtDockable, ref Options);
+        }
+    }
+
+    /// <summary>
     /// The host's user interface service, also its site: it serves the platform services by their
     /// identifiers and tells the operation notify sinks of every operation.
     /// </summary>
@@ -147,6 +174,7 @@ namespace Desktop
             AddService(this);
             AddService(Menu);
             AddService(Images);
+            AddService(new WindowManagerService(oWindow));
         }
 
         public ISBDApplication ActiveApplication { get; set; }
