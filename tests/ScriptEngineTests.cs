@@ -1,5 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using Microsoft.CodeAnalysis;
+using Microsoft.CodeAnalysis.VisualBasic;
 using Microsoft.Vsa;
 using Sage.Common.ScriptEngine;
 using Xunit;
@@ -40,6 +43,30 @@ namespace CalbeTro.Tests
                 IVsaError oError = (IVsaError)Assert.Single(oEngine.Errors);
                 Assert.Equal(3, oError.Line);
                 Assert.False(string.IsNullOrEmpty(oError.Description));
+            }
+        }
+
+        [Fact]
+        public void AScriptCallsALibraryFoundThroughBasePath()
+        {
+            using (var env = new TestEnvironment())
+            {
+                string strFolder = env.Make("scriptbase");
+                var oLibrary = VisualBasicCompilation.Create("Pricing",
+                    new[] { VisualBasicSyntaxTree.ParseText("Public Class Prices\n  Public Shared Function Net(gross As Integer) As Integer\n    Return gross - 20\n  End Function\nEnd Class\n") },
+                    new[] { MetadataReference.CreateFromFile(typeof(object).Assembly.Location) }, new VisualBasicCompilationOptions(OutputKind.DynamicallyLinkedLibrary));
+                Assert.True(oLibrary.Emit(Path.Combine(strFolder, "Pricing.dll")).Success);
+
+                var oHost = new ScriptHost();
+                using (var oEngine = new Engine())
+                {
+                    oEngine.BasePath = strFolder;
+                    Assert.True(oEngine.AddReference("Pricing", "Pricing.dll"));
+                    oEngine.AddObject("Host", typeof(ScriptHost).FullName, oHost);
+                    oEngine.AddCode("Orders", "Module Orders\n  Sub main()\n    Host.Record(\"net \" & Prices.Net(120))\n  End Sub\nEnd Module\n");
+                    Assert.True(oEngine.Run("Orders"));
+                    Assert.Equal(new[] { "net 100" }, oHost.Calls);
+                }
             }
         }
 

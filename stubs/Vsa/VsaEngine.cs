@@ -1,7 +1,8 @@
 // Stand-in for Microsoft's Visual Basic script engine (Microsoft.VisualBasic.Vsa.VsaEngine). It
 // compiles the code items as Visual Basic under the root namespace with Roslyn, makes each global
 // item a read-only property that asks the site for its instance, resolves references to
-// assemblies, reports compile errors to the site, and loads the compiled assembly on Run.
+// assemblies (under ApplicationBase first), reports compile errors to the site, and loads the
+// compiled assembly on Run, its references from the paths they were resolved to.
 using System;
 using System.Collections.Generic;
 using System.Collections.Concurrent;
@@ -18,9 +19,24 @@ namespace Microsoft.VisualBasic.Vsa
     public class VsaEngine : IVsaEngine
     {
         private static readonly ConcurrentDictionary<string, IVsaSite> sites = new ConcurrentDictionary<string, IVsaSite>();
+        private static readonly ConcurrentDictionary<string, string> referencePaths = new ConcurrentDictionary<string, string>();
         private readonly Dictionary<string, object> options = new Dictionary<string, object>();
-        private readonly ItemList items = new ItemList();
+        private readonly ItemList items;
         private byte[] image;
+
+        static VsaEngine()
+        {
+            AppDomain.CurrentDomain.AssemblyResolve += (sender, args) =>
+            {
+                string path;
+                return referencePaths.TryGetValue(new AssemblyName(args.Name).Name, out path) ? Assembly.LoadFrom(path) : null;
+            };
+        }
+
+        public VsaEngine()
+        {
+            items = new ItemList(this);
+        }
 
         public string RootMoniker { get; set; }
         public string RootNamespace { get; set; }
@@ -91,6 +107,8 @@ namespace Microsoft.VisualBasic.Vsa
         {
             if (image == null)
                 throw new VsaException("The engine has not been compiled");
+            foreach (ReferenceItem item in items.List.OfType<ReferenceItem>().Where(r => r.Path != null))
+                referencePaths[AssemblyName.GetAssemblyName(item.Path).Name] = item.Path;
             Assembly = Assembly.Load(image);
         }
 
@@ -111,12 +129,14 @@ namespace Microsoft.VisualBasic.Vsa
         private class ItemList : IVsaItems
         {
             internal readonly List<Item> List = new List<Item>();
+            private readonly VsaEngine engine;
+            public ItemList(VsaEngine engine) { this.engine = engine; }
             public int Count { get { return List.Count; } }
             public void Remove(int index) { List.RemoveAt(index); }
 
             public IVsaItem CreateItem(string name, VsaItemType itemType, VsaItemFlag itemFlag)
             {
-                Item item = itemType == VsaItemType.Code ? new CodeItem() : itemType == VsaItemType.AppGlobal ? (Item)new GlobalItem() : new ReferenceItem();
+                Item item = itemType == VsaItemType.Code ? new CodeItem() : itemType == VsaItemType.AppGlobal ? (Item)new GlobalItem() : new ReferenceItem(engine);
                 item.Name = name;
                 List.Add(item);
                 return item;
@@ -140,21 +160,27 @@ namespace Microsoft.VisualBasic.Vsa
 
         private class ReferenceItem : Item, IVsaReferenceItem
         {
+            private readonly VsaEngine engine;
             private string assemblyName;
             internal string Path;
 
+            public ReferenceItem(VsaEngine engine) { this.engine = engine; }
+
             /// <summary>
-            /// Resolved as a file (as given, or in the runtime's folder) or a loaded assembly's
-            /// name; a name that resolves to nothing throws VsaException.
+            /// Resolved as a file (under ApplicationBase, as given, or in the runtime's folder) or
+            /// a loaded assembly's name; a name that resolves to nothing throws VsaException.
             /// </summary>
             public string AssemblyName
             {
                 get { return assemblyName; }
                 set
                 {
+                    string based = System.IO.Path.Combine(engine.ApplicationBase, value);
                     string runtime = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(typeof(object).Assembly.Location), value);
                     Assembly loaded = AppDomain.CurrentDomain.GetAssemblies().FirstOrDefault(a => a.GetName().Name + ".dll" == value || a.GetName().Name == value);
-                    if (File.Exists(value))
+                    if (File.Exists(based))
+                        Path = System.IO.Path.GetFullPath(based);
+                    else if (File.Exists(value))
                         Path = System.IO.Path.GetFullPath(value);
                     else if (File.Exists(runtime))
                         Path = runtime;
