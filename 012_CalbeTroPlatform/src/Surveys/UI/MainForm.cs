@@ -44,7 +44,7 @@ namespace CalbeTro.Platform.Surveys.UI
 
         private void InitializeComponent()
         {
-            this.wbSurvey = new System.Windows.Forms.WebBrowser();
+            this.wbSurvey = new SurveyBrowser(this);
             this.SuspendLayout();
             // 
             // wbSurvey
@@ -306,6 +306,52 @@ namespace CalbeTro.Platform.Surveys.UI
 
             this.wbSurvey.DocumentStream = ms;
             
+        }
+
+        /// <summary>
+        /// The survey page's browser: once its ActiveX instance exists, that instance's
+        /// NavigateError event reaches wb2_NavigateError.
+        /// </summary>
+        private class SurveyBrowser : WebBrowser
+        {
+            private readonly MainForm form;
+            private AxHost.ConnectionPointCookie cookie;
+
+            public SurveyBrowser(MainForm form)
+            {
+                this.form = form;
+            }
+
+            protected override void CreateSink()
+            {
+                base.CreateSink();
+                cookie = new AxHost.ConnectionPointCookie(ActiveXInstance, new NavigateErrorSink(form), typeof(SHDocVw.DWebBrowserEvents2));
+            }
+
+            protected override void DetachSink()
+            {
+                if (cookie != null)
+                {
+                    cookie.Disconnect();
+                    cookie = null;
+                }
+                base.DetachSink();
+            }
+        }
+
+        private class NavigateErrorSink : System.Runtime.InteropServices.StandardOleMarshalObject, SHDocVw.DWebBrowserEvents2
+        {
+            private readonly MainForm form;
+
+            public NavigateErrorSink(MainForm form)
+            {
+                this.form = form;
+            }
+
+            public void NavigateError(object pDisp, ref object URL, ref object Frame, ref object StatusCode, ref bool Cancel)
+            {
+                form.wb2_NavigateError(pDisp, ref URL, ref Frame, ref StatusCode, ref Cancel);
+            }
         }
     }
 }
