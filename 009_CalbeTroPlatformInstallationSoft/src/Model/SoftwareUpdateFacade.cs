@@ -353,8 +353,9 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.Model
                 try
                 {
                     SignedZip oSignedZip = new SignedZip(oZipFile, oSoftwareUpdateTicket.SoftwareUpdateSignature);
-                    oSignedZip.SetOutputDirectory(GetFolder(INSTALL));
-                    strUnpacked = Path.Combine(GetFolder(INSTALL), oSignedZip.GetFileName());
+                    string strInstall = GetFolder(INSTALL);
+                    oSignedZip.SetOutputDirectory(strInstall);
+                    strUnpacked = Path.Combine(strInstall, oSignedZip.GetFileName());
                     oSignedZip.GetFile().Close();
                 }
                 finally
