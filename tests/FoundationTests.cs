@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Runtime.Serialization.Formatters.Binary;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
@@ -27,6 +29,15 @@ namespace CalbeTro.Tests
                 string strFile = Encoding.UTF8.GetString(File.ReadAllBytes(oHelper.GetPath()));
                 Assert.Contains("PLAINVALUEKEY", strFile);
                 Assert.DoesNotContain("the-secret-value", strFile);
+
+                // A value that cannot be encrypted is refused, not kept in plain form.
+                Assert.ThrowsAny<Exception>(() => oHelper.SetValue("UNSERIALISABLE", new Stopwatch()));
+                Assert.False(oHelper.SharedData.ContainsKey("UNSERIALISABLE"));
+
+                // A file holding any other type is not read.
+                using (FileStream oFile = File.Create(oHelper.GetPath()))
+                    new BinaryFormatter().Serialize(oFile, new Dictionary<string, object> { { "OTHER", new StringBuilder("x") } });
+                Assert.Empty(new SharedDataHelper().SharedData);
             }
         }
 

@@ -35,7 +35,7 @@ namespace CalbeTro.Platform.Common
 
             System.IO.MemoryStream memStream = new System.IO.MemoryStream();
             oBitmap.Save(memStream, System.Drawing.Imaging.ImageFormat.Bmp);
-            oStream.Data = memStream.GetBuffer();
+            oStream.Data = memStream.ToArray();
             memStream.Close();
 
             CalbeTroPlatformUIInterfaces.ISBDImageService imageService = (CalbeTroPlatformUIInterfaces.ISBDImageService)oUIService.GetService(
@@ -78,6 +78,7 @@ namespace CalbeTro.Platform.Common
 
             //Note that we pass the height of the image for the width of the image because add-ins require a square image in input
             imageService.LoadFromStream((CalbeTroPlatformUIInterfaces.IStream)oStream, commands, image.Height, image.Height, state);
+            image.Dispose();
         }
 
         /// <summary>

@@ -14,14 +14,15 @@ namespace CalbeTro.Platform.Common
 
             try
             {
-                RegistryKey oReg =  Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Internet Settings");
-
-                int nEnabled = Convert.ToInt32(oReg.GetValue("ProxyEnable"));
-                
-                if (nEnabled == 1)
+                using (RegistryKey oReg =  Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Internet Settings"))
                 {
-                    bEnabled = true;
-                }   
+                    int nEnabled = Convert.ToInt32(oReg.GetValue("ProxyEnable"));
+
+                    if (nEnabled == 1)
+                    {
+                        bEnabled = true;
+                    }
+                }
             }
             catch (Exception e)
             {
@@ -41,8 +42,10 @@ namespace CalbeTro.Platform.Common
 
             try
             {
-                RegistryKey oReg = Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Internet Settings");
-                strProxyString = oReg.GetValue("ProxyServer").ToString();
+                using (RegistryKey oReg = Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Internet Settings"))
+                {
+                    strProxyString = oReg.GetValue("ProxyServer").ToString();
+                }
             }
             catch (Exception e)
             {
@@ -63,9 +66,11 @@ namespace CalbeTro.Platform.Common
 
             try
             {
-                RegistryKey oReg = Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Internet Settings");
-                string strProxy = oReg.GetValue("ProxyServer").ToString();
-                proxyAddress = strProxy.Split(':')[0];
+                using (RegistryKey oReg = Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Internet Settings"))
+                {
+                    string strProxy = oReg.GetValue("ProxyServer").ToString();
+                    proxyAddress = strProxy.Split(':')[0];
+                }
             }
             catch (Exception e)
             {
@@ -86,9 +91,11 @@ namespace CalbeTro.Platform.Common
 
             try
             {
-                RegistryKey oReg = Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Internet Settings");
-                string strProxy = oReg.GetValue("ProxyServer").ToString();
-                proxyPort = strProxy.Split(':')[1];
+                using (RegistryKey oReg = Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Internet Settings"))
+                {
+                    string strProxy = oReg.GetValue("ProxyServer").ToString();
+                    proxyPort = strProxy.Split(':')[1];
+                }
             }
             catch (Exception e)
             {

@@ -162,14 +162,9 @@ namespace CalbeTro.Platform.Common
             }
             catch (Exception)
             {
-                if (SharedData.ContainsKey(strKey) == false)
-                {
-                    SharedData.Add(strKey, oValue);
-                }
-                else
-                {
-                    SharedData[strKey] = oValue;
-                }
+                // A value that cannot be encrypted is not stored at all, so no secret is kept in
+                // plain form; the caller learns that it was not saved.
+                throw;
             }
         }
 
