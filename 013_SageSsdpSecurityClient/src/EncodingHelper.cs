@@ -17,9 +17,7 @@ namespace Sage.Ssdp.Security.Client
                 return "";
         
             string bytes64;
-            ASCIIEncoding enc = new ASCIIEncoding();
-            bytes64 = enc.GetString(bytes_in);
-            bytes64 = base64Encode(bytes64);
+            bytes64 = Encode(bytes_in);
             
             return bytes64;
         }

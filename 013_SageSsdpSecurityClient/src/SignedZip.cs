@@ -229,7 +229,7 @@ namespace Sage.Ssdp.Security.Client {
                         foreach (X509Certificate issuer in issuerCollection)
                         {
                             Logger.Info("getFile checking cert " + issuer.ToString());
-                            signer.Verify(issuer);
+                            signerCert.Verify(issuer.GetPublicKey());
 
                             issuer.CheckValidity();
                             Logger.Info("check validity of expiration: " + issuer.NotAfter);
@@ -244,6 +244,10 @@ namespace Sage.Ssdp.Security.Client {
                             }
                         }
                         signerChecked = true;
+                    }
+                    if (certCollection.Count == 0)
+                    {
+                        throw new SecurityException("No certificate for signer " + signer.SignerID);
                     }
                 }
                 if (!signerChecked)
@@ -477,6 +481,7 @@ namespace Sage.Ssdp.Security.Client {
                 inFileToDigest.Add(ze.Name, Convert.ToBase64String(sha1.Hash));
             }
             catch (Exception ex) {
+                if (fos != null) fos.Close();
                 throw new SecurityException("Failed to read file", ex);
             }
             finally
@@ -510,11 +515,17 @@ namespace Sage.Ssdp.Security.Client {
             byte[] buf = new byte[4096];
             int len;
 
-            while ((len = iis.Read(buf, 0, buf.Length)) > 0)
+            try
             {
-                memStream.Write(buf, 0, len);
+                while ((len = iis.Read(buf, 0, buf.Length)) > 0)
+                {
+                    memStream.Write(buf, 0, len);
+                }
             }
-            iis.Close();
+            finally
+            {
+                iis.Close();
+            }
 
             if (memStream == null)
                 throw new FileNotFoundException("Failed to get input stream for manifest file");
