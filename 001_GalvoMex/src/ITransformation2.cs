@@ -17,6 +17,19 @@ namespace GalvoMex {
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
         void Load([In()] [MarshalAs(UnmanagedType.Interface)] MSXML2.IXMLDOMDocument2 Schema);
         
+        [DispId(2)]
+        GalvoMex.CFields SinkFields {
+            [DispId(2)]
+            [return: MarshalAs(UnmanagedType.Interface)]
+            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
+            get;
+            [DispId(2)]
+            [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
+            [param: In()]
+            [param: MarshalAs(UnmanagedType.Interface)]
+            set;
+        }
+        
         [DispId(3)]
         [return: MarshalAs(UnmanagedType.Interface)]
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
