@@ -190,7 +190,8 @@ namespace CalbeTro.Platform.DotNet
         /// <param name="commands"></param>
         protected void RegisterCommands(CommandDescriptor[] commands)
         {
-            // An unknown command type stops the loop, so no later descriptor is registered.
+            // A descriptor of an unknown command type is skipped; the later ones are still
+            // registered.
             foreach (CommandDescriptor descriptor in commands)
             {
                 ISBDCommand pSBDCommand = null;
@@ -226,7 +227,7 @@ namespace CalbeTro.Platform.DotNet
                         pSBDCommand = new CCommandCustomControl() as ISBDCommand;
                         break;
                     default:
-                        return;
+                        continue;
                 }
 
                 ((ISBDCommand2)pSBDCommand).Name = descriptor.Name;                
@@ -381,9 +382,10 @@ namespace CalbeTro.Platform.DotNet
 					throw new ArgumentOutOfRangeException( "resource", "Resource must contain a valid bitmap image" );
 				}
 
-                // The bitmap is not disposed here because the wrapper stored in Attributes keeps
-                // using it.
-                object objDummy = new ImageWrapper((Bitmap) image); 
+                // The wrapper stored in Attributes keeps using the bitmap after the stream is
+                // closed below, so it gets a copy that does not depend on the stream.
+                object objDummy = new ImageWrapper(new Bitmap(image)); 
+                image.Dispose();
                 Attributes.Add((string) "SplashScreen", ref objDummy);
 
 			}
@@ -464,6 +466,7 @@ namespace CalbeTro.Platform.DotNet
             // The frames are square, so the image height is passed as both frame width and height;
             // for example a 16x64 strip gives four 16x16 images.
             service.LoadFromStream((CalbeTroPlatformUIInterfaces.IStream)netStream, commands, image.Height, image.Height, state);
+            image.Dispose();
 
         }
 

@@ -21,9 +21,9 @@ namespace CalbeTro.Platform.DotNet
         
         short Type { get; }
 
-        int Height { get; }
-        
         int Width{ get; }
+        
+        int Height { get; }
 
         /// <summary>
         /// The member order below must be kept, because COM calls the methods by vtable slot.
