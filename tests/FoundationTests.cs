@@ -93,6 +93,10 @@ namespace CalbeTro.Tests
                 Assert.Contains("Install completed for", strLog);
                 Assert.Contains("ExitCode = 3", strLog);
                 Assert.Contains("outside the installation repository", strLog);
+
+                // Logging into a missing folder does not throw to the caller.
+                oController.InstalledRepository = Path.Combine(env.Root, "missing");
+                Assert.False(oController.Install(new SoftwareUpdateTicket { Filename = "../outside.sh" }));
             }
         }
 

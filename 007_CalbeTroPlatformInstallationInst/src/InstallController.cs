@@ -64,20 +64,20 @@ namespace CalbeTro.Platform.Installation.Install
         {
             string strLogFilePath = GetLogFilePath();
 
-            // The file is created outside the lock, so two threads can both reach File.Create. The
-            // log file lives in InstalledRepository, so that folder must exist for any message to
-            // be written.
-            if (File.Exists(strLogFilePath) == false)
-            {
-                FileStream oFileStream = File.Create(strLogFilePath);
-                oFileStream.Close();
-            }
-
+            // The log file lives in InstalledRepository, so that folder must exist for any message
+            // to be written; it is created inside the try and the lock, so a missing folder is
+            // caught below and two threads cannot both create the file.
             try
             {
                 // Enforce ThreadSafe Access
                 lock (this)
                 {
+                    if (File.Exists(strLogFilePath) == false)
+                    {
+                        FileStream oFileStream = File.Create(strLogFilePath);
+                        oFileStream.Close();
+                    }
+
                     StreamWriter swLogFile = File.AppendText(strLogFilePath);                    
                     // The timestamp uses DateTime.Now with the current culture format, so entries
                     // are local time.
@@ -122,6 +122,7 @@ namespace CalbeTro.Platform.Installation.Install
                 {
                     WriteLogFile("Install failed for " + strProcessPath + " ExitCode = " + oProcess.ExitCode.ToString());
                 }
+                oProcess.Dispose();
             }
             catch (Exception oException)
             {
