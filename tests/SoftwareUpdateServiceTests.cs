@@ -1,9 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using CalbeTro.Platform.Common;
 using CalbeTro.Platform.Installation.SoftwareUpdates;
+using CalbeTro.Platform.Installation.SoftwareUpdates.Model;
 using CalbeTroPlatformInterfaces;
 using CalbeTroPlatformUIInterfaces;
 using Desktop;
@@ -70,8 +72,45 @@ namespace CalbeTro.Tests
                 Assert.Equal(3, oHost.Commands.Cast<ISBDCommand>().Count());
                 Assert.True(oHost.Images.Images.ContainsKey(SoftwareUpdateService.CHECKFORUPDATES));
 
+                object oBefore = null;
+                oMenu.Add(new CalbeTroPlatformUI.CCommandButton { Name = "HostOption" }, ref oBefore);
                 oService.OnOperationInvoked(DALRONOOperationType.DALRONO_OP_DeactivatedApplication, oProduct, null);
-                Assert.Empty(oMenu);
+                Assert.Equal(new[] { SoftwareUpdateService.HELP, "HostOption" }, oMenu.Select(o => o.Command.Name));
+                Assert.Empty((Options)oHelp.Children);
+
+                oService.OnOperationInvoked(DALRONOOperationType.DALRONO_OP_ActivatedApplication, oProduct, null);
+                Assert.Single((Options)oHelp.Children);
+            }
+        }
+
+        [Fact]
+        public void TheDesktopsAutomaticCheckCountsAFailedCheckAndFindsNoUpdates()
+        {
+            using (var env = new TestEnvironment())
+            using (var oDesktop = new DesktopForm())
+            {
+                new SoftwareUpdateServiceSettingsHelper().SetSoftwareUpdateServiceSettings(new SoftwareUpdateFacadeSettings { DisplayConfirmation = false });
+                string strLog = Path.Combine(env.Root, "exceptions.log"), strSaved = Environment.GetEnvironmentVariable("CALBETRO_EXCEPTION_LOG");
+                Environment.SetEnvironmentVariable("CALBETRO_EXCEPTION_LOG", strLog);
+                var oInvoked = new List<string>();
+                oDesktop.UI.Invoked += c => oInvoked.Add(c.Name);
+                try
+                {
+                    oDesktop.Start();
+                    DateTime tEnd = DateTime.Now.AddSeconds(20);
+                    while (!oInvoked.Contains(SoftwareUpdateService.UPDATESFOUND) && !(File.Exists(strLog) && File.ReadAllText(strLog).Contains("RunWorkerCompleted")) && DateTime.Now < tEnd)
+                    {
+                        Application.DoEvents();
+                        System.Threading.Thread.Sleep(20);
+                    }
+                    Assert.DoesNotContain(SoftwareUpdateService.UPDATESFOUND, oInvoked);
+                    Assert.Contains("RunWorkerCompleted", File.ReadAllText(strLog));
+                }
+                finally
+                {
+                    Environment.SetEnvironmentVariable("CALBETRO_EXCEPTION_LOG", strSaved);
+                    oDesktop.Stop();
+                }
             }
         }
 

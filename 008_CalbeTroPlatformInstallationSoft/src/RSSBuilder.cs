@@ -69,9 +69,8 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates
         /// </summary>
         private void BuildChannelStart()
         {
-            // The last build date is a constant, not the time of the call. Concatenating it
-            // formats it with the current culture's DateTime.ToString, so its text can vary
-            // between machines.
+            // The last build date is a constant, not the time of the call. Like every date in
+            // the feed it is written in the RFC 822 form that RSS requires, whatever the culture.
             DateTime dtBuildDate = new DateTime(2007, 08, 01);
             this.Builder.Append("<channel>");
             this.Builder.Append("<title>Sage Software Updates News</title>");
@@ -79,7 +78,7 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates
             this.Builder.Append("<description></description>");
             this.Builder.Append("<language>en-us</language>");
             this.Builder.Append("<pubDate></pubDate>");
-            this.Builder.Append("<lastBuildDate>" + dtBuildDate + "</lastBuildDate>");
+            this.Builder.Append("<lastBuildDate>" + dtBuildDate.ToString("r") + "</lastBuildDate>");
             this.Builder.Append("<docs></docs>");
             this.Builder.Append("<generator>Sage (UK) Limited</generator>");
             this.Builder.Append("<managingEditor>editor@updates-news.example</managingEditor>");
@@ -108,7 +107,7 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates
             this.Builder.Append("<description>" + oSoftwareUpdateTicket.Description + "</description>");
             // The publish date is when the feed is built, not when the ticket was created, so it
             // changes on every call.
-            this.Builder.Append("<pubDate>" + DateTime.Now + "</pubDate>");
+            this.Builder.Append("<pubDate>" + DateTime.UtcNow.ToString("r") + "</pubDate>");
             this.Builder.Append("<guid>" + oSoftwareUpdateTicket.ID + "</guid>");
             this.Builder.Append("</item>");
         }
@@ -156,7 +155,7 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates
             this.Builder.Append("<title>Sage Software Updates</title>");
             this.Builder.Append("<link></link>");
             this.Builder.Append("<description>There are new Sage software updates available to install.</description>");
-            this.Builder.Append("<pubDate>" + DateTime.Now + "</pubDate>");
+            this.Builder.Append("<pubDate>" + DateTime.UtcNow.ToString("r") + "</pubDate>");
             this.Builder.Append("<guid></guid>");
             this.Builder.Append("</item>");
 
@@ -185,7 +184,7 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates
             this.Builder.Append("<title>Sage Software Updates</title>");
             this.Builder.Append("<link></link>");
             this.Builder.Append("<description>There are new Sage software updates available to download.</description>");
-            this.Builder.Append("<pubDate>" + DateTime.Now + "</pubDate>");
+            this.Builder.Append("<pubDate>" + DateTime.UtcNow.ToString("r") + "</pubDate>");
             this.Builder.Append("<guid></guid>");
             this.Builder.Append("</item>");
 

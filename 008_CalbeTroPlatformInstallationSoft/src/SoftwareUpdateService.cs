@@ -407,15 +407,20 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates
             _strMessage = "CalbeTro.Platform.Installation.SoftwareUpdates.SoftwareUpdateService.UnregisterMenuOptions";
             DALRONOLogger.BeginNestedLog(_strMessage);
 
-            // Clearing Options removes every option in the menu service, not only those this
-            // service added.
+            // Only the Check for Updates option that this service added is removed; the options of
+            // the host and of other services stay.
             var oDesktopContext = (ISBDUserInterfaceService)oApplication.GetService(ServiceIdentifiers.UserInterfaceService);
             if (oDesktopContext != null)
             {
                 var oMenuService = (ISBDMenuService)oDesktopContext.GetService(ServiceIdentifiers.MenuService);
                 if (oMenuService != null)
                 {
-                    oMenuService.Options.Clear();
+                    object oIndex = CHECKFORUPDATES;
+                    ISBDOptions oParent;
+                    if (oMenuService.Options.Find(ref oIndex, out oParent) != null)
+                    {
+                        oParent.Remove(ref oIndex);
+                    }
                 }
             }
             _strMessage = "CalbeTro.Platform.Installation.SoftwareUpdates.SoftwareUpdateService.UnregisterMenuOptions";
@@ -829,9 +834,9 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates
                     {
                         if (Facade.Settings.AutoDownload)
                         {
-                            // Handlers are added on every tick that reaches this point; each
-                            // handler removes itself once when it fires, so the add and the remove
-                            // must stay paired to avoid duplicate handling.
+                            // Handlers are added on every tick that reaches this point; whichever
+                            // fires removes both, so the add and the remove stay paired and nothing
+                            // is handled twice.
                             Facade.SoftwareUpdatesTransferred += SoftwareUpdatesTransferred;
                             Facade.SoftwareUpdatesTransferError += SoftwareUpdatesTransferError;
                             foreach (var oTicket in Facade.SoftwareUpdateTickets.Values)
@@ -940,7 +945,7 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates
                     oTicketServiceWorker.RunWorkerCompleted += TicketServiceWorker_RunWorkerCompleted;
                     // The catch blocks below only cover starting the worker. An exception inside
                     // DoWork arrives in RunWorkerCompleted as oEventArgs.Error, which that handler
-                    // does not read.
+                    // treats as a failed check.
                     oTicketServiceWorker.RunWorkerAsync(oApplication);
                 }
                 catch (SoftwareUpdateException oSoftwareUpdateException)
@@ -984,6 +989,11 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates
             DALRONOLogger.BeginNestedLog(_strMessage);
             try
             {
+                // A failed check is handled as a failure below and finds no updates.
+                if (oEventArgs.Error != null)
+                {
+                    throw oEventArgs.Error;
+                }
                 // Tell Desktop to Invoke Command to confirm Download
                 if (_oUpdatesFoundCommand != null)
                 {
@@ -1090,9 +1100,10 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates
         {
             _strMessage = "CalbeTro.Platform.Installation.SoftwareUpdates.SoftwareUpdatesTransferError";
             DALRONOLogger.BeginNestedLog(_strMessage);
-            // The handler unsubscribes itself first so one transfer failure is handled once; a
+            // Both handlers are unsubscribed first so one transfer failure is handled once; a
             // later download must subscribe again.
             Facade.SoftwareUpdatesTransferError -= SoftwareUpdatesTransferError;
+            Facade.SoftwareUpdatesTransferred -= SoftwareUpdatesTransferred;
             switch (oArgs.ErrorCode)
             {
                 // Each case pairs a small code with a full HRESULT-style value and maps both to
@@ -1156,8 +1167,10 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates
         {
             _strMessage = "CalbeTro.Platform.Installation.SoftwareUpdates.SoftwareUpdatesTransferred";
             DALRONOLogger.BeginNestedLog(_strMessage);
-            // Removed before the loop so the handler runs once for each subscription.
+            // Both handlers are removed before the loop so the handler runs once for each
+            // subscription.
             Facade.SoftwareUpdatesTransferred -= SoftwareUpdatesTransferred;
+            Facade.SoftwareUpdatesTransferError -= SoftwareUpdatesTransferError;
             if (Facade.Settings.AutoCheck)
             {
                 foreach (var oTicket in oArgs.SoftwareUpdateTickets)

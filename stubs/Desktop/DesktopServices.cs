@@ -45,6 +45,17 @@ namespace Desktop
         public void Clear() { _oItems.Clear(); }
 
         /// <summary>
+        /// Removes the option that Find gives for Index from the collection that holds it.
+        /// </summary>
+        public void Remove(ref object Index)
+        {
+            ISBDOptions oParent;
+            ISBDOption oOption = Find(ref Index, out oParent);
+            if (oOption != null)
+                ((Options)oParent)._oItems.Remove((Option)oOption);
+        }
+
+        /// <summary>
         /// Finds the option of the command named by Index (or at that position) anywhere in the
         /// tree, and the collection that holds it; null when there is none.
         /// </summary>

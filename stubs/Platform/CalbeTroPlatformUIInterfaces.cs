@@ -95,6 +95,7 @@ namespace CalbeTroPlatformUIInterfaces
     public interface ISBDOptions
     {
         ISBDOption Add(ISBDCommand Command, ref object Before);
+        void Remove(ref object Index);
         void Clear();
         ISBDOption Find(ref object Index, out ISBDOptions Options);
         void AddEx(ISBDOption Option, ref object Before);
