@@ -106,6 +106,9 @@ namespace CalbeTro.Tests
                     Find<RadioButton>(f, "oProxySettingsRadioButton").Checked = true;
                     Find<MaskedTextBox>(f, "oProxyAddressTextBox").Text = "http://127.0.0.1:3128";
                     Find<CheckBox>(f, "oProxyCredentialsCheckBox").Checked = true;
+                    Find<RadioButton>(f, "oBrowserSettingsRadioButton").Checked = true;
+                    Find<RadioButton>(f, "oProxySettingsRadioButton").Checked = true;
+                    Assert.True(Find<MaskedTextBox>(f, "oProxyUsernameTextBox").Enabled);
                     Find<MaskedTextBox>(f, "oProxyUsernameTextBox").Text = "proxyuser";
                     Find<MaskedTextBox>(f, "oProxyPasswordTextBox").Text = "secret";
                     Assert.Equal('*', Find<MaskedTextBox>(f, "oProxyPasswordTextBox").PasswordChar);

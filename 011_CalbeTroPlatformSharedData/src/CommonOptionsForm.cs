@@ -879,6 +879,9 @@ namespace CalbeTro.Platform.SharedData
                 {
                     oProxyCredentialsCheckBox.Checked = false;
                 }
+                // Setting Checked to the value it already has raises no change event, so the
+                // credential fields are set to follow the box here.
+                oProxyCredentialsCheckBox_CheckedChanged(oProxyCredentialsCheckBox, EventArgs.Empty);
 
                 #endregion
             }
@@ -1188,13 +1191,14 @@ namespace CalbeTro.Platform.SharedData
         /// </summary>
         private void oProxySettingsRadioButton_CheckedChanged(object sender, EventArgs e)
         {
-            // The credential fields are not re-enabled here. Their state follows the credentials
-            // check box, through its own handler.
+            // The credential fields take the state of the credentials check box again, through
+            // its own handler, since the browser choice disabled them.
             if ( oProxySettingsRadioButton.Checked )
             {
                 oProxyAddressLabel.Enabled = true;
                 oProxyAddressTextBox.Enabled = true;
                 oProxyCredentialsCheckBox.Enabled = true;
+                oProxyCredentialsCheckBox_CheckedChanged(oProxyCredentialsCheckBox, e);
             }
         }
 

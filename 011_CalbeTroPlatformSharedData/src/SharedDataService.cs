@@ -510,14 +510,14 @@ namespace CalbeTro.Platform.SharedData
                         {
                             CalbeTro.Platform.DotNet.DALRONOLogger.Log(SBCommon.LogLevel.eError, "Exception during SharedDataService Addin creation!");
                             CalbeTro.Platform.DotNet.DALRONOLogger.Log(SBCommon.LogLevel.eError, "Addin = " + strProgID);
-                            CalbeTro.Platform.DotNet.DALRONOLogger.Log(SBCommon.LogLevel.eError, "Creating Addin Type " + objCtrlType.ToString());
+                            CalbeTro.Platform.DotNet.DALRONOLogger.Log(SBCommon.LogLevel.eError, "Creating Addin Type " + objCtrlType);
                             CalbeTro.Platform.DotNet.DALRONOLogger.Log(SBCommon.LogLevel.eError, ex.Message);
                         }
                     }
-                    // This runs on every loop pass. After the loop the form holds the full list
-                    // even when the count is zero.
-                    form.AddIns = lAddIns;
                 }
+                // Set once after the loop, so the form holds the full list even when the count is
+                // zero.
+                form.AddIns = lAddIns;
 
 
                 // Extra windows that are also to be added as pages
