@@ -24,8 +24,12 @@ namespace CalbeTro.Tests
                 oSurvey.AddAppRun();
                 Assert.True(oSurvey.IsDue);
 
+                oSurvey.Defer();
+                Settings.Current.Save();
                 Settings.Reload();
-                Assert.Equal(2, Settings.Current.Surveys.Single(s => s.IsEqualTo(oSurvey)).AppRunCount);
+                Survey oStored = Settings.Current.Surveys.Single(s => s.IsEqualTo(oSurvey));
+                Assert.Equal(2, oStored.AppRunCount);
+                Assert.False(oStored.IsDue);
 
                 var oByDays = new Survey { AppInitDate = DateTime.Now.AddDays(-31) };
                 Assert.True(oByDays.IsDue);
@@ -40,9 +44,9 @@ namespace CalbeTro.Tests
 
                 oByDays.Defer();
                 Assert.True(oByDays.IsDeferred);
-                Assert.True(oByDays.IsDue);
-                oByDays.LastRunDate = DateTime.Now.AddDays(-5);
                 Assert.False(oByDays.IsDue);
+                oByDays.Defer(DateTime.Now.AddDays(-1));
+                Assert.True(oByDays.IsDue);
             }
             finally
             {
@@ -88,6 +92,15 @@ namespace CalbeTro.Tests
             XElement oXml = XElement.Parse(PropertyGatherer.AsXML(oScreen));
             Assert.Equal("Screen", oXml.Name.LocalName);
             Assert.Equal(oScreen.ToDictionary().Keys.OrderBy(k => k), oXml.Elements("Item").Select(e => (string)e.Attribute("Name")).OrderBy(k => k));
+
+            // A property with no value is gathered as empty text.
+            Assert.Equal("", (string)XElement.Parse(PropertyGatherer.AsXML(new NoValueInfo())).Element("Item").Attribute("Value"));
+        }
+
+        class NoValueInfo : InfoSupplier
+        {
+            public override string Name { get { return "Empty"; } }
+            public string Value { get { return null; } }
         }
     }
 }

@@ -45,6 +45,7 @@ namespace DorreZo
 			// Path is the chain of captions from the top-level window down, e.g. "[Main][OK]" for
 			// a child captioned OK.
 			w.path="[" + w.text + "]";
+			w.hwnd=hwnd;
 			Windows.Add(w);
 			
 			// Passes the index of the entry just added, so child callbacks find their parent's
@@ -58,6 +59,9 @@ namespace DorreZo
 		/// </summary>
 		private  bool enum_child_window_call_back(IntPtr hwnd,int parent_id)
 		{
+			// EnumChildWindows visits every descendant, and the recursion below lists the deeper
+			// ones under their own parent, so only direct children are listed here.
+			if (Win32.Functions.GetParent(hwnd) != ((Window) Windows[parent_id]).hwnd) return true;
 			Window w = new Window();
 			w.level=((Window) Windows[parent_id]).level + 1;
 			w.parent_id=parent_id;
@@ -69,6 +73,7 @@ namespace DorreZo
 			Win32.Functions.InternalGetWindowText(hwnd,sb,255);
 			w.internal_text=sb.ToString();
 			w.path=((Window) Windows[parent_id]).path + "[" + w.text + "]";
+			w.hwnd=hwnd;
 			Windows.Add(w);
 			Win32.Functions.EnumChildWindows(hwnd,new Win32.Functions.EnumProc(enum_child_window_call_back),Windows.Count-1);
 			return true;

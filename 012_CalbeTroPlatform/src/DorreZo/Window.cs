@@ -1,7 +1,7 @@
 namespace DorreZo
 {
     /// <summary>
-    /// One window found by EnumWindows: its depth, parent entry, class, captions and path.
+    /// One window found by EnumWindows: its depth, parent entry, class, captions, path and handle.
     /// </summary>
     public class Window
     {
@@ -11,5 +11,6 @@ namespace DorreZo
         public string text;
         public string internal_text;
         public string path;
+        public System.IntPtr hwnd;
     }
 }

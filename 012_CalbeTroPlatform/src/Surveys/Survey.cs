@@ -249,6 +249,7 @@ namespace CalbeTro.Platform.Surveys
         public DateTime DeferredUntilDate
         {
             get { return _deferredUntil; }
+            set { _deferredUntil = value; }
         }
 
         /// <summary>
@@ -280,9 +281,9 @@ namespace CalbeTro.Platform.Surveys
                 }
                 else
                 {
-                    // Deferred surveys ignore run counts and become due DeferDays after
-                    // LastRunDate. With no recorded run (MinValue) that point has already passed.
-                    isDue = DateTime.Now > this.LastRunDate + new TimeSpan(this._deferDays, 0, 0, 0);
+                    // Deferred surveys ignore run counts and become due once the date they were
+                    // deferred until has passed.
+                    isDue = DateTime.Now > this.DeferredUntilDate;
                 }
                 return isDue;
             }

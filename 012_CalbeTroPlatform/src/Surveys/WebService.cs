@@ -46,9 +46,11 @@ namespace CalbeTro.Platform.Surveys
                     {
                         if (instance == null)
                         {
-                            instance = new CalbeTro.Platform.Surveys.SurveyProxy.SurveyService();
+                            // The proxy is published only once it is configured, so a thread that
+                            // skips the lock never sees it half set up.
+                            CalbeTro.Platform.Surveys.SurveyProxy.SurveyService service = new CalbeTro.Platform.Surveys.SurveyProxy.SurveyService();
                             ProxySettingsHelper helper = new ProxySettingsHelper();
-                            instance.Proxy = helper.GetWebProxy();
+                            service.Proxy = helper.GetWebProxy();
 
                             // With no file, or one that cannot be read, the proxy keeps the URL it
                             // was constructed with.
@@ -60,13 +62,14 @@ namespace CalbeTro.Platform.Surveys
                                     {
                                         XmlSerializer writer = new XmlSerializer(typeof(WSURLConfig));
                                         WSURLConfig urlConfig = (WSURLConfig)writer.Deserialize(stream);
-                                        instance.Url = urlConfig.Url;
+                                        service.Url = urlConfig.Url;
                                     }
                                 }
                                 catch (System.Exception)
                                 {
                                 }
                             }
+                            instance = service;
                         }
                     }
                 }

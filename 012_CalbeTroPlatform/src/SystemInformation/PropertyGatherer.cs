@@ -81,7 +81,7 @@ namespace CalbeTro.Platform.SystemInformation
                     AttributeCollection attrs = TypeDescriptor.GetProperties(obj)[p.Name].Attributes;
                     BrowsableAttribute bAttr = (BrowsableAttribute)attrs[typeof(BrowsableAttribute)];
                     if (bAttr.Browsable)
-                        dict.Add(p.Name, p.GetValue(obj, null).ToString());
+                        dict.Add(p.Name, System.Convert.ToString(p.GetValue(obj, null)));
                 }
             }
             return dict;

@@ -28,5 +28,8 @@ namespace Win32
 
         [DllImport("user32.dll", CharSet = CharSet.Auto)]
         public static extern bool SetWindowText(IntPtr hWnd, string lpString);
+
+        [DllImport("user32.dll")]
+        public static extern IntPtr GetParent(IntPtr hWnd);
     }
 }

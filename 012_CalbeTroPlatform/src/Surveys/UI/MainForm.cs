@@ -172,6 +172,7 @@ namespace CalbeTro.Platform.Surveys.UI
                 {
                     wi.Stop();
                 }
+                form.Dispose();
             }
             else
             {
@@ -187,9 +188,9 @@ namespace CalbeTro.Platform.Surveys.UI
             // full-screen form.
             this.wbSurvey.ScriptErrorsSuppressed = true;
             wbSurvey.Navigate(t);
-            // Each call attaches one more handler, so after n calls a completed page raises
-            // SurveyCompleted n times. Navigate returns before navigation ends, so even the first
-            // Navigated reaches this handler.
+            // The handler is detached first so it is attached once however often this is called;
+            // Navigate returns before navigation ends, so even the first Navigated reaches it.
+            wbSurvey.Navigated -= new WebBrowserNavigatedEventHandler(wbSurvey_Navigated);
             wbSurvey.Navigated += new WebBrowserNavigatedEventHandler(wbSurvey_Navigated);
         }
 
@@ -215,9 +216,10 @@ namespace CalbeTro.Platform.Surveys.UI
 
         private void Document_Focusing(object sender, HtmlElementEventArgs e)
         {
-            // Only elements with an Id can be found again, so other elements are not refocused.
+            // Only elements with a non-empty Id can be found again, so other elements are not
+            // refocused.
             // The saved element is cleared either way.
-            if (element != null && element.Id != null)
+            if (element != null && !string.IsNullOrEmpty(element.Id))
             {
                 HtmlElement el = wbSurvey.Document.GetElementById(element.Id);
                 el.Focus();
@@ -287,6 +289,7 @@ namespace CalbeTro.Platform.Surveys.UI
 
             StreamReader t = new StreamReader(b);
             string strText = t.ReadToEnd();
+            t.Close();
 
             string pPath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.CommonProgramFiles);
             pPath = pPath + "/Sage DALRONO/";
