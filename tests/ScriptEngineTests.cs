@@ -30,6 +30,14 @@ namespace CalbeTro.Tests
                 Assert.True(oEngine.Run("Orders"));
                 Assert.True(oEngine.Run("Orders", "Add", new object[] { 41, "answer " }));
                 Assert.Equal(new[] { "main", "answer 42" }, oHost.Calls);
+
+                // After Reset the same global name takes a new object.
+                oEngine.Reset();
+                var oNext = new ScriptHost();
+                oEngine.AddObject("Host", typeof(ScriptHost).FullName, oNext);
+                oEngine.AddCode("Orders", Module);
+                Assert.True(oEngine.Run("Orders"));
+                Assert.Equal(new[] { "main" }, oNext.Calls);
             }
         }
 

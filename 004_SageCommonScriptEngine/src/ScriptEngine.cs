@@ -239,6 +239,9 @@ namespace Sage.Common.ScriptEngine
                 _codeRequiresCompiling = false;
             }
 
+            // A successful run leaves the engine running, and a running engine cannot be run
+            // again, so it is reset first.
+            Stop();
             _engine.Run();
 
             // With throwOnError set, GetType throws TypeLoadException for an unknown module rather
@@ -301,6 +304,10 @@ namespace Sage.Common.ScriptEngine
             {
                 _items.Remove(i);
             }
+
+            // The globals named by the removed items go with them, so their names can be added
+            // again.
+            _globals = null;
         }
 
         /// <summary>
@@ -485,7 +492,11 @@ namespace Sage.Common.ScriptEngine
         /// </summary>
         public void Dispose()
         {
-            // The engine is only dropped, not closed; any later call that uses it will throw.
+            // The engine is closed and dropped; any later call that uses it will throw.
+            if (_engine != null)
+            {
+                _engine.Close();
+            }
             _engine = null;
             _items = null;
             _errors = null;

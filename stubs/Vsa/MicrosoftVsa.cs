@@ -72,5 +72,6 @@ namespace Microsoft.Vsa
         bool Compile();
         void Run();
         void Reset();
+        void Close();
     }
 }

@@ -2,7 +2,8 @@
 // compiles the code items as Visual Basic under the root namespace with Roslyn, makes each global
 // item a read-only property that asks the site for its instance, resolves references to
 // assemblies (under ApplicationBase first), reports compile errors to the site, and loads the
-// compiled assembly on Run, its references from the paths they were resolved to.
+// compiled assembly on Run (which a running engine refuses until it is reset), its references
+// from the paths they were resolved to.
 using System;
 using System.Collections.Generic;
 using System.Collections.Concurrent;
@@ -107,6 +108,8 @@ namespace Microsoft.VisualBasic.Vsa
         {
             if (image == null)
                 throw new VsaException("The engine has not been compiled");
+            if (Assembly != null)
+                throw new VsaException("The engine is already running");
             foreach (ReferenceItem item in items.List.OfType<ReferenceItem>().Where(r => r.Path != null))
                 referencePaths[AssemblyName.GetAssemblyName(item.Path).Name] = item.Path;
             Assembly = Assembly.Load(image);
@@ -115,6 +118,18 @@ namespace Microsoft.VisualBasic.Vsa
         public void Reset()
         {
             Assembly = null;
+        }
+
+        /// <summary>
+        /// Stops the engine and lets go of its compiled code, items and site.
+        /// </summary>
+        public void Close()
+        {
+            Reset();
+            image = null;
+            items.List.Clear();
+            IVsaSite site;
+            sites.TryRemove(RootMoniker, out site);
         }
 
         private class VsaError : IVsaError
