@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
@@ -108,6 +109,15 @@ namespace CalbeTro.Tests
                 oFacade.SoftwareUpdatesToInstall.Add(oTicket.ID);
                 Assert.Equal(new[] { "Close." }, VisibleButtons(MainForm.COMMAND_INSTALL, oFacade, v => v.Length > 0));
                 Assert.Equal(SoftwareUpdateTicketState.Failed, oTicket.State);
+
+                // An install that fails shows the error page and keeps the tickets.
+                oTicket.State = SoftwareUpdateTicketState.Validated;
+                oFacade.SoftwareUpdatesToInstall.Add(oTicket.ID);
+                string strInstalled = Path.Combine(new SoftwareUpdateServiceSettingsHelper().GetRepository(), "Installed");
+                Directory.Delete(strInstalled, true);
+                File.WriteAllText(strInstalled, "");
+                Assert.Equal(new[] { "Close.", "Details", "Help" }, VisibleButtons(MainForm.COMMAND_INSTALL, oFacade, v => v.Length > 0));
+                Assert.Equal(new[] { oTicket.ID }, oFacade.SoftwareUpdatesToInstall);
 
                 server.Server.Stop();
                 Assert.Equal(new[] { "Close.", "Details", "Help" }, VisibleButtons("", oFacade, v => v.Length > 0));

@@ -714,6 +714,7 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.UI
                 {
                     DetailsForm oDetailsForm = new DetailsForm(oTicket);
                     oDetailsForm.ShowDialog();
+                    oDetailsForm.Dispose();
                 }
             }
         }
@@ -1191,11 +1192,18 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.UI
         }
 
         /// <summary>
-        /// e.Error is not inspected, so the complete page is shown either way. The page is built
-        /// from the facade before its tickets are cleaned up and the install list is cleared.
+        /// A failed install shows the generic error page and leaves the tickets as they are.
+        /// Otherwise the page is built from the facade before its tickets are cleaned up and the
+        /// install list is cleared.
         /// </summary>
         private void InstallServiceWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            if(e.Error != null)
+            {
+                ShowErrorPage(null);
+                return;
+            }
+
             // install is complete - show results
             ShowInstallationCompletePage();
             Facade.CleanUpSoftwareUpdateTickets();
@@ -1400,6 +1408,7 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.UI
             oForm.Command = COMMAND_SHOWERROR;
             oForm.UseThemes = false;
             oForm.ShowDialog();
+            oForm.Dispose();
         }
 
         #region IDocHostUIHandler Members
