@@ -1,7 +1,7 @@
 // The other half of the event providers: the workflow provider's event meets
-// _IWorkflowEvents_Event through its add_ and remove_ methods, and each provider's Finalize, which
-// Dispose calls, unadvises every sink still connected and releases the connection point.
-#pragma warning disable CS0465
+// _IWorkflowEvents_Event through its add_ and remove_ methods, and each provider's Release, which
+// Dispose and the finalizer call, unadvises every sink still connected and releases the connection
+// point.
 namespace NordeLor
 {
     using System;
@@ -55,7 +55,12 @@ namespace NordeLor
 
     internal sealed partial class _ILinkPanelEvents_EventProvider
     {
-        public void Finalize()
+        ~_ILinkPanelEvents_EventProvider()
+        {
+            Release();
+        }
+
+        private void Release()
         {
             EventProviderRelease.Release(this, ref this.m_ConnectionPoint, ref this.m_aEventSinkHelpers, helper => ((_ILinkPanelEvents_SinkHelper)helper).m_dwCookie);
         }
@@ -63,7 +68,12 @@ namespace NordeLor
 
     internal sealed partial class _IHyperlinkEvents_EventProvider
     {
-        public void Finalize()
+        ~_IHyperlinkEvents_EventProvider()
+        {
+            Release();
+        }
+
+        private void Release()
         {
             EventProviderRelease.Release(this, ref this.m_ConnectionPoint, ref this.m_aEventSinkHelpers, helper => ((_IHyperlinkEvents_SinkHelper)helper).m_dwCookie);
         }
@@ -71,7 +81,12 @@ namespace NordeLor
 
     internal sealed partial class _IDashboardEvents_EventProvider
     {
-        public void Finalize()
+        ~_IDashboardEvents_EventProvider()
+        {
+            Release();
+        }
+
+        private void Release()
         {
             EventProviderRelease.Release(this, ref this.m_ConnectionPoint, ref this.m_aEventSinkHelpers, helper => ((_IDashboardEvents_SinkHelper)helper).m_dwCookie);
         }
@@ -79,7 +94,12 @@ namespace NordeLor
 
     internal sealed partial class _IRelatedLinksEvents_EventProvider
     {
-        public void Finalize()
+        ~_IRelatedLinksEvents_EventProvider()
+        {
+            Release();
+        }
+
+        private void Release()
         {
             EventProviderRelease.Release(this, ref this.m_ConnectionPoint, ref this.m_aEventSinkHelpers, helper => ((_IRelatedLinksEvents_SinkHelper)helper).m_dwCookie);
         }
@@ -87,7 +107,12 @@ namespace NordeLor
 
     internal sealed partial class _IWorkflowEvents_EventProvider
     {
-        public void Finalize()
+        ~_IWorkflowEvents_EventProvider()
+        {
+            Release();
+        }
+
+        private void Release()
         {
             EventProviderRelease.Release(this, ref this.m_ConnectionPoint, ref this.m_aEventSinkHelpers, helper => ((_IWorkflowEvents_SinkHelper)helper).m_dwCookie);
         }

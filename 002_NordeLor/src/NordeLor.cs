@@ -69,9 +69,9 @@ using System.Runtime.InteropServices.ComTypes;
         // Methods
         public void Dispose()
         {
-            // The finalizer body runs once here, and SuppressFinalize stops the GC from running it
-            // a second time.
-            this.Finalize();
+            // The finalizer's release runs once here, and SuppressFinalize stops the GC from
+            // running it a second time.
+            this.Release();
             GC.SuppressFinalize(this);
         }
 
@@ -113,7 +113,7 @@ using System.Runtime.InteropServices.ComTypes;
         // Methods
         public void Dispose()
         {
-            this.Finalize();
+            this.Release();
             GC.SuppressFinalize(this);
         }
 
@@ -155,7 +155,7 @@ using System.Runtime.InteropServices.ComTypes;
         // Methods
         public void Dispose()
         {
-            this.Finalize();
+            this.Release();
             GC.SuppressFinalize(this);
         }
 
@@ -243,7 +243,7 @@ using System.Runtime.InteropServices.ComTypes;
         // Methods
         public void Dispose()
         {
-            this.Finalize();
+            this.Release();
             GC.SuppressFinalize(this);
         }
 
@@ -362,7 +362,7 @@ using System.Runtime.InteropServices.ComTypes;
 
         public void Dispose()
         {
-            this.Finalize();
+            this.Release();
             GC.SuppressFinalize(this);
         }
 
