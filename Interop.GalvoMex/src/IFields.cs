@@ -9,7 +9,7 @@ namespace GalvoMex {
     /// </summary>
     [ComImport()]
     [Guid("F9BECA15-BFB7-4A99-B014-FB0A4D0190D2")]
-    [TypeLibType(((short)(4160)))]
+    [TypeLibType(TypeLibTypeFlags.FDispatchable | TypeLibTypeFlags.FDual)]
     public interface IFields {
         
         [DispId(3)]

@@ -9,7 +9,7 @@ namespace GalvoMex {
     /// </summary>
     [ComImport()]
     [Guid("60B871FF-E084-4135-A1E9-AA0706E89827")]
-    [TypeLibType(((short)(4160)))]
+    [TypeLibType(TypeLibTypeFlags.FDispatchable | TypeLibTypeFlags.FDual)]
     public interface IRecords {
         
         [DispId(3)]

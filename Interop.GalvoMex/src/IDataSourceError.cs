@@ -10,7 +10,7 @@ namespace GalvoMex {
     /// </summary>
     [ComImport()]
     [Guid("1DC02CC1-AF12-4553-A5B1-E78B8381B958")]
-    [TypeLibType(((short)(4160)))]
+    [TypeLibType(TypeLibTypeFlags.FDispatchable | TypeLibTypeFlags.FDual)]
     public interface IDataSourceError {
         
         [DispId(1)]

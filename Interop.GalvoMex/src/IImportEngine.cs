@@ -6,7 +6,7 @@ namespace GalvoMex {
     
     [ComImport()]
     [Guid("0D73DB22-4CC6-46FB-8453-8FD40DB77316")]
-    [TypeLibType(((short)(4160)))]
+    [TypeLibType(TypeLibTypeFlags.FDispatchable | TypeLibTypeFlags.FDual)]
     public interface IImportEngine {
         
         /// <summary>

@@ -6,7 +6,7 @@ namespace GalvoMex {
     
     [ComImport()]
     [Guid("F34A057F-666B-4D28-A8BB-D06E200B19C7")]
-    [TypeLibType(((short)(4160)))]
+    [TypeLibType(TypeLibTypeFlags.FDispatchable | TypeLibTypeFlags.FDual)]
     public interface IErrors {
         
         /// <summary>

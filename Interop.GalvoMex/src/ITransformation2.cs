@@ -4,22 +4,19 @@ namespace GalvoMex {
     using System.Runtime.InteropServices;
     
     
-    /// <summary>
-    /// Dual interface: the order of the members below fixes their vtable slots.
-    /// </summary>
     [ComImport()]
-    [Guid("5AAEB2D9-3704-4801-BD48-F05C96A06DD7")]
-    [TypeLibType(((short)(4160)))]
-    public interface ITransformation {
+    [Guid("F39C1A67-C827-4462-A272-0B3DB78204CD")]
+    [TypeLibType(TypeLibTypeFlags.FDispatchable | TypeLibTypeFlags.FDual)]
+    public interface ITransformation2 : GalvoMex.ITransformation {
         
+        /// <summary>
+        /// Base members are repeated because COM interop leaves inherited members out of the
+        /// derived vtable; order and DispIds must follow the native layout.
+        /// </summary>
         [DispId(1)]
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
         void Load([In()] [MarshalAs(UnmanagedType.Interface)] MSXML2.IXMLDOMDocument2 Schema);
         
-        /// <summary>
-        /// Placed between Load and Transform so its accessors take the vtable slots the native
-        /// interface gives them.
-        /// </summary>
         [DispId(2)]
         GalvoMex.CFields SinkFields {
             [DispId(2)]
@@ -33,10 +30,6 @@ namespace GalvoMex {
             set;
         }
         
-        /// <summary>
-        /// Takes the error collection as an argument, unlike IImportEngine.Import, which hands one
-        /// back.
-        /// </summary>
         [DispId(3)]
         [return: MarshalAs(UnmanagedType.Interface)]
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]

@@ -6,7 +6,7 @@ namespace GalvoMex {
     
     [ComImport()]
     [Guid("E53E1A23-D3A8-47C5-95B4-E6FD9ACE2E95")]
-    [TypeLibType(((short)(4160)))]
+    [TypeLibType(TypeLibTypeFlags.FDispatchable | TypeLibTypeFlags.FDual)]
     public interface IFieldErrors {
         
         /// <summary>

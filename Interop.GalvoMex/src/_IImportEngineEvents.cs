@@ -11,7 +11,7 @@ namespace GalvoMex {
     [ComImport()]
     [Guid("BC0DE1ED-6104-4AFB-9110-DEFF48A2AFE3")]
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
-    [TypeLibType(((short)(4096)))]
+    [TypeLibType(TypeLibTypeFlags.FDispatchable)]
     public interface _IImportEngineEvents {
         
         [DispId(1)]

@@ -11,7 +11,7 @@ namespace GalvoMex {
     [ComImport()]
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     [Guid("1F23C63F-1F39-4DAF-BDAB-6C84FCD3321B")]
-    [TypeLibType(((short)(4096)))]
+    [TypeLibType(TypeLibTypeFlags.FDispatchable)]
     public interface IDataSourceEvents {
         
         [DispId(1)]

@@ -10,7 +10,7 @@ namespace GalvoMex {
     /// </summary>
     [ComImport()]
     [Guid("F4C557D7-EB8B-4EC7-B4F7-0832CA26A0FE")]
-    [TypeLibType(((short)(4160)))]
+    [TypeLibType(TypeLibTypeFlags.FDispatchable | TypeLibTypeFlags.FDual)]
     public interface IField {
         
         /// <summary>
