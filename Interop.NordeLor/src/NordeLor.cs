@@ -49,10 +49,8 @@ using System.Runtime.InteropServices.ComTypes;
     [TypeLibType(TypeLibTypeFlags.FHidden), ClassInterface(ClassInterfaceType.None)]
     public sealed class _ILinkPanelEvents_SinkHelper : _ILinkPanelEvents
     {
-        // Fields
         public int m_dwCookie;
 
-        // Constructors
         internal _ILinkPanelEvents_SinkHelper()
         {
             this.m_dwCookie = 0;
@@ -61,12 +59,11 @@ using System.Runtime.InteropServices.ComTypes;
 
     internal sealed partial class _ILinkPanelEvents_EventProvider : _ILinkPanelEvents_Event, IDisposable
     {
-        public _ILinkPanelEvents_EventProvider(object A_1)
+        public _ILinkPanelEvents_EventProvider(object connectionPointContainer)
         {
-            this.m_ConnectionPointContainer = (IConnectionPointContainer)A_1;
+            this.m_ConnectionPointContainer = (IConnectionPointContainer)connectionPointContainer;
         }
 
-        // Methods
         public void Dispose()
         {
             // The finalizer's release runs once here, and SuppressFinalize stops the GC from
@@ -80,11 +77,10 @@ using System.Runtime.InteropServices.ComTypes;
             IConnectionPoint ppCP = null;
             Guid guid = new Guid(new byte[] { 225, 50, 192, 16, 79, 198, 56, 72, 175, 144, 63, 192, 245, 29, 87, 142 });
             this.m_ConnectionPointContainer.FindConnectionPoint(ref guid, out ppCP);
-            this.m_ConnectionPoint = (IConnectionPoint)ppCP;
+            this.m_ConnectionPoint = ppCP;
             this.m_aEventSinkHelpers = new ArrayList();
         }
 
-        // Fields
         private ArrayList m_aEventSinkHelpers;
         private IConnectionPoint m_ConnectionPoint;
         private IConnectionPointContainer m_ConnectionPointContainer;
@@ -93,10 +89,8 @@ using System.Runtime.InteropServices.ComTypes;
     [TypeLibType(TypeLibTypeFlags.FHidden), ClassInterface(ClassInterfaceType.None)]
     public sealed class _IHyperlinkEvents_SinkHelper : _IHyperlinkEvents
     {
-        // Fields
         public int m_dwCookie;
 
-        // Constructors
         internal _IHyperlinkEvents_SinkHelper()
         {
             this.m_dwCookie = 0;
@@ -105,12 +99,11 @@ using System.Runtime.InteropServices.ComTypes;
 
     internal sealed partial class _IHyperlinkEvents_EventProvider : _IHyperlinkEvents_Event, IDisposable
     {
-        public _IHyperlinkEvents_EventProvider(object A_1)
+        public _IHyperlinkEvents_EventProvider(object connectionPointContainer)
         {
-            this.m_ConnectionPointContainer = (IConnectionPointContainer)A_1;
+            this.m_ConnectionPointContainer = (IConnectionPointContainer)connectionPointContainer;
         }
 
-        // Methods
         public void Dispose()
         {
             this.Release();
@@ -122,11 +115,10 @@ using System.Runtime.InteropServices.ComTypes;
             IConnectionPoint ppCP = null;
             Guid guid = new Guid(new byte[] { 157, 12, 226, 124, 152, 32, 100, 79, 154, 101, 105, 199, 4, 8, 119, 129 });
             this.m_ConnectionPointContainer.FindConnectionPoint(ref guid, out ppCP);
-            this.m_ConnectionPoint = (IConnectionPoint)ppCP;
+            this.m_ConnectionPoint = ppCP;
             this.m_aEventSinkHelpers = new ArrayList();
         }
 
-        // Fields
         private ArrayList m_aEventSinkHelpers;
         private IConnectionPoint m_ConnectionPoint;
         private IConnectionPointContainer m_ConnectionPointContainer;
@@ -135,10 +127,8 @@ using System.Runtime.InteropServices.ComTypes;
     [ClassInterface(ClassInterfaceType.None), TypeLibType(TypeLibTypeFlags.FHidden)]
     public sealed class _IDashboardEvents_SinkHelper : _IDashboardEvents
     {
-        // Fields
         public int m_dwCookie;
 
-        // Constructors
         internal _IDashboardEvents_SinkHelper()
         {
             this.m_dwCookie = 0;
@@ -147,12 +137,11 @@ using System.Runtime.InteropServices.ComTypes;
 
     internal sealed partial class _IDashboardEvents_EventProvider : _IDashboardEvents_Event, IDisposable
     {
-        public _IDashboardEvents_EventProvider(object A_1)
+        public _IDashboardEvents_EventProvider(object connectionPointContainer)
         {
-            this.m_ConnectionPointContainer = (IConnectionPointContainer)A_1;
+            this.m_ConnectionPointContainer = (IConnectionPointContainer)connectionPointContainer;
         }
 
-        // Methods
         public void Dispose()
         {
             this.Release();
@@ -164,11 +153,10 @@ using System.Runtime.InteropServices.ComTypes;
             IConnectionPoint ppCP = null;
             Guid guid = new Guid(new byte[] { 110, 143, 123, 21, 34, 239, 48, 73, 158, 226, 2, 86, 142, 225, 54, 15 });
             this.m_ConnectionPointContainer.FindConnectionPoint(ref guid, out ppCP);
-            this.m_ConnectionPoint = (IConnectionPoint)ppCP;
+            this.m_ConnectionPoint = ppCP;
             this.m_aEventSinkHelpers = new ArrayList();
         }
 
-        // Fields
         private ArrayList m_aEventSinkHelpers;
         private IConnectionPoint m_ConnectionPoint;
         private IConnectionPointContainer m_ConnectionPointContainer;
@@ -178,10 +166,9 @@ using System.Runtime.InteropServices.ComTypes;
     /// The COM object implements these members. The extern declarations only describe how calls are
     /// marshalled to it.
     /// </summary>
-    [ComImport, ClassInterface((short)0), TypeLibType((short)2), Guid("BE287D31-E897-4E1C-BFF4-62D0AE5C77DD")]
+    [ComImport, ClassInterface(ClassInterfaceType.None), TypeLibType(TypeLibTypeFlags.FCanCreate), Guid("BE287D31-E897-4E1C-BFF4-62D0AE5C77DD")]
     public class CConnectorClass : CConnector, IConnector2, IConnector
     {
-        // Properties
         extern ConnectorLocation IConnector.FromLocation { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] [param: In] set; }
 
         extern CItem IConnector.Target { [MethodImpl(MethodImplOptions.InternalCall)] [return: MarshalAs(UnmanagedType.Interface)] get; [MethodImpl(MethodImplOptions.InternalCall)] [param: In, MarshalAs(UnmanagedType.Interface)] set; }
@@ -190,7 +177,6 @@ using System.Runtime.InteropServices.ComTypes;
 
         extern ConnectorLocation IConnector.ToLocation { [MethodImpl(MethodImplOptions.InternalCall)] get; [MethodImpl(MethodImplOptions.InternalCall)] [param: In] set; }
 
-        // Methods
         [DispId(1), MethodImpl(MethodImplOptions.InternalCall), SpecialName]
         public virtual extern void let_Target([In, MarshalAs(UnmanagedType.Interface)] CItem pVal);
         /// <summary>
@@ -201,10 +187,9 @@ using System.Runtime.InteropServices.ComTypes;
         extern void IConnector.let_Target([In, MarshalAs(UnmanagedType.Interface)] CItem pVal);
     }
 
-    [ComImport, ClassInterface((short)0), Guid("78172E52-2F4F-4335-BACE-EE7D678CE8AE"), TypeLibType((short)2)]
+    [ComImport, ClassInterface(ClassInterfaceType.None), Guid("78172E52-2F4F-4335-BACE-EE7D678CE8AE"), TypeLibType(TypeLibTypeFlags.FCanCreate)]
     public class CConnectorsClass : CConnectors, IConnectors
     {
-        // Methods
         [MethodImpl(MethodImplOptions.InternalCall), DispId(3)]
         public virtual extern void Add([In, MarshalAs(UnmanagedType.Interface)] IConnector Connector);
         /// <summary>
@@ -223,10 +208,8 @@ using System.Runtime.InteropServices.ComTypes;
     [ClassInterface(ClassInterfaceType.None), TypeLibType(TypeLibTypeFlags.FHidden)]
     public sealed class _IRelatedLinksEvents_SinkHelper : _IRelatedLinksEvents
     {
-        // Fields
         public int m_dwCookie;
 
-        // Constructors
         internal _IRelatedLinksEvents_SinkHelper()
         {
             this.m_dwCookie = 0;
@@ -235,12 +218,11 @@ using System.Runtime.InteropServices.ComTypes;
 
     internal sealed partial class _IRelatedLinksEvents_EventProvider : _IRelatedLinksEvents_Event, IDisposable
     {
-        public _IRelatedLinksEvents_EventProvider(object A_1)
+        public _IRelatedLinksEvents_EventProvider(object connectionPointContainer)
         {
-            this.m_ConnectionPointContainer = (IConnectionPointContainer)A_1;
+            this.m_ConnectionPointContainer = (IConnectionPointContainer)connectionPointContainer;
         }
 
-        // Methods
         public void Dispose()
         {
             this.Release();
@@ -252,11 +234,10 @@ using System.Runtime.InteropServices.ComTypes;
             IConnectionPoint ppCP = null;
             Guid guid = new Guid(new byte[] { 52, 183, 102, 76, 137, 50, 79, 66, 172, 159, 5, 50, 97, 30, 109, 186 });
             this.m_ConnectionPointContainer.FindConnectionPoint(ref guid, out ppCP);
-            this.m_ConnectionPoint = (IConnectionPoint)ppCP;
+            this.m_ConnectionPoint = ppCP;
             this.m_aEventSinkHelpers = new ArrayList();
         }
 
-        // Fields
         private ArrayList m_aEventSinkHelpers;
         private IConnectionPoint m_ConnectionPoint;
         private IConnectionPointContainer m_ConnectionPointContainer;
@@ -266,10 +247,9 @@ using System.Runtime.InteropServices.ComTypes;
     /// Calls bind by DispId, not by declaration order, so each DispId must match the native
     /// interface.
     /// </summary>
-    [ComImport, Guid("DE1911DF-FEC7-47DF-AC95-BFA8C1CC0C22"), ClassInterface((short)0), TypeLibType((short)2)]
+    [ComImport, Guid("DE1911DF-FEC7-47DF-AC95-BFA8C1CC0C22"), ClassInterface(ClassInterfaceType.None), TypeLibType(TypeLibTypeFlags.FCanCreate)]
     public class CDashboardCallbackClass : CDashboardCallback, IDashboardCallback
     {
-        // Methods
         [MethodImpl(MethodImplOptions.InternalCall), DispId(9)]
         public virtual extern void Cursor();
         /// <summary>
@@ -294,11 +274,9 @@ using System.Runtime.InteropServices.ComTypes;
     [TypeLibType(TypeLibTypeFlags.FHidden), ClassInterface(ClassInterfaceType.None)]
     public sealed class _IWorkflowEvents_SinkHelper : _IWorkflowEvents
     {
-        // Fields
         public _IWorkflowEvents_InfoImageClickEventHandler m_InfoImageClickDelegate;
         public int m_dwCookie;
 
-        // Constructors
         internal _IWorkflowEvents_SinkHelper()
         {
             // The cookie stays 0 until Advise assigns one.
@@ -306,29 +284,27 @@ using System.Runtime.InteropServices.ComTypes;
             this.m_InfoImageClickDelegate = null;
         }
 
-        // Methods
-        public void InfoImageClick(CItem A_1)
+        public void InfoImageClick(CItem item)
         {
             // The delegate is assigned after Advise. An event raised in between sees null here and
             // is dropped instead of throwing.
             if (this.m_InfoImageClickDelegate != null)
             {
-                this.m_InfoImageClickDelegate(A_1);
+                this.m_InfoImageClickDelegate(item);
             }
         }
     }
 
     internal sealed partial class _IWorkflowEvents_EventProvider : _IWorkflowEvents_Event, IDisposable
     {
-        public _IWorkflowEvents_EventProvider(object A_1)
+        public _IWorkflowEvents_EventProvider(object connectionPointContainer)
         {
             // The cast happens at construction and throws InvalidCastException if the object is
             // not a connection point container. No connection is made until a handler is added.
-            this.m_ConnectionPointContainer = (IConnectionPointContainer)A_1;
+            this.m_ConnectionPointContainer = (IConnectionPointContainer)connectionPointContainer;
         }
 
-        // Methods
-        public void add_InfoImageClick(_IWorkflowEvents_InfoImageClickEventHandler A_1)
+        public void add_InfoImageClick(_IWorkflowEvents_InfoImageClickEventHandler handler)
         {
             // Add and remove both lock this instance, so the list and the connection point change
             // together.
@@ -341,18 +317,18 @@ using System.Runtime.InteropServices.ComTypes;
                 {
                     this.Init();
                 }
-                _IWorkflowEvents_SinkHelper helper1 = new _IWorkflowEvents_SinkHelper();
+                _IWorkflowEvents_SinkHelper helper = new _IWorkflowEvents_SinkHelper();
                 int cookie = 0;
                 // Each handler gets its own sink and cookie. The cookie is stored so that remove
                 // can pass it to Unadvise.
-                this.m_ConnectionPoint.Advise(helper1, out cookie);
-                helper1.m_dwCookie = cookie;
+                this.m_ConnectionPoint.Advise(helper, out cookie);
+                helper.m_dwCookie = cookie;
                 // Combining with the null field yields the handler itself, so the field equals the
                 // handler that Equals is checked against at removal.
-                helper1.m_InfoImageClickDelegate = (_IWorkflowEvents_InfoImageClickEventHandler)Delegate.Combine(helper1.m_InfoImageClickDelegate, A_1);
+                helper.m_InfoImageClickDelegate = (_IWorkflowEvents_InfoImageClickEventHandler)Delegate.Combine(helper.m_InfoImageClickDelegate, handler);
                 // The helper is listed only after Advise succeeds. If Advise throws, nothing is
                 // added.
-                this.m_aEventSinkHelpers.Add(helper1);
+                this.m_aEventSinkHelpers.Add(helper);
             }
             finally
             {
@@ -373,13 +349,13 @@ using System.Runtime.InteropServices.ComTypes;
             // container does not expose it.
             Guid guid = new Guid(new byte[] { 167, 217, 222, 235, 243, 54, 16, 64, 172, 145, 126, 57, 96, 120, 203, 219 });
             this.m_ConnectionPointContainer.FindConnectionPoint(ref guid, out ppCP);
-            this.m_ConnectionPoint = (IConnectionPoint)ppCP;
+            this.m_ConnectionPoint = ppCP;
             // Init runs only while the connection point is null, and the list is nulled together
             // with it, so replacing the list here drops no live sink.
             this.m_aEventSinkHelpers = new ArrayList();
         }
 
-        public void remove_InfoImageClick(_IWorkflowEvents_InfoImageClickEventHandler A_1)
+        public void remove_InfoImageClick(_IWorkflowEvents_InfoImageClickEventHandler handler)
         {
             Monitor.Enter(this);
             try
@@ -396,16 +372,16 @@ using System.Runtime.InteropServices.ComTypes;
                     {
                         do
                         {
-                            _IWorkflowEvents_SinkHelper helper1 = (_IWorkflowEvents_SinkHelper)this.m_aEventSinkHelpers[index];
+                            _IWorkflowEvents_SinkHelper helper = (_IWorkflowEvents_SinkHelper)this.m_aEventSinkHelpers[index];
                             // Equals matches delegates with the same target and method. Only the
                             // first matching helper is removed, so a handler added twice must be
                             // removed twice.
-                            if (helper1.m_InfoImageClickDelegate != null && helper1.m_InfoImageClickDelegate.Equals(A_1))
+                            if (helper.m_InfoImageClickDelegate != null && helper.m_InfoImageClickDelegate.Equals(handler))
                             {
                                 // The helper leaves the list before Unadvise, so if Unadvise
                                 // throws, the list no longer holds it.
                                 this.m_aEventSinkHelpers.RemoveAt(index);
-                                this.m_ConnectionPoint.Unadvise(helper1.m_dwCookie);
+                                this.m_ConnectionPoint.Unadvise(helper.m_dwCookie);
                                 // When the last sink goes, the connection point is released and
                                 // both fields are nulled, so the next add calls Init again and
                                 // gets a fresh connection point.
@@ -429,7 +405,6 @@ using System.Runtime.InteropServices.ComTypes;
             }
         }
 
-        // Fields
         private ArrayList m_aEventSinkHelpers;
         private IConnectionPoint m_ConnectionPoint;
         private IConnectionPointContainer m_ConnectionPointContainer;

@@ -10,11 +10,11 @@ using System.Security;
 namespace NordeLor
 {
     /// <summary>
-    /// Connector interface. TypeLibType 4160 marks it dispatchable, so each accessor pair shares
+    /// Connector interface. TypeLibType marks it dispatchable, so each accessor pair shares
     /// one DispId.
     /// </summary>
     [ComImport]
-    [TypeLibType(4160)]
+    [TypeLibType(TypeLibTypeFlags.FDispatchable | TypeLibTypeFlags.FDual)]
     [Guid("BB75B81A-D7A1-4F79-AF72-6BA5DE58A833")]
     public interface IConnector
     {

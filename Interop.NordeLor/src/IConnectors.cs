@@ -15,7 +15,7 @@ namespace NordeLor
     /// </summary>
     [Guid("8E5EDFF7-C15C-48F4-B414-64DE2DACD20A")]
     [ComImport]
-    [TypeLibType(4160)]
+    [TypeLibType(TypeLibTypeFlags.FDispatchable | TypeLibTypeFlags.FDual)]
     public interface IConnectors
     {
         /// <summary>

@@ -12,9 +12,9 @@ namespace NordeLor
     /// <summary>
     /// COM class wrapper for a column collection.
     /// </summary>
-    [TypeLibType(2)]
+    [TypeLibType(TypeLibTypeFlags.FCanCreate)]
     [ComImport]
-    [ClassInterface((short)0)]
+    [ClassInterface(ClassInterfaceType.None)]
     [Guid("9CFCAE25-9371-4494-B537-3145783C4DB0")]
     public class CRawDataTableColumnsClass : CRawDataTableColumns, IRawDataTableColumns
     {

@@ -4,13 +4,13 @@ namespace NordeLor {
     
     
     /// <summary>
-    /// The dashboard's COM interface. TypeLibType 4160 combines the dual and dispatchable flags, so
+    /// The dashboard's COM interface. TypeLibType combines the dual and dispatchable flags, so
     /// callers may bind early through the vtable or late through IDispatch by DispId. Vtable slots
     /// follow declaration order, so members must not be reordered, inserted or removed.
     /// </summary>
     [System.Runtime.InteropServices.ComImportAttribute()]
     [System.Runtime.InteropServices.GuidAttribute("9E8A4000-F9F5-4A20-AC80-287D697DAD45")]
-    [System.Runtime.InteropServices.TypeLibTypeAttribute(((short)(4160)))]
+    [TypeLibType(TypeLibTypeFlags.FDispatchable | TypeLibTypeFlags.FDual)]
     [System.Reflection.DefaultMemberAttribute("Name")]
     public interface IDashboard : ISBDControl {
         
@@ -111,7 +111,7 @@ namespace NordeLor {
     /// </summary>
     [System.Runtime.InteropServices.ComImportAttribute()]
     [System.Runtime.InteropServices.GuidAttribute("32CF7787-3CA0-488B-BC3A-3D55633CB150")]
-    [System.Runtime.InteropServices.TypeLibTypeAttribute(((short)(4160)))]
+    [TypeLibType(TypeLibTypeFlags.FDispatchable | TypeLibTypeFlags.FDual)]
     [System.Reflection.DefaultMemberAttribute("Name")]
     public interface IDashboard2 : IDashboard {
         
@@ -192,7 +192,7 @@ namespace NordeLor {
     /// </summary>
     [System.Runtime.InteropServices.ComImportAttribute()]
     [System.Runtime.InteropServices.GuidAttribute("FF427A68-FA64-4692-8530-AFDE62010559")]
-    [System.Runtime.InteropServices.TypeLibTypeAttribute(((short)(4160)))]
+    [TypeLibType(TypeLibTypeFlags.FDispatchable | TypeLibTypeFlags.FDual)]
     [System.Reflection.DefaultMemberAttribute("Name")]
     public interface IDashboard3 : IDashboard2 {
         
@@ -281,7 +281,7 @@ namespace NordeLor {
     /// </summary>
     [System.Runtime.InteropServices.ComImportAttribute()]
     [System.Runtime.InteropServices.GuidAttribute("0B496755-3FE9-4341-989D-E37691919A92")]
-    [System.Runtime.InteropServices.TypeLibTypeAttribute(((short)(4160)))]
+    [TypeLibType(TypeLibTypeFlags.FDispatchable | TypeLibTypeFlags.FDual)]
     [System.Reflection.DefaultMemberAttribute("Name")]
     public interface IDashboard4 : IDashboard3 {
         
@@ -323,7 +323,7 @@ namespace NordeLor {
     /// </summary>
     [System.Runtime.InteropServices.ComImportAttribute()]
     [System.Runtime.InteropServices.GuidAttribute("F3A23FC9-5A40-4CA6-9A8D-C0AC9E282743")]
-    [System.Runtime.InteropServices.TypeLibTypeAttribute(((short)(4160)))]
+    [TypeLibType(TypeLibTypeFlags.FDispatchable | TypeLibTypeFlags.FDual)]
     public interface IDashboardCallback {
         
         [System.Runtime.InteropServices.DispIdAttribute(1)]
@@ -377,7 +377,7 @@ namespace NordeLor {
     /// </summary>
     [System.Runtime.InteropServices.ComImportAttribute()]
     [System.Runtime.InteropServices.GuidAttribute("EDCD3B08-040C-4A86-8F16-1B2CD18029CF")]
-    [System.Runtime.InteropServices.TypeLibTypeAttribute(((short)(4160)))]
+    [TypeLibType(TypeLibTypeFlags.FDispatchable | TypeLibTypeFlags.FDual)]
     public interface IDashboardPage {
         
         [System.Runtime.InteropServices.DispIdAttribute(1)]
@@ -459,7 +459,7 @@ namespace NordeLor {
     /// </summary>
     [System.Runtime.InteropServices.ComImportAttribute()]
     [System.Runtime.InteropServices.GuidAttribute("659089E3-9547-479F-A779-6B7C16E1E3DB")]
-    [System.Runtime.InteropServices.TypeLibTypeAttribute(((short)(4160)))]
+    [TypeLibType(TypeLibTypeFlags.FDispatchable | TypeLibTypeFlags.FDual)]
     public interface IDashboardPage2 : IDashboardPage {
         
         [System.Runtime.InteropServices.DispIdAttribute(1)]
@@ -544,7 +544,7 @@ namespace NordeLor {
     /// </summary>
     [System.Runtime.InteropServices.ComImportAttribute()]
     [System.Runtime.InteropServices.GuidAttribute("ECD9560A-7E1D-4ED7-ACDC-961C7BA1FDC1")]
-    [System.Runtime.InteropServices.TypeLibTypeAttribute(((short)(4160)))]
+    [TypeLibType(TypeLibTypeFlags.FDispatchable | TypeLibTypeFlags.FDual)]
     public interface IDashboardPage3 : IDashboardPage2 {
         
         [System.Runtime.InteropServices.DispIdAttribute(3)]
@@ -568,7 +568,7 @@ namespace NordeLor {
     /// </summary>
     [System.Runtime.InteropServices.ComImportAttribute()]
     [System.Runtime.InteropServices.GuidAttribute("72D631F8-D3FC-4398-9674-3D3694340AB5")]
-    [System.Runtime.InteropServices.TypeLibTypeAttribute(((short)(4160)))]
+    [TypeLibType(TypeLibTypeFlags.FDispatchable | TypeLibTypeFlags.FDual)]
     public interface IDataReaders {
         
         [System.Runtime.InteropServices.DispIdAttribute(2)]
@@ -587,7 +587,7 @@ namespace NordeLor {
     /// </summary>
     [System.Runtime.InteropServices.ComImportAttribute()]
     [System.Runtime.InteropServices.GuidAttribute("8C51222F-C7E2-4E79-8844-D481684A508B")]
-    [System.Runtime.InteropServices.TypeLibTypeAttribute(((short)(4160)))]
+    [TypeLibType(TypeLibTypeFlags.FDispatchable | TypeLibTypeFlags.FDual)]
     public interface IDataSources {
         
         [System.Runtime.InteropServices.DispIdAttribute(2)]

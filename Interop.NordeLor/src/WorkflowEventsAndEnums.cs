@@ -4,9 +4,6 @@ namespace NordeLor {
     using System.Runtime.CompilerServices;
     
     
-    /// Return Type: void
-    ///Item: CItem*
-    ///NordeLor._IWorkflowEvents_InfoImageClickEventHandler
     [ComVisibleAttribute(false)]
     public delegate void _IWorkflowEvents_InfoImageClickEventHandler([In] [MarshalAs(UnmanagedType.Interface)] CItem Item);
     

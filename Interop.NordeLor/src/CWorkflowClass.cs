@@ -16,11 +16,11 @@ namespace NordeLor
     /// DispIds and explicit IWorkflow members, and both sets must keep the same signatures.
     /// </summary>
     [DefaultMember("Name")]
-    [TypeLibType(34)]
+    [TypeLibType(TypeLibTypeFlags.FCanCreate | TypeLibTypeFlags.FControl)]
     [ComSourceInterfaces("NordeLor._IWorkflowEvents\0\0")]
     [ComImport]
     [Guid("06293D58-652B-4508-BCBC-B241FB1EDD04")]
-    [ClassInterface((short)0)]
+    [ClassInterface(ClassInterfaceType.None)]
     public class CWorkflowClass : CWorkflow, _IWorkflowEvents_Event, IWorkflow2, IWorkflow
     {
         [DispId(101)]

@@ -18,11 +18,11 @@ namespace NordeLor
     /// _IRelatedLinksEvents_Event.
     /// </summary>
     [DefaultMember("Name")]
-    [TypeLibType(2)]
+    [TypeLibType(TypeLibTypeFlags.FCanCreate)]
     [ComSourceInterfaces("NordeLor._IRelatedLinksEvents\0\0")]
     [ComImport]
     [Guid("63D92E18-DBB1-4C90-B227-AC681E564003")]
-    [ClassInterface((short)0)]
+    [ClassInterface(ClassInterfaceType.None)]
     public class CRelatedLinksClass : CRelatedLinks, _IRelatedLinksEvents_Event, IRelatedLinks2, IRelatedLinks
     {
         /// <summary>

@@ -14,7 +14,7 @@ namespace NordeLor
     /// this interface.
     /// </summary>
     [ComImport]
-    [TypeLibType(4160)]
+    [TypeLibType(TypeLibTypeFlags.FDispatchable | TypeLibTypeFlags.FDual)]
     [Guid("40A20993-75AC-43B3-84B1-68EA8D846214")]
     public interface IConnector2 : IConnector
     {

@@ -10,7 +10,7 @@ namespace NordeLor
     [ComImport]
     [Guid("2A445324-653F-4E5E-9494-60A443A0D114")]
     [ClassInterface(ClassInterfaceType.None)]
-    [TypeLibType(2)]
+    [TypeLibType(TypeLibTypeFlags.FCanCreate)]
     public class CItemsClass : IItems, CItems
     {
         /// <summary>
@@ -51,7 +51,7 @@ namespace NordeLor
     
     [Guid("AE58B597-5420-4E6B-A361-170C2F783589")]
     [ClassInterface(ClassInterfaceType.None)]
-    [TypeLibType(2)]
+    [TypeLibType(TypeLibTypeFlags.FCanCreate)]
     [DefaultMember("Name")]
     [ComSourceInterfaces("NordeLor._ILinkPanelEvents\0\0")]
     [ComImport]
@@ -80,7 +80,7 @@ namespace NordeLor
     [ComImport]
     [Guid("179BA486-2833-482A-9EED-B37122002B65")]
     [ClassInterface(ClassInterfaceType.None)]
-    [TypeLibType(2)]
+    [TypeLibType(TypeLibTypeFlags.FCanCreate)]
     public class CPanelsClass : IPanels, CPanels
     {
         [MethodImpl(MethodImplOptions.InternalCall)]

@@ -15,8 +15,8 @@ namespace NordeLor
     /// the runtime to the COM object rather than to a C# body.
     /// </summary>
     [ComImport]
-    [TypeLibType(2)]
-    [ClassInterface((short)0)]
+    [TypeLibType(TypeLibTypeFlags.FCanCreate)]
+    [ClassInterface(ClassInterfaceType.None)]
     [Guid("E3690BB3-C813-4BD0-8142-965345F62E0F")]
     public class CRawDataTableColumnClass : CRawDataTableColumn, IRawDataTableColumn3, IRawDataTableColumn2, IRawDataTableColumn
     {
