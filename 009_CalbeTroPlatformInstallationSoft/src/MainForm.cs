@@ -1356,7 +1356,7 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.UI
         /// </summary>
         private void oCancelAutomatedDownloadButton_Click(object sender, EventArgs e)
         {
-            Facade.CancelSoftwareUpdateTransers();
+            Facade.CancelSoftwareUpdateTransfers();
             ShowAutomatedTransferCancelledPage();
         }
 

@@ -279,7 +279,7 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.Model
             return oTickets;
         }
 
-        public void CancelSoftwareUpdateTransers()
+        public void CancelSoftwareUpdateTransfers()
         {
             _oTransferManager.CancelAll();
         }

@@ -76,7 +76,7 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.Common
 
         void ReviewSoftwareUpdates();
 
-        void CancelSoftwareUpdateTransers();
+        void CancelSoftwareUpdateTransfers();
 
         bool CanValidateSoftwareUpdates();
         /// <summary>
