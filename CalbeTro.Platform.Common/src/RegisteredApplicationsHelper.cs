@@ -13,7 +13,7 @@ namespace CalbeTro.Platform.Common
         private const string DALRONO_SOFTWARE_UPDATES = "DALRONO Software Updates";
         private const string SETTINGS_FILENAME = "SoftwareUpdateSettings.dat";
         
-        #region Private
+        #region Paths
         
         public string GetRepository()
         {

@@ -99,7 +99,7 @@ namespace CalbeTro.Platform.Common
             }
             catch (Exception e)
             {
-                _strMessage = "CalbeTro.Platform.Common.ProxySettings.GetProxyServer.GetProxyPort: Exception: " + e.Message;
+                _strMessage = "CalbeTro.Platform.Common.ProxySettings.GetProxyPort: Exception: " + e.Message;
                 CalbeTro.Platform.DotNet.ExceptionLogger.LogError(_strMessage);
                 CalbeTro.Platform.DotNet.DALRONOLogger.Log(CalbeTroCommon.LogLevel.sevError, _strMessage);
 

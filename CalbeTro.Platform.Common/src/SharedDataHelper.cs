@@ -109,7 +109,7 @@ namespace CalbeTro.Platform.Common
                 {
                     oValue = SharedData[strKey];
 
-                    byte[] oEncrypted = (byte[])oValue as byte[];
+                    byte[] oEncrypted = oValue as byte[];
                     if (oEncrypted == null)
                     {
                         throw new Exception("Decrypted byte array is null");
@@ -144,8 +144,7 @@ namespace CalbeTro.Platform.Common
                 byte[] oByteArray = ObjectByteArrayConverter.ObjectToByteArray(oValue);
                 byte[] oEncrypted = DPAPI.Encrypt(DPAPI.KeyType.UserKey, oByteArray, Entropy, strDescription);
 
-                object oEncryptedResult = oEncrypted;
-                if (oEncryptedResult == null)
+                if (oEncrypted == null)
                 {
                     throw new Exception("Encrypted Object is null");
                 }
@@ -153,11 +152,11 @@ namespace CalbeTro.Platform.Common
                 //edit dictionary
                 if (SharedData.ContainsKey(strKey) == false)
                 {
-                    SharedData.Add(strKey, oEncryptedResult);
+                    SharedData.Add(strKey, oEncrypted);
                 }
                 else
                 {
-                    SharedData[strKey] = oEncryptedResult;
+                    SharedData[strKey] = oEncrypted;
                 }
             }
             catch (Exception)

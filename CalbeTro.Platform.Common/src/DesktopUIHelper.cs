@@ -157,12 +157,12 @@ namespace CalbeTro.Platform.Common
 
         public void ShowWindow(CalbeTroPlatformUIInterfaces.ISBDUserInterfaceService oUIService, System.Windows.Forms.IWin32Window form, bool hosted)
         {
-            CalbeTroPlatformUIInterfaces.ISBDWindowManagerService oRightPane
+            CalbeTroPlatformUIInterfaces.ISBDWindowManagerService oWindowManager
                 = (CalbeTroPlatformUIInterfaces.ISBDWindowManagerService)oUIService.GetService(DotNet.ServiceIdentifiers.WindowManagerService);
 
-            DotNet.WindowWrapper form1 = new DotNet.WindowWrapper(oRightPane, form);
+            DotNet.WindowWrapper oWindow = new DotNet.WindowWrapper(oWindowManager, form);
             Object options = null;
-            oRightPane.Windows.Add(form1, hosted? CalbeTroPlatformUIInterfaces.DALRONOWindowType.wtHostedControl : CalbeTroPlatformUIInterfaces.DALRONOWindowType.wtModelessDialog, ref options);
+            oWindowManager.Windows.Add(oWindow, hosted? CalbeTroPlatformUIInterfaces.DALRONOWindowType.wtHostedControl : CalbeTroPlatformUIInterfaces.DALRONOWindowType.wtModelessDialog, ref options);
         }
     }
 }
