@@ -50,8 +50,8 @@ namespace CalbeTro.Platform.DotNet
         /// <summary>
         /// Starts a nested log
         /// </summary>
-        /// <param name="_strMessage">This value identifies the nested log name</param>
-        public static void BeginNestedLog(string _strMessage)
+        /// <param name="strMessage">This value identifies the nested log name</param>
+        public static void BeginNestedLog(string strMessage)
         {
             //check to make sure the expected interface exists
             //stops us getting a fatal exception from using an older version of Common.dll which didn't implemnt ILogger2.
@@ -61,7 +61,7 @@ namespace CalbeTro.Platform.DotNet
                 // Every call gets a fresh logger instance; any nesting has to be tracked by the
                 // logger itself, not by this object.
                 CalbeTroCommon.CLogger sageLog = LoggerInstance;
-                ((CalbeTroCommon.ILogger3)sageLog).BeginNestedLog(ref _strMessage);
+                ((CalbeTroCommon.ILogger3)sageLog).BeginNestedLog(ref strMessage);
             }
             catch (System.InvalidCastException)
             {
@@ -71,8 +71,8 @@ namespace CalbeTro.Platform.DotNet
         /// <summary>
         /// Ends a nested log
         /// </summary>
-        /// <param name="_strMessage">This value identifies the nested log name, it must match the name passed to DALRONOLogger::BeginNestedLog</param>
-        public static void EndNestedLog(string _strMessage)
+        /// <param name="strMessage">This value identifies the nested log name, it must match the name passed to DALRONOLogger::BeginNestedLog</param>
+        public static void EndNestedLog(string strMessage)
         {
             //check to make sure the expected interface exists
             //stops us getting a fatal exception from using an older version of Common.dll which didn't implemnt ILogger2.
@@ -82,7 +82,7 @@ namespace CalbeTro.Platform.DotNet
                 // The name must match the one given to BeginNestedLog, or the nesting will not
                 // close.
                 CalbeTroCommon.CLogger sageLog = LoggerInstance;
-                ((CalbeTroCommon.ILogger3)sageLog).EndNestedLog(ref _strMessage);
+                ((CalbeTroCommon.ILogger3)sageLog).EndNestedLog(ref strMessage);
             }
             catch (System.InvalidCastException)
             {
@@ -93,8 +93,8 @@ namespace CalbeTro.Platform.DotNet
         /// Writes a log record
         /// </summary>
         /// <param name="logLevel">Indicates the log level</param>
-        /// <param name="_strMessage">This value contains a custom log record, up to 256 characters</param>
-        public static void Log(LogLevel logLevel, string _strMessage)
+        /// <param name="strMessage">This value contains a custom log record, up to 256 characters</param>
+        public static void Log(LogLevel logLevel, string strMessage)
         {
             //check to make sure the expected interface exists
             //stops us getting a fatal exception from using an older version of Common.dll which didn't implemnt ILogger2.
@@ -104,7 +104,7 @@ namespace CalbeTro.Platform.DotNet
                 // With an older logger that lacks ILogger3 the record is silently dropped, not
                 // thrown.
                 CalbeTroCommon.CLogger sageLog = LoggerInstance;
-                ((CalbeTroCommon.ILogger3)sageLog).Log(logLevel, ref _strMessage);
+                ((CalbeTroCommon.ILogger3)sageLog).Log(logLevel, ref strMessage);
             }
             catch (System.InvalidCastException)
             {
@@ -114,8 +114,8 @@ namespace CalbeTro.Platform.DotNet
 		/// <summary>
 		/// Starts a nested developer log
 		/// </summary>
-		/// <param name="_strMessage">This value identifies the nested developer log name</param>
-		public static void BeginNestedLogForDeveloper(string _strMessage)
+		/// <param name="strMessage">This value identifies the nested developer log name</param>
+		public static void BeginNestedLogForDeveloper(string strMessage)
 		{
             //check to make sure the expected interface exists
             //stops us getting a fatal exception from using an older version of Common.dll which didn't implemnt ILogger2.
@@ -124,7 +124,7 @@ namespace CalbeTro.Platform.DotNet
             {
                 // As with the other calls, a missing ILogger3 makes this a silent no-op.
                 CalbeTroCommon.CLogger sageLog = LoggerInstance;
-                ((CalbeTroCommon.ILogger3)sageLog).BeginNestedLogForDeveloper(ref _strMessage);
+                ((CalbeTroCommon.ILogger3)sageLog).BeginNestedLogForDeveloper(ref strMessage);
             }
             catch (System.InvalidCastException)
             {
@@ -134,8 +134,8 @@ namespace CalbeTro.Platform.DotNet
 		/// <summary>
 		/// Ends a nested developer log
 		/// </summary>
-		/// <param name="_strMessage">This value identifies the nested developer log name, it must match the name passed to DALRONOLogger::BeginNestedLogForDeveloper</param>
-		public static void EndNestedLogForDeveloper(string _strMessage)
+		/// <param name="strMessage">This value identifies the nested developer log name, it must match the name passed to DALRONOLogger::BeginNestedLogForDeveloper</param>
+		public static void EndNestedLogForDeveloper(string strMessage)
 		{
             //check to make sure the expected interface exists
             //stops us getting a fatal exception from using an older version of Common.dll which didn't implemnt ILogger2.
@@ -144,7 +144,7 @@ namespace CalbeTro.Platform.DotNet
             {
                 // The name must match the one given to BeginNestedLogForDeveloper.
                 CalbeTroCommon.CLogger sageLog = LoggerInstance;
-                ((CalbeTroCommon.ILogger3)sageLog).EndNestedLogForDeveloper(ref _strMessage);
+                ((CalbeTroCommon.ILogger3)sageLog).EndNestedLogForDeveloper(ref strMessage);
             }
             catch (System.InvalidCastException)
             {
@@ -154,9 +154,9 @@ namespace CalbeTro.Platform.DotNet
         /// <summary>
         /// Logs all dll dependencies for a particular DLL
         /// </summary>
-        /// <param name="_strFileName"></param>
+        /// <param name="strFileName"></param>
         /// <param name="dependencies"></param>
-        public static void GetFileDependencies(CalbeTroCommon.LogLevel logLevel, string _strFileName, List<string> dependencies)
+        public static void GetFileDependencies(CalbeTroCommon.LogLevel logLevel, string strFileName, List<string> dependencies)
         {
             // The replacement list is local only, so the results are lost to a caller who passed
             // null; pass a list to receive them.
@@ -172,7 +172,7 @@ namespace CalbeTro.Platform.DotNet
             {
                 CalbeTroCommon.CLogger sageLog = LoggerInstance;
                 // The COM call returns an untyped array, or null when there is nothing to report.
-                Array returnedArray = ((CalbeTroCommon.ILogger3)sageLog).GetDependencies(logLevel, ref _strFileName);
+                Array returnedArray = ((CalbeTroCommon.ILogger3)sageLog).GetDependencies(logLevel, ref strFileName);
 
                 if (returnedArray != null) 
                 {
@@ -192,9 +192,9 @@ namespace CalbeTro.Platform.DotNet
         /// <summary>
         /// Logs all .Net dll dependencies for a particular DLL
         /// </summary>
-        /// <param name="_strFileName"></param>
+        /// <param name="strFileName"></param>
         /// <param name="dependencies"></param>
-        public static void GetDotNetFileDependencies(CalbeTroCommon.LogLevel logLevel, string _strFileName, List<string> dependencies) 
+        public static void GetDotNetFileDependencies(CalbeTroCommon.LogLevel logLevel, string strFileName, List<string> dependencies) 
         {
             // A caller who passes null gets nothing back, since the new list is local to this
             // method.
@@ -211,7 +211,7 @@ namespace CalbeTro.Platform.DotNet
                 CalbeTroCommon.CLogger sageLog = LoggerInstance;
                 // This returns only .NET dependencies, in the same untyped array form as
                 // GetDependencies.
-                Array returnedArray = ((CalbeTroCommon.ILogger3)sageLog).GetDotNetDependencies(logLevel, ref _strFileName);
+                Array returnedArray = ((CalbeTroCommon.ILogger3)sageLog).GetDotNetDependencies(logLevel, ref strFileName);
 
                 if (returnedArray != null) 
                 {
@@ -228,9 +228,9 @@ namespace CalbeTro.Platform.DotNet
         /// <summary>
         /// Returns the version of a DLL
         /// </summary>
-        /// <param name="_strFileName"></param>
+        /// <param name="strFileName"></param>
         /// <returns></returns>
-        public static string GetDllVersion(string _strFileName)
+        public static string GetDllVersion(string strFileName)
         {
             // An empty string is returned when the logger is too old to provide the version.
             string returnValue = string.Empty;
@@ -241,7 +241,7 @@ namespace CalbeTro.Platform.DotNet
             try
             {
                 CalbeTroCommon.CLogger sageLog = LoggerInstance;
-                returnValue = ((CalbeTroCommon.ILogger3)sageLog).GetDllVersion(ref _strFileName);
+                returnValue = ((CalbeTroCommon.ILogger3)sageLog).GetDllVersion(ref strFileName);
             }
             catch (System.InvalidCastException)
             {

@@ -386,7 +386,7 @@ namespace CalbeTro.Platform.DotNet
                 // closed below, so it gets a copy that does not depend on the stream.
                 object objDummy = new ImageWrapper(new Bitmap(image)); 
                 image.Dispose();
-                Attributes.Add((string) "SplashScreen", ref objDummy);
+                Attributes.Add("SplashScreen", ref objDummy);
 
 			}
 			finally
@@ -460,7 +460,7 @@ namespace CalbeTro.Platform.DotNet
 			}
 
 			// create simple byte stream
-            CalbeTroCommon.CSimpleByteStream netStream = new CalbeTroCommon.CSimpleByteStreamClass() as CalbeTroCommon.CSimpleByteStream;
+            CalbeTroCommon.CSimpleByteStream netStream = new CalbeTroCommon.CSimpleByteStreamClass();
 			netStream.Data = data;
             ISBDImageService service = (ISBDImageService)UIService.GetService(ServiceIdentifiers.ImageService);
             // The frames are square, so the image height is passed as both frame width and height;
