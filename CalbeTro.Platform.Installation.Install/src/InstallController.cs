@@ -127,7 +127,7 @@ namespace CalbeTro.Platform.Installation.Install
             catch (Exception oException)
             {
                 WriteLogFile("Exception - " + oException.Message);
-                _strMessage = "CalbeTro.Platform.Installation.Install.InstallController: Exception:" + oException.Message;
+                _strMessage = "CalbeTro.Platform.Installation.Install.InstallController.StartProcess: Exception:" + oException.Message;
                 CalbeTro.Platform.DotNet.ExceptionLogger.LogError(_strMessage);
                 CalbeTro.Platform.DotNet.DALRONOLogger.Log(CalbeTroCommon.LogLevel.Error, _strMessage);
             }
