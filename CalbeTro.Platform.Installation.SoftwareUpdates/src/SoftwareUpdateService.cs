@@ -230,7 +230,7 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates
             catch (Exception e)
             {
                _strMessage = 
-                    "CalbeTro.Platform.Installation.SoftwareUpdates.SoftwareUpdateService.IsVersionInvalid: Exception:" + e.Message;
+                    "CalbeTro.Platform.Installation.SoftwareUpdates.SoftwareUpdateService.IsVersionValid: Exception:" + e.Message;
                ExceptionLogger.LogError(_strMessage);
                DALRONOLogger.Log(LogLevel.DALRONO_DL_ERROR, _strMessage);
                bDownloadVersionValid = false;
@@ -251,13 +251,13 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates
 
         #region ISBDServiceProvider Members
 
-        public ISBDService GetService(Guid Indentifier)
+        public ISBDService GetService(Guid Identifier)
         {
             ISBDService oService = null;
             // Returns null until the host has set Site.
             if (_oSite != null)
             {
-                oService = _oSite.GetService(Indentifier);
+                oService = _oSite.GetService(Identifier);
             }
             return oService;
         }
@@ -384,7 +384,7 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates
                         var oApplication = Source as ISBDApplication;
                         if (Facade.Settings.RegisteredApplications.ContainsKey(oApplication.Name))
                         {
-                            _strMessage = "Type == DALRONOOperationType._dalrono_op_ActivatedApplication: Unregister Menu Options used by SoftwareUpdateService";
+                            _strMessage = "Type == DALRONOOperationType._dalrono_op_DeactivatedApplication: Unregister Menu Options used by SoftwareUpdateService";
                             DALRONOLogger.Log(LogLevel.DALRONO_DL_DEBUG, _strMessage);
 
                             _strMessage = "Call to UnregisterMenuOptions(oApplication)";
@@ -1006,7 +1006,7 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates
             catch (SoftwareUpdateException oSoftwareUpdateException)
             {
                 _strMessage =
-                    "CalbeTro.Platform.Installation.SoftwareUpdates.SoftwareUpdateService.TicketServceWorker_RunWorkerCompleted: Exception: " + oSoftwareUpdateException.Message;
+                    "CalbeTro.Platform.Installation.SoftwareUpdates.SoftwareUpdateService.TicketServiceWorker_RunWorkerCompleted: Exception: " + oSoftwareUpdateException.Message;
                 ExceptionLogger.LogError(_strMessage);
                 DALRONOLogger.Log(LogLevel.DALRONO_DL_ERROR, _strMessage);
                 _oSoftwareUpdateException = oSoftwareUpdateException;
@@ -1016,7 +1016,7 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates
             catch (Exception oException)
             {
                 _strMessage =
-                    "CalbeTro.Platform.Installation.SoftwareUpdates.SoftwareUpdateService.TicketServceWorker_RunWorkerCompleted: Exception: " + oException.Message;
+                    "CalbeTro.Platform.Installation.SoftwareUpdates.SoftwareUpdateService.TicketServiceWorker_RunWorkerCompleted: Exception: " + oException.Message;
                 ExceptionLogger.LogError(_strMessage);
                 DALRONOLogger.Log(LogLevel.DALRONO_DL_ERROR, _strMessage);
                 _oException = oException;
@@ -1236,13 +1236,12 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates
 
                         foreach (ISoftwareUpdateTicket oTicket in Facade.SoftwareUpdateTickets.Values)
                         {
-                            SoftwareUpdateTicket Ticket = (SoftwareUpdateTicket)oTicket;
-                            Facade.SoftwareUpdatesToInstall.Add(Ticket.ID);
+                            Facade.SoftwareUpdatesToInstall.Add(oTicket.ID);
                         }
 
-                        SoftwareUpdateFacadeHelper oSoftwareUpdateFacadeSettingsHelper =
+                        SoftwareUpdateFacadeHelper oSoftwareUpdateFacadeHelper =
                             new SoftwareUpdateFacadeHelper();
-                        oSoftwareUpdateFacadeSettingsHelper.SetSoftwareUpdateFacade(Facade);
+                        oSoftwareUpdateFacadeHelper.SetSoftwareUpdateFacade(Facade);
 
                         _strMessage = "Call to LaunchMainFormOutsideDesktop(MainForm.COMMAND_INSTALL)";
                         DALRONOLogger.Log(LogLevel.DALRONO_DL_DEBUG, _strMessage);
@@ -1270,7 +1269,7 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates
         private bool CanCheckNow(string strProductID)
         {
             Boolean bCanCheckNow = false;
-            string strUpdateOccurance = "weekly";
+            string strUpdateOccurrence = "weekly";
             DateTime tLastSoftwareUpdateCheck = DateTime.MinValue;
 
             if (Facade.Settings.ApplicationUpdateCheckInformation.ContainsKey(strProductID))
@@ -1285,12 +1284,12 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates
                 }
                 if (oAppUpdateChkInfo.ContainsKey(SoftwareUpdateFacadeSettings.AUTOMATEDCHECKFREQUENCY))
                 {
-                    strUpdateOccurance = oAppUpdateChkInfo[SoftwareUpdateFacadeSettings.AUTOMATEDCHECKFREQUENCY];
+                    strUpdateOccurrence = oAppUpdateChkInfo[SoftwareUpdateFacadeSettings.AUTOMATEDCHECKFREQUENCY];
                 }
             }
 
             var tNextSoftwareUpdateCheck = DateTime.MinValue;
-            switch (strUpdateOccurance)
+            switch (strUpdateOccurrence)
             {
                 // "onstartup" and unknown values leave the next time at DateTime.MinValue, which
                 // is always earlier than now, so a check is always allowed.
@@ -1350,7 +1349,7 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates
                     // Only the first ticket carrying the help-file attribute adds a /help:
                     // argument; quotes are stripped from the path so it can be wrapped in quotes
                     // again.
-                    oAttribute = oTicket.Attributes.Find(delegate(Attribute attribute) { return attribute.Key == "__DALRONO__DesktopHelpFileName";});
+                    oAttribute = oTicket.Attributes.Find(delegate(Attribute attribute) { return attribute.Key == HelpFileHelper.ATTRIB_HELP_FILE_NAME;});
                     if (oAttribute != null)
                     {
                         var strHelpFilePath = HelpFileHelper.GetHelpFilePath(oTicket.Attributes);
