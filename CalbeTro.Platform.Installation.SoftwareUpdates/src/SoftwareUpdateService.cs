@@ -1357,7 +1357,7 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates
                         {
                             strHelpFilePath = strHelpFilePath.Replace("\"", string.Empty);
                         }
-                        oProcess.StartInfo.Arguments += string.Format(" {0}\"{1}\"", "/help:", strHelpFilePath);
+                        oProcess.StartInfo.Arguments += string.Format(" {0}\"{1}\"", MainForm.PARAM_HELP, strHelpFilePath);
                         break;
                     }
                 }

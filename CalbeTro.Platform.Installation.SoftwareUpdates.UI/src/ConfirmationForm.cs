@@ -183,7 +183,7 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.UI
 		{
 		}
 
-		void MsHtmHstInterop.IDocHostUIHandler.ResizeBorder(ref MsHtmHstInterop.tagRECT prcBorder, MsHtmHstInterop.IOleInPlaceUIWindow pUIWindow, int fRameWindow)
+		void MsHtmHstInterop.IDocHostUIHandler.ResizeBorder(ref MsHtmHstInterop.tagRECT prcBorder, MsHtmHstInterop.IOleInPlaceUIWindow pUIWindow, int fFrameWindow)
 		{
 		}
 
@@ -196,11 +196,10 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.UI
 		{
 			// These flags take effect only when MSHTML asks for host info, which happens once the
 			// handler is attached.
-			pInfo.dwFlags =
-					0x00200000 | // no outer 3D border
-					0x00040000 | // themed controls
-					0x00000008 | // no scrollbars
-					0x00000004; // no 3D border
+			pInfo.dwFlags = (uint)(DOCHOSTUIFLAG.DOCHOSTUIFLAG_NO3DOUTERBORDER |
+					DOCHOSTUIFLAG.DOCHOSTUIFLAG_THEME |
+					DOCHOSTUIFLAG.DOCHOSTUIFLAG_SCROLL_NO |
+					DOCHOSTUIFLAG.DOCHOSTUIFLAG_NO3DBORDER);
 		}
 
 		void MsHtmHstInterop.IDocHostUIHandler.HideUI()

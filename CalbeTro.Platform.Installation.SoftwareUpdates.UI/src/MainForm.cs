@@ -778,9 +778,6 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.UI
                 {
                     elementPercentage.InnerText = oSoftwareUpdateTransferDetails.PercentageComplete + "%";
                 }
-                decimal bytesTransf = oSoftwareUpdateTransferDetails.BytesTransferred;
-                string strBytesTransferred = bytesTransf.ToString();
-                string strBytesTotal = oSoftwareUpdateTransferDetails.BytesTotal.ToString();
                 string strSpeed = string.Format(Resources.UpdateDownloadProgressFormat, iTransferIndex, iTransferTotal, strTimeTotal);
                 HtmlElement elementSpeed = oWebBrowser.Document.GetElementById("downloadtimeremaining");
                 if (elementSpeed != null)
@@ -1256,7 +1253,7 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.UI
                     this.Facade.Settings.AutoCheck = true;
                     Facade.Settings.AutoDownload = false;
                     Facade.Settings.AutoInstall = false;
-                    ISBDSharedDataService oService = (ISBDSharedDataService)this.Site.GetService(new Guid("{55E42984-7DCB-4987-A2F7-35F7B5876F52}"));
+                    ISBDSharedDataService oService = (ISBDSharedDataService)this.Site.GetService(ServiceIdentifiers.SharedDataService);
                     if (oService != null)
                     {
                         // The values are boxed into object variables because SetValue takes them
@@ -1264,9 +1261,9 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.UI
                         object oInitialAutoCheckValue = true;
                         object oInitialAutoDownloadValue = false;
                         object oInitialAutoInstallValue = false;
-                        oService.SetValue("AUTOCHECK", ref oInitialAutoCheckValue);
-                        oService.SetValue("AUTODOWNLOAD", ref oInitialAutoDownloadValue);
-                        oService.SetValue("AUTOINSTALL", ref oInitialAutoInstallValue);
+                        oService.SetValue(SharedDataHelper.AUTO_CHECK_KEY, ref oInitialAutoCheckValue);
+                        oService.SetValue(SharedDataHelper.AUTO_DOWNLOAD_KEY, ref oInitialAutoDownloadValue);
+                        oService.SetValue(SharedDataHelper.AUTO_INSTALL_KEY, ref oInitialAutoInstallValue);
                     }
                 }
             }
@@ -1498,7 +1495,7 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.UI
         void IDocHostUIHandler.ResizeBorder(
             ref tagRECT prcBorder,
             IOleInPlaceUIWindow pUIWindow,
-            int fRameWindow)
+            int fFrameWindow)
         {
             // do nothing
         }
@@ -1513,7 +1510,7 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.UI
         void IDocHostUIHandler.GetHostInfo(ref _DOCHOSTUIINFO pInfo)
         {
             // no 3D border, no scroll bars, themed, no 3D outer border
-            pInfo.dwFlags = 0x0024000C;
+            pInfo.dwFlags = (uint)(DOCHOSTUIFLAG.DOCHOSTUIFLAG_NO3DOUTERBORDER | DOCHOSTUIFLAG.DOCHOSTUIFLAG_THEME | DOCHOSTUIFLAG.DOCHOSTUIFLAG_SCROLL_NO | DOCHOSTUIFLAG.DOCHOSTUIFLAG_NO3DBORDER);
         }
 
         void IDocHostUIHandler.HideUI()

@@ -96,7 +96,7 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.UI
         #endregion
 
         #region Event Handlers
-        private void MainForm_Load(object sender, EventArgs e)
+        private void DetailsForm_Load(object sender, EventArgs e)
         {
             this.Icon = (System.Drawing.Icon)Resources.Shield16Icon;
 
@@ -180,7 +180,7 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.UI
         {
         }
 
-        void IDocHostUIHandler.ResizeBorder(ref tagRECT prcBorder, IOleInPlaceUIWindow pUIWindow, int fRameWindow)
+        void IDocHostUIHandler.ResizeBorder(ref tagRECT prcBorder, IOleInPlaceUIWindow pUIWindow, int fFrameWindow)
         {
         }
 
@@ -191,7 +191,7 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.UI
 
         void IDocHostUIHandler.GetHostInfo(ref _DOCHOSTUIINFO pInfo)
         {
-            pInfo.dwFlags = 2359308;
+            pInfo.dwFlags = (uint)(DOCHOSTUIFLAG.DOCHOSTUIFLAG_NO3DOUTERBORDER | DOCHOSTUIFLAG.DOCHOSTUIFLAG_THEME | DOCHOSTUIFLAG.DOCHOSTUIFLAG_SCROLL_NO | DOCHOSTUIFLAG.DOCHOSTUIFLAG_NO3DBORDER);
         }
 
         void IDocHostUIHandler.HideUI()
@@ -268,7 +268,7 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.UI
             this.MinimizeBox = false;
             this.Name = "DetailsForm";
             this.ShowInTaskbar = false;
-            this.Load += new System.EventHandler(this.MainForm_Load);
+            this.Load += new System.EventHandler(this.DetailsForm_Load);
             this.oPanel.ResumeLayout(false);
             this.ResumeLayout(false);
 

@@ -91,16 +91,16 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.UI
 					switch( arg ) {
 						// Command names are matched exactly and are case-sensitive, unlike the
 						// help prefix.
-						case "install" : case "download" : case "showinstall" : case "showinstallaftershutdown" :
+						case MainForm.COMMAND_INSTALL : case MainForm.COMMAND_SHOWDOWNLOAD : case MainForm.COMMAND_SHOWINSTALL : case MainForm.COMMAND_SHOWINSTALLAFTERSHUTDOWN :
 							aMainForm.Command = arg;
 							break;
 
 						default :
-							if( arg.StartsWith( "/help:", StringComparison.InvariantCultureIgnoreCase ) ) {
+							if( arg.StartsWith( MainForm.PARAM_HELP, StringComparison.InvariantCultureIgnoreCase ) ) {
 								// Everything after the prefix is taken as the path, e.g.
 								// "/help:C:\h.chm" gives "C:\h.chm"; an empty remainder gives an
 								// empty path.
-								aMainForm.HelpFilePath = arg.Substring( "/help:".Length );
+								aMainForm.HelpFilePath = arg.Substring( MainForm.PARAM_HELP.Length );
 							}
 							break;
 					}
