@@ -227,12 +227,12 @@ namespace CalbeTro.Platform.SharedData
 		/// Returns a service handle  whose type is specified by the service
 		/// identifier.
 		/// </summary>
-		/// <param name="Indentifier"></param>
-		public ISBDService GetService(Guid Indentifier)
+		/// <param name="Identifier"></param>
+		public ISBDService GetService(Guid Identifier)
 		{
 			ISBDService oService = null;
 			if (_oSite != null)
-				oService = _oSite.GetService(Indentifier);
+				oService = _oSite.GetService(Identifier);
             
 			return oService;
 		}
@@ -562,7 +562,7 @@ namespace CalbeTro.Platform.SharedData
                     oObj = oAppAttributes[ATTRIB_ALT_ABOUT_TEXT];
                     if (oObj != null)
                     {
-                        form.SetAlternativeAboutSageAccountTest = oObj.ToString();
+                        form.SetAlternativeAboutSageAccountText = oObj.ToString();
                     }
 
                     //Alternative Ref Label - 'Eg Sage Invoicexxx'

@@ -643,7 +643,7 @@ namespace CalbeTro.Platform.SharedData
         /// <summary>
         /// Override the About Sage Account text
         /// </summary>
-        public string SetAlternativeAboutSageAccountTest
+        public string SetAlternativeAboutSageAccountText
         {
             set
             {                
@@ -720,13 +720,13 @@ namespace CalbeTro.Platform.SharedData
             bool                bInstallSilently    = false;
             Object              oValue              = null;
 
-            oValue = DALRONOSharedDataService.GetValue( "AUTOCHECK" );
+            oValue = DALRONOSharedDataService.GetValue( SharedDataHelper.AUTO_CHECK_KEY );
             if ( oValue != null ) bCheckForUpdates = Convert.ToBoolean(oValue);
 
-            oValue = DALRONOSharedDataService.GetValue( "AUTODOWNLOAD" );
+            oValue = DALRONOSharedDataService.GetValue( SharedDataHelper.AUTO_DOWNLOAD_KEY );
             if ( oValue != null ) bDownloadSilently = Convert.ToBoolean(oValue);
 
-            oValue = DALRONOSharedDataService.GetValue( "AUTOINSTALL" );
+            oValue = DALRONOSharedDataService.GetValue( SharedDataHelper.AUTO_INSTALL_KEY );
             if ( oValue != null ) bInstallSilently = Convert.ToBoolean(oValue);
 
             // The three stored flags map to one radio button each. A combination with no branch,
@@ -765,11 +765,11 @@ namespace CalbeTro.Platform.SharedData
             #region Get Sage account details
 
             // Reference
-            oValue = DALRONOSharedDataService.GetValue( "SAGEACCOUNTREFERENCE" );
+            oValue = DALRONOSharedDataService.GetValue( SharedDataHelper.SAGE_REFERENCE_KEY );
             if ( oValue != null ) sReference = Convert.ToString(oValue);
 
             // Host
-            oValue = DALRONOSharedDataService.GetValue( "SAGEHOST" );
+            oValue = DALRONOSharedDataService.GetValue( SharedDataHelper.SAGE_HOST_KEY );
             // An entry the shared data lacks falls back to the platform value. An entry that is
             // present but empty is used as it is, so an empty host does not trigger the fallback.
             if ( oValue != null ) 
@@ -780,12 +780,12 @@ namespace CalbeTro.Platform.SharedData
             {
                 // Not set in shared data, so fall back to the platform's host
                 oValue = sHost;
-                SBDPGetValue("HOST", ref oValue);
+                SBDPGetValue(SharedDataHelper.WEBCREDENTIALS_HOST_KEY, ref oValue);
                 sHost = Convert.ToString(oValue);
             }
 
             // User Name
-            oValue = DALRONOSharedDataService.GetValue( "SAGEUSERNAME" );
+            oValue = DALRONOSharedDataService.GetValue( SharedDataHelper.SAGE_USERNAME_KEY );
             if ( oValue != null ) 
             { 
                 sUserName = Convert.ToString(oValue); 
@@ -794,12 +794,12 @@ namespace CalbeTro.Platform.SharedData
             {
                 // Not set in shared data, so fall back to the platform's user name
                 oValue = sUserName;
-                SBDPGetValue("NAME", ref oValue);
+                SBDPGetValue(SharedDataHelper.WEBCREDENTIALS_USERNAME_KEY, ref oValue);
                 sUserName = Convert.ToString(oValue);
             }
 
             // Password
-            oValue = DALRONOSharedDataService.GetValue( "SAGEPASSWORD" );
+            oValue = DALRONOSharedDataService.GetValue( SharedDataHelper.SAGE_PASSWORD_KEY );
             if ( oValue != null ) 
             { 
                 sPassword = Convert.ToString(oValue); 
@@ -808,7 +808,7 @@ namespace CalbeTro.Platform.SharedData
             {
                 // Not set in shared data, so fall back to the platform's password
                 oValue = sPassword;
-                SBDPGetValue("PWRD", ref oValue);
+                SBDPGetValue(SharedDataHelper.WEBCREDENTIALS_PASSWORD_KEY, ref oValue);
                 sPassword = Convert.ToString(oValue);
             }
 
@@ -833,7 +833,7 @@ namespace CalbeTro.Platform.SharedData
 
             // A missing USEADVANCEDPROXY entry counts as false, so the dialog opens on browser
             // settings.
-            oValue = DALRONOSharedDataService.GetValue( "USEADVANCEDPROXY" );
+            oValue = DALRONOSharedDataService.GetValue( SharedDataHelper.USE_PROXY_KEY );
             if ( oValue != null ) bUseAdvancedProxy = Convert.ToBoolean(oValue);
 
             if ( bUseAdvancedProxy )
@@ -843,7 +843,7 @@ namespace CalbeTro.Platform.SharedData
                 oProxySettingsRadioButton.Checked = true;
 
                 // ProxyAddress
-                oValue = DALRONOSharedDataService.GetValue( "ADVANCEDPROXYADDRESS" );
+                oValue = DALRONOSharedDataService.GetValue( SharedDataHelper.PROXY_ADDRESS_KEY );
                 if ( oValue != null ) sAdvancedProxyAddress = Convert.ToString(oValue);
                 // An empty stored address leaves the text box as designed instead of writing ""
                 // into it.
@@ -853,7 +853,7 @@ namespace CalbeTro.Platform.SharedData
                 }
 
                 // Credentials
-                oValue = DALRONOSharedDataService.GetValue( "USEADVANCEDPROXYCREDENTIALS" );
+                oValue = DALRONOSharedDataService.GetValue( SharedDataHelper.USE_PROXY_CREDENTIALS_KEY );
                 if ( oValue != null ) bUseCredentials = Convert.ToBoolean(oValue);
                 // Stored credentials are loaded only when both the advanced proxy and its
                 // credentials flag are on. Otherwise the three text boxes keep their designer
@@ -862,13 +862,13 @@ namespace CalbeTro.Platform.SharedData
                 {
                     oProxyCredentialsCheckBox.Checked = true;
 
-                    oValue = DALRONOSharedDataService.GetValue( "ADVANCEDPROXYUSERNAME" );
+                    oValue = DALRONOSharedDataService.GetValue( SharedDataHelper.PROXY_USERNAME_KEY );
                     if ( oValue != null ) sUsername = Convert.ToString(oValue);
 
-                    oValue = DALRONOSharedDataService.GetValue( "ADVANCEDPROXYPASSWORD" );
+                    oValue = DALRONOSharedDataService.GetValue( SharedDataHelper.PROXY_PASSWORD_KEY );
                     if ( oValue != null ) sPassword = Convert.ToString(oValue);
 
-                    oValue = DALRONOSharedDataService.GetValue( "ADVANCEDPROXYDOMAIN" );
+                    oValue = DALRONOSharedDataService.GetValue( SharedDataHelper.PROXY_DOMAIN_KEY );
                     if ( oValue != null ) sDomain = Convert.ToString(oValue);
 
                     oProxyDomainTextBox.Text         = sDomain;
@@ -966,9 +966,9 @@ namespace CalbeTro.Platform.SharedData
             }
 
             // Set the fields
-            DALRONOSharedDataService.SetValue("AUTOCHECK", ref oCheckForUpdates);
-            DALRONOSharedDataService.SetValue("AUTODOWNLOAD", ref oDownloadSilently);
-            DALRONOSharedDataService.SetValue("AUTOINSTALL", ref oInstallSilently);
+            DALRONOSharedDataService.SetValue(SharedDataHelper.AUTO_CHECK_KEY, ref oCheckForUpdates);
+            DALRONOSharedDataService.SetValue(SharedDataHelper.AUTO_DOWNLOAD_KEY, ref oDownloadSilently);
+            DALRONOSharedDataService.SetValue(SharedDataHelper.AUTO_INSTALL_KEY, ref oInstallSilently);
         }
 
         private void SaveSageAccountSettings()
@@ -985,10 +985,10 @@ namespace CalbeTro.Platform.SharedData
             sPassword           = oSageAccountPasswordTextBox.Text;
 
             // Store in shared data
-            DALRONOSharedDataService.SetValue("SAGEACCOUNTREFERENCE", ref sReference);
-            DALRONOSharedDataService.SetValue("SAGEHOST", ref sHost);
-            DALRONOSharedDataService.SetValue("SAGEUSERNAME", ref sUserName);
-            DALRONOSharedDataService.SetValue("SAGEPASSWORD", ref sPassword);
+            DALRONOSharedDataService.SetValue(SharedDataHelper.SAGE_REFERENCE_KEY, ref sReference);
+            DALRONOSharedDataService.SetValue(SharedDataHelper.SAGE_HOST_KEY, ref sHost);
+            DALRONOSharedDataService.SetValue(SharedDataHelper.SAGE_USERNAME_KEY, ref sUserName);
+            DALRONOSharedDataService.SetValue(SharedDataHelper.SAGE_PASSWORD_KEY, ref sPassword);
         }
 
         /// <summary>
@@ -1011,12 +1011,12 @@ namespace CalbeTro.Platform.SharedData
             }
 
             // Save proxy settings
-            DALRONOSharedDataService.SetValue("USEADVANCEDPROXY", ref oUseAdvancedProxy );
-            DALRONOSharedDataService.SetValue("ADVANCEDPROXYADDRESS", ref oAdvancedProxyAddress );
-            DALRONOSharedDataService.SetValue("USEADVANCEDPROXYCREDENTIALS", ref oAdvancedProxyCredentialsCheckBox );
-            DALRONOSharedDataService.SetValue("ADVANCEDPROXYDOMAIN", ref  oAdvancedProxyDomain);
-            DALRONOSharedDataService.SetValue("ADVANCEDPROXYUSERNAME", ref  oAdvancedProxyUsername);
-            DALRONOSharedDataService.SetValue("ADVANCEDPROXYPASSWORD", ref  oAdvancedProxyPassword);
+            DALRONOSharedDataService.SetValue(SharedDataHelper.USE_PROXY_KEY, ref oUseAdvancedProxy );
+            DALRONOSharedDataService.SetValue(SharedDataHelper.PROXY_ADDRESS_KEY, ref oAdvancedProxyAddress );
+            DALRONOSharedDataService.SetValue(SharedDataHelper.USE_PROXY_CREDENTIALS_KEY, ref oAdvancedProxyCredentialsCheckBox );
+            DALRONOSharedDataService.SetValue(SharedDataHelper.PROXY_DOMAIN_KEY, ref  oAdvancedProxyDomain);
+            DALRONOSharedDataService.SetValue(SharedDataHelper.PROXY_USERNAME_KEY, ref  oAdvancedProxyUsername);
+            DALRONOSharedDataService.SetValue(SharedDataHelper.PROXY_PASSWORD_KEY, ref  oAdvancedProxyPassword);
         }
 
         private List<ISBDConfigAddIn> lAddIns;
