@@ -25,7 +25,7 @@ namespace CalbeTro.Platform.Surveys.UI
         private System.Windows.Forms.WebBrowser wbSurvey;
         private SurveyCompletedHandler SurveyCompletedHandlers;
         private Survey survey;
-        private CalbeTro.Platform.Surveys.WindowInterceptor.WindowInterceptor wi;
+        private CalbeTro.Platform.Surveys.WindowInterceptor.WindowInterceptor windowInterceptor;
         private System.Globalization.CultureInfo oCultureInfo;
         #endregion
         #region  Miscellaneous Methods
@@ -87,7 +87,7 @@ namespace CalbeTro.Platform.Surveys.UI
             this.FormClosing += new FormClosingEventHandler(MainForm_FormClosing);
             this.wbSurvey.DocumentCompleted += new WebBrowserDocumentCompletedEventHandler(wbSurvey_DocumentCompleted);
             this.wbSurvey.PreviewKeyDown += new PreviewKeyDownEventHandler(wbSurvey_PreviewKeyDown);
-            this.wi = new CalbeTro.Platform.Surveys.WindowInterceptor.WindowInterceptor(ProcessWindow);
+            this.windowInterceptor = new CalbeTro.Platform.Surveys.WindowInterceptor.WindowInterceptor(ProcessWindow);
         }
 
         /// <summary>
@@ -158,7 +158,7 @@ namespace CalbeTro.Platform.Surveys.UI
         private void MainForm_FormClosing(object sender, FormClosingEventArgs e)
         {
             // Completed or error pages close without asking. Otherwise No cancels the close and
-            // leaves wi running; any other result stops it.
+            // leaves windowInterceptor running; any other result stops it.
             if (!IsSurveyComplete && !IsSurveyError)
             {
                 CloseForm form = new CloseForm(oCultureInfo);
@@ -170,13 +170,13 @@ namespace CalbeTro.Platform.Surveys.UI
                 }
                 else
                 {
-                    wi.Stop();
+                    windowInterceptor.Stop();
                 }
                 form.Dispose();
             }
             else
             {
-                wi.Stop();
+                windowInterceptor.Stop();
             }
         }
 

@@ -91,14 +91,14 @@ namespace CalbeTro.Platform.SystemInformation
         {
             // Lists every subkey name under NDP unchanged, with no filtering to version entries.
             RegistryKey installed_versions = Registry.LocalMachine.OpenSubKey("Software\\Microsoft\\NET Framework Setup\\NDP");
-            string[] aversions = installed_versions.GetSubKeyNames();
+            string[] versionKeyNames = installed_versions.GetSubKeyNames();
             installed_versions.Close();
-            List<string> lversions = new List<string>();
-            foreach (string versionKeyName in aversions)
+            List<string> versions = new List<string>();
+            foreach (string versionKeyName in versionKeyNames)
             {
-                lversions.Add(versionKeyName);
+                versions.Add(versionKeyName);
             }
-            return lversions;
+            return versions;
         }
     }
 }

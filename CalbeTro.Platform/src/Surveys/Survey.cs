@@ -134,7 +134,7 @@ namespace CalbeTro.Platform.Surveys
                 {
                     // Copied into an object local because Add takes the value by ref.
                     template = attr.Value;
-                    attributes.Add(attr.Key, ref template); //only extension to attribute is that we pass opject ref
+                    attributes.Add(attr.Key, ref template); //only extension to attribute is that we pass object ref
                 }
             }
             return attributes;
