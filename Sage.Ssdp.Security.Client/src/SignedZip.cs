@@ -60,7 +60,7 @@ namespace Sage.Ssdp.Security.Client {
                 Logger.EnableLogger();
 
             if (zf == null)
-                throw new Exception("The zip fill must not be null");
+                throw new Exception("The zip file must not be null");
 
             Logger.Info("Constructor called with " + zf.Name);
             
@@ -138,7 +138,7 @@ namespace Sage.Ssdp.Security.Client {
             if ((manifestMainDigest == null) || (sigMfMainDigest == null) || !manifestMainDigest.Equals(sigMfMainDigest))
             {
                 ungzipped.Close();
-                throw new SecurityException("Manifest file changed manifestMainDigest = " + manifestMainDigest + " sigMfMainigest = " + sigMfMainDigest);
+                throw new SecurityException("Manifest file changed manifestMainDigest = " + manifestMainDigest + " sigMfMainDigest = " + sigMfMainDigest);
             }
 
             // Check Manifest 

@@ -16,10 +16,7 @@ namespace Sage.Ssdp.Security.Client
             if (bytes_in == null)
                 return "";
         
-            string bytes64;
-            bytes64 = Encode(bytes_in);
-            
-            return bytes64;
+            return Encode(bytes_in);
         }
         
         public static string Encode(byte[] encbuff)
@@ -39,8 +36,7 @@ namespace Sage.Ssdp.Security.Client
 
         public static string base64Encode(string data)
         {
-            byte[] encDataByte = new byte[data.Length];
-            encDataByte = System.Text.Encoding.UTF8.GetBytes(data);
+            byte[] encDataByte = System.Text.Encoding.UTF8.GetBytes(data);
             string encodedData = Convert.ToBase64String(encDataByte);
 
             return encodedData;
