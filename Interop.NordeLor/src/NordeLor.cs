@@ -75,7 +75,7 @@ using System.Runtime.InteropServices.ComTypes;
         private void Init()
         {
             IConnectionPoint ppCP = null;
-            Guid guid = new Guid(new byte[] { 225, 50, 192, 16, 79, 198, 56, 72, 175, 144, 63, 192, 245, 29, 87, 142 });
+            Guid guid = typeof(_ILinkPanelEvents).GUID;
             this.m_ConnectionPointContainer.FindConnectionPoint(ref guid, out ppCP);
             this.m_ConnectionPoint = ppCP;
             this.m_aEventSinkHelpers = new ArrayList();
@@ -113,7 +113,7 @@ using System.Runtime.InteropServices.ComTypes;
         private void Init()
         {
             IConnectionPoint ppCP = null;
-            Guid guid = new Guid(new byte[] { 157, 12, 226, 124, 152, 32, 100, 79, 154, 101, 105, 199, 4, 8, 119, 129 });
+            Guid guid = typeof(_IHyperlinkEvents).GUID;
             this.m_ConnectionPointContainer.FindConnectionPoint(ref guid, out ppCP);
             this.m_ConnectionPoint = ppCP;
             this.m_aEventSinkHelpers = new ArrayList();
@@ -151,7 +151,7 @@ using System.Runtime.InteropServices.ComTypes;
         private void Init()
         {
             IConnectionPoint ppCP = null;
-            Guid guid = new Guid(new byte[] { 110, 143, 123, 21, 34, 239, 48, 73, 158, 226, 2, 86, 142, 225, 54, 15 });
+            Guid guid = typeof(_IDashboardEvents).GUID;
             this.m_ConnectionPointContainer.FindConnectionPoint(ref guid, out ppCP);
             this.m_ConnectionPoint = ppCP;
             this.m_aEventSinkHelpers = new ArrayList();
@@ -232,7 +232,7 @@ using System.Runtime.InteropServices.ComTypes;
         private void Init()
         {
             IConnectionPoint ppCP = null;
-            Guid guid = new Guid(new byte[] { 52, 183, 102, 76, 137, 50, 79, 66, 172, 159, 5, 50, 97, 30, 109, 186 });
+            Guid guid = typeof(_IRelatedLinksEvents).GUID;
             this.m_ConnectionPointContainer.FindConnectionPoint(ref guid, out ppCP);
             this.m_ConnectionPoint = ppCP;
             this.m_aEventSinkHelpers = new ArrayList();
@@ -347,7 +347,7 @@ using System.Runtime.InteropServices.ComTypes;
             IConnectionPoint ppCP = null;
             // This is the interface id of the event source. FindConnectionPoint fails if the
             // container does not expose it.
-            Guid guid = new Guid(new byte[] { 167, 217, 222, 235, 243, 54, 16, 64, 172, 145, 126, 57, 96, 120, 203, 219 });
+            Guid guid = typeof(_IWorkflowEvents).GUID;
             this.m_ConnectionPointContainer.FindConnectionPoint(ref guid, out ppCP);
             this.m_ConnectionPoint = ppCP;
             // Init runs only while the connection point is null, and the list is nulled together
