@@ -116,8 +116,8 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.UI
 		void MsHtmHstInterop.IDocHostUIHandler.TranslateAccelerator(ref MsHtmHstInterop.tagMSG lpMsg, ref Guid pguidCmdGroup, uint nCmdID)
 		{
 			// here we receive keystrokes from the embedded WebBrowser control
-			// the message WM_KEYDOWN (0x0100)
-			if (lpMsg.message != 0x0100) // WM_KEYDOWN = 0x0100;
+			// the message WM_KEYDOWN
+			if (lpMsg.message != (uint)Win32Message.WM_KEYDOWN)
 			{
 				// Returning S_FALSE (1) tells MSHTML the host did not handle the key, so the
 				// browser processes it normally; any non-key-down message takes this path.
@@ -128,13 +128,13 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.UI
 			// the character N: Open current location in New Window
 			// the character F: Find
 			// any letter when the UI language is not English
-			if (lpMsg.wParam == 0x004E ||
-				lpMsg.wParam == 0x0046 ||
+			if (lpMsg.wParam == (uint)Keys.N ||
+				lpMsg.wParam == (uint)Keys.F ||
 				(string.Compare(Thread.CurrentThread.CurrentUICulture.TwoLetterISOLanguageName, "en", /*ignore case*/true) != 0 &&
-				 lpMsg.wParam >= 0x0041 && lpMsg.wParam <= 0x005A))
+				 lpMsg.wParam >= (uint)Keys.A && lpMsg.wParam <= (uint)Keys.Z))
 			{
 				// check if the Control button is pressed
-				int askState = GetAsyncKeyState(17/*Control*/);
+				int askState = GetAsyncKeyState((int)Keys.ControlKey);
 				// GetAsyncKeyState sets the high bit while the key is down, so a negative short
 				// means Control is currently held.
 				if (askState < 0)

@@ -69,7 +69,7 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.UI
         {
             try
             {
-                if (oWebBrowser.Document != (HtmlDocument)null)
+                if (oWebBrowser.Document != null)
                 {
                     oWebBrowser.Document.OpenNew(true);
                     oWebBrowser.Document.Write(strPage);
@@ -98,7 +98,7 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.UI
         #region Event Handlers
         private void DetailsForm_Load(object sender, EventArgs e)
         {
-            this.Icon = (System.Drawing.Icon)Resources.Shield16Icon;
+            this.Icon = Resources.Shield16Icon;
 
             string strPage = this.PageBuilder.BuildUpdateDetailsPage(_oSoftwareUpdateTicket);
             this.ShowPage(strPage);
@@ -131,19 +131,19 @@ namespace CalbeTro.Platform.Installation.SoftwareUpdates.UI
         /// </summary>
         void IDocHostUIHandler.TranslateAccelerator(ref tagMSG lpMsg, ref Guid pguidCmdGroup, uint nCmdID)
         {
-            if (lpMsg.message != 0x100)
+            if (lpMsg.message != (uint)Win32Message.WM_KEYDOWN)
             {
                 throw new COMException("", 1);
             }
-            // Only the low byte is compared, so 0x4E and 70 match the N and F virtual-key codes.
+            // Only the low byte is compared with the N, F and letter virtual-key codes.
             lpMsg.wParam &= 0xff;
-            if ((lpMsg.wParam == 0x4e) || (lpMsg.wParam == 70)
+            if ((lpMsg.wParam == (uint)Keys.N) || (lpMsg.wParam == (uint)Keys.F)
                 || ((string.Compare(System.Threading.Thread.CurrentThread.CurrentUICulture.TwoLetterISOLanguageName,
-                    "en", true) != 0) && (lpMsg.wParam >= 0x41) && (lpMsg.wParam <= 0x5a)))
+                    "en", true) != 0) && (lpMsg.wParam >= (uint)Keys.A) && (lpMsg.wParam <= (uint)Keys.Z)))
             {
-                // A negative result means the high bit is set, so VK_CONTROL (0x11) is held down
+                // A negative result means the high bit is set, so the Control key is held down
                 // right now.
-                if (GetAsyncKeyState(0x11) < 0)
+                if (GetAsyncKeyState((int)Keys.ControlKey) < 0)
                 {
                     throw new COMException("", 0);
                 }
