@@ -60,8 +60,8 @@ namespace CalbeTro.Platform.Surveys
                                 {
                                     using (Stream stream = System.IO.File.OpenRead(FILENAME))
                                     {
-                                        XmlSerializer writer = new XmlSerializer(typeof(WSURLConfig));
-                                        WSURLConfig urlConfig = (WSURLConfig)writer.Deserialize(stream);
+                                        XmlSerializer serializer = new XmlSerializer(typeof(WSURLConfig));
+                                        WSURLConfig urlConfig = (WSURLConfig)serializer.Deserialize(stream);
                                         service.Url = urlConfig.Url;
                                     }
                                 }

@@ -28,7 +28,7 @@ namespace CalbeTro.Platform.SystemInformation
                 string rt = "IP not enabled";
                 // Matches the exact text "True"; any other value reports the fixed "IP not
                 // enabled" text instead of a MAC address.
-                if (((string)GetValue("IPEnabled")) == "True") rt = GetValue("MACAddress");
+                if (GetValue("IPEnabled") == "True") rt = GetValue("MACAddress");
                 return rt;
             }
         }

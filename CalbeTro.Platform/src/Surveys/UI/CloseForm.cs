@@ -81,7 +81,7 @@ namespace CalbeTro.Platform.Surveys.UI
             this.bnYes.TabIndex = 1;
             this.bnYes.Text = "Yes";
             this.bnYes.UseVisualStyleBackColor = true;
-            this.bnYes.Click += new System.EventHandler(this.button1_Click);
+            this.bnYes.Click += new System.EventHandler(this.bnYes_Click);
             // 
             // bnNo
             // 
@@ -92,7 +92,7 @@ namespace CalbeTro.Platform.Surveys.UI
             this.bnNo.TabIndex = 2;
             this.bnNo.Text = "No";
             this.bnNo.UseVisualStyleBackColor = true;
-            this.bnNo.Click += new System.EventHandler(this.button2_Click);
+            this.bnNo.Click += new System.EventHandler(this.bnNo_Click);
             // 
             // CloseForm
             // 
@@ -149,7 +149,7 @@ namespace CalbeTro.Platform.Surveys.UI
         /// <summary>
         /// This allows the yes button to return a dialogresult of Yes to the caller
         /// </summary>
-        private void button1_Click(object sender, EventArgs e)
+        private void bnYes_Click(object sender, EventArgs e)
         {
             // The caller in MainForm cancels its own close only on No.
             this.DialogResult = System.Windows.Forms.DialogResult.Yes;
@@ -159,7 +159,7 @@ namespace CalbeTro.Platform.Surveys.UI
         /// <summary>
         /// This allows the no button to return a dialogresult of No to the caller
         /// </summary>
-        private void button2_Click(object sender, EventArgs e)
+        private void bnNo_Click(object sender, EventArgs e)
         {
             this.DialogResult = System.Windows.Forms.DialogResult.No;
             this.Close();
