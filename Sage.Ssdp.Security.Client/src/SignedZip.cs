@@ -319,7 +319,7 @@ namespace Sage.Ssdp.Security.Client {
 
         private bool isAllowedCert(X509Certificate cert)
         {
-            Logger.Info("isSageCert start " + cert.ToString());
+            Logger.Info("isAllowedCert start " + cert.ToString());
 
             char[] divider = { ',' };
             string certString = cert.SubjectDN.ToString();
