@@ -41,9 +41,9 @@ namespace CalbeTro.Platform.Common
             }
         }
 
-        bool IAttributes.ContainsValue(string a)
+        bool IAttributes.ContainsValue(string strValue)
         {
-            return ContainsValue(a);
+            return ContainsValue(strValue);
         }
 
         Dictionary<string, string>.Enumerator IAttributes.GetEnumerator()
